@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class AITarget : MonoBehaviour {
+  public Vector3 gizmoSize;
+
+  void OnTriggerEnter(Collider other) {
+    AIPeople person = other.GetComponent<AIPeople>();
+    if(person) {
+      person.SetTarget(this);
+    }
+  }
+
+  void OnGizmo() {
+    Gizmos.DrawCube(transform.position, gizmoSize);
+  }
+} 

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class ChartboostWrapper : MonoBehaviour {
+
+
+    #if UNITY_ANDROID
+        private const string appID = "YOUR_ANDROID_APP_ID";
+        private const string appSecret = "YOUR_ANDROID_APP_SECRET";
+    #elif UNITY_IPHONE
+        private const string appID = "YOUR_IOS_APP_ID";
+        private const string appSecret = "YOUR_IOS_APP_SECRET";
+    #endif // UNITY_IPHONE
+
+
+    public void Init()
+    {
+        ChartBoostAndroid.init(appID, appSecret);
+    }
+
+    public static void ShowInterstitial(string location)
+    {
+        ChartBoostAndroid.showInterstitial(location);
+    }
+}

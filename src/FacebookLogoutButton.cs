@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class FacebookLogoutButton : MonoBehaviour {
+	
+	void OnEnable() {
+		Destroy(gameObject);
+	}
+	
+	public void Logout() {
+	}
+}

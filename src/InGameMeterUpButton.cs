@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class InGameMeterUpButton : InGamePowerupButton {
+	
+	void OnClick() {
+		InGameUI.UseMeterUp();
+	}
+}

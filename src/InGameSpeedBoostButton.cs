@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class InGameSpeedBoostButton : InGamePowerupButton {
+	
+	void OnClick() {
+		InGameUI.UseSpeedBoost();
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UFOEnvironment : RecycleableObject {
+
+    public UFOEnvironment environmentType { get { return this; } }
+}
