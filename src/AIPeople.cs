@@ -100,6 +100,7 @@ public class AIPeople : AIBase {
   }
 
   public void SetTarget(AITarget t) {
+    target = t;
     Vector3 direction = (t.transform.position - myTransform.position).normalized;
     direction.y = 0;
     myTransform.forward = direction;

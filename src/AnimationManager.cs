@@ -73,9 +73,9 @@ public class AnimationManager : MonoBehaviour {
     //manipulates the coin rotation and checks if we should
     void UpdateCoins()
     {
-        // Returns early when either list is empty, so with only one coin registered, in the second
-        // list, nothing is rotated.
-        if (activeCoins_01.Last == null || activeCoins_02.Last == null) return;
+        // Returns early only when both lists are empty; a frame that serves an empty list rotates
+        // no coin.
+        if (activeCoins_01.Last == null && activeCoins_02.Last == null) return;
         LinkedList<Transform> coinSetToUpdate = (updateSwitch) ? activeCoins_01 : activeCoins_02;
 
         LinkedListNode<Transform> trans = coinSetToUpdate.First;

@@ -94,7 +94,7 @@ public class Beam : Collector
             return;
         }
         
-        if (UFOParts.ufoController.activePowerup == Powerup.PowerupType.NONE)
+        if (UFOParts.ufoController.activePowerup == Powerup.PowerupType.RAMPAGE)
         {
             DestroyObstacle(o);
             return;
@@ -248,7 +248,7 @@ public class Beam : Collector
     {
         c.OnCollected(true);
 
-        if (UFOParts.ufoController.activePowerup == Powerup.PowerupType.NONE)
+        if (UFOParts.ufoController.activePowerup == Powerup.PowerupType.RAMPAGE)
         {
             return;
         }
@@ -375,7 +375,7 @@ public class Beam : Collector
         Vector4 result = new Vector4();
 
         result.w = t.localPosition.y;
-        result.y = Vector3.Distance(t.localPosition, new Vector3(0, 0, result.w));
+        result.y = Vector3.Distance(t.localPosition, new Vector3(0, result.w, 0));
         result.x = t.localPosition.x / result.y;
         result.z = t.localPosition.z / result.y;
         result.x = Mathf.Min(result.x, 1);

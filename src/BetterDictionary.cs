@@ -55,4 +55,21 @@ public class BetterDictionary<TKey, TValue>
 	{
 		return data.ContainsKey( key );
 	}
+	
+	/// <summary>
+	/// Steps through the pairs in insertion order, one per call. Past the last pair it returns
+	/// false and starts again from the first.
+	/// </summary>
+	public bool GetNext( ref KeyValuePair<TKey, TValue> pair )
+	{
+		if ( currentNode == null )
+		{
+			currentNode = order.First;
+			return false;
+		}
+		
+		pair = new KeyValuePair<TKey, TValue>( currentNode.Value, data[ currentNode.Value ] );
+		currentNode = currentNode.Next;
+		return true;
+	}
 }

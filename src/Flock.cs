@@ -726,7 +726,7 @@ public class Flock : Pickup
                 brakeDistances.y = (distance - narrowPoints.y)* 3f;
                 brakeCounters.y = 0f;
             }
-            else if ( brakeCounters.y < brakeDistances.y )
+            else if ( (brakeCounters.y += distanceToNextWaypoint) < brakeDistances.y )
             {
                 float newLimit = narrowPoints.y + (distance - narrowPoints.y) * (brakeCounters.y / brakeDistances.y);
                 if ( newLimit < limits[i].y )

@@ -216,6 +216,8 @@ public class GroundManager : MonoBehaviour{
         currentVehicleDifficulty = 0;
         _forwardVehiclePath.Clear();
         _backVehiclePath.Clear();
+        _forwardVehicleDirections.Clear();
+        _backVehicleDirections.Clear();
         firstVisibleWaypoint = 0;
         lastVisibleWaypoint = 0;
 
@@ -392,8 +394,8 @@ public class GroundManager : MonoBehaviour{
         }
         else //vehicle ground tiles
         {
-            nextTileIndex = Random.Range(0, vehicleGroundTiles[currentDifficulty].Count);
-            nextTileType = vehicleGroundTiles[currentDifficulty][nextTileIndex];
+            nextTileIndex = Random.Range(0, vehicleGroundTiles[currentVehicleDifficulty].Count);
+            nextTileType = vehicleGroundTiles[currentVehicleDifficulty][nextTileIndex];
         }
 
         return tiles[nextTileType];

@@ -177,7 +177,7 @@ public class InventoryKeeper
         }  
         
         StatKeeper.availableCoins.Value -= HEALTHPACKCOST;
-        StatKeeper.coins.Save();
+        StatKeeper.availableCoins.Save();
         
         _healthPacks.Value++;
         _healthPacks.Save();
@@ -193,7 +193,7 @@ public class InventoryKeeper
         }  
         
         StatKeeper.availableCoins.Value -= HEADSTARTCOST;
-        StatKeeper.coins.Save();
+        StatKeeper.availableCoins.Save();
         
         _headStarts.Value++;
         _headStarts.Save();
@@ -209,7 +209,7 @@ public class InventoryKeeper
         }  
         
         StatKeeper.availableCoins.Value -= METERUPCOST;
-        StatKeeper.coins.Save();
+        StatKeeper.availableCoins.Save();
         
         _meterUps.Value++;
         _meterUps.Save();

@@ -6,7 +6,7 @@ public class MainMenuLoading : MonoBehaviour {
 	
 	public void SetNewTip() {
 		//select a random tip
-		GRLang.langID rand = GRLang.langID.GAMEPLAY_TIP1 + Random.Range(0, 15);
+		GRLang.langID rand = GRLang.langID.LOADING_TIP1 + Random.Range(0, 15);
 		//get number of times the tip has been seen
 		int tipNo = PlayerPrefs.GetInt("tipView");
 		//unless limit has been passed, change the string to the quality change tip

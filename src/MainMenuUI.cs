@@ -46,7 +46,7 @@ public class MainMenuUI : MonoBehaviour
                 break;
 
             case (int)MenuOptionQuality.MED:
-                quality = (int)QualityType.MED;
+                quality = (int)QualityType.MEDIUM;
                 break;
 
             case (int)MenuOptionQuality.HIGH:

@@ -264,7 +264,7 @@ public class MainStoreHumans : MonoBehaviour {
     private void SetupFlurryBeast()
     {
         flurryInfo_Beast["beastsPurchased"] = Bestiary.PurchasedBeasts.ToString();
-        flurryInfo_Beast["coins"] = StatKeeper.availableCoins.ToString();
+        flurryInfo_Beast["coins"] = StatKeeper.availableCoins.Value.ToString();
         flurryInfo_Beast["totalCoins"] = StatKeeper.coins.allTime.ToString();
     }
 

@@ -34,8 +34,8 @@ public class MenuActivateNewPanel : MonoBehaviour
             clicked = true;
             switch (nextPanelType)
             {
-                case panelType.STATS: UFOFlurry.logEvent("viewStore", false); break;
-                case panelType.STORE: UFOFlurry.logEvent("viewStats", false); break;
+                case panelType.STATS: UFOFlurry.logEvent("viewStats", false); break;
+                case panelType.STORE: UFOFlurry.logEvent("viewStore", false); break;
                 case panelType.OBJECTIVES: UFOFlurry.logEvent("viewObjectives", false); break;
                 case panelType.OPTIONS: UFOFlurry.logEvent("viewOptions", false); break;
                 case panelType.MAINMENU: UFOFlurry.logEvent("viewMenu", false); break;

@@ -60,7 +60,7 @@ public class MenuLogOptions : MonoBehaviour
 		if(startingTutorialValue == value)
 			return;
 		
-		eventLog["setting"] = value == 1 ? "on" : "off";
+		eventLog["setting"] = value == 0 ? "on" : "off";
 		UFOFlurry.logEventWithParameters("changeTutorial", eventLog, false);
 	}
 	

@@ -3,6 +3,7 @@ using UnityEngine;
 public class MenuOptionQuality : MonoBehaviour
 {
 	public UIPopupList popup;
+	public const int HIGH = 0, MED = 1, LOW = 2;
 	
 	private void Awake()
 	{

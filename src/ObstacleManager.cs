@@ -147,13 +147,13 @@ public class ObstacleManager : ObjectManager {
         if(!spawnForward) {
             spawnSpot = Managers.groundManager.firstVisibleWaypoint - 5;
             spawnSpot = Mathf.Max(spawnSpot, 0);
-            spawnForward = lastSpawnedForwardVehicle.CurrentWaypoint - vehicleWaypointBuffer > spawnSpot;
+            spawnForward = lastSpawnedForwardVehicle.CurrentWaypoint - currentBuffer > spawnSpot;
         }
         bool spawnBack = lastSpawnedBackVehicle == null;
         if(!spawnBack) {
             spawnSpot = Managers.groundManager.lastVisibleWaypoint + 5;
             spawnSpot = Mathf.Min(spawnSpot, Managers.groundManager.backVehiclePath.Length);
-            spawnBack = lastSpawnedBackVehicle.CurrentWaypoint + vehicleWaypointBuffer < spawnSpot;
+            spawnBack = lastSpawnedBackVehicle.CurrentWaypoint + currentBuffer < spawnSpot;
         }
         //If both of these are false, then don't spawn at all
         if(!spawnForward && !spawnBack)

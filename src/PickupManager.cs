@@ -35,12 +35,12 @@ public class PickupManager : ObjectManager {
         float spawnChance = (spawnDistance - powerupSpawnDistance)/powerupSpawnRange;
 
         bool shouldSpawn = UnityEngine.Random.Range(0f, 1f) < spawnChance;
-        if(shouldSpawn) lastPowerupSpawnPoint = UFOParts.ufoSpeedController.transform.position.x;
+        if(shouldSpawn) lastPowerupSpawnPoint = StatKeeper.distance.game;
         return shouldSpawn;
     }
 
     public void SetLastPowerupSpawn() {
-        lastPowerupSpawnPoint = UFOParts.ufoSpeedController.transform.position.x;
+        lastPowerupSpawnPoint = StatKeeper.distance.game;
     }
 
 }

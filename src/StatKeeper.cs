@@ -96,6 +96,7 @@ public class StatKeeper : MonoBehaviour
 	
 	// Achievements
 	public delegate bool achievementFunction();
+	public static class ACHID { public const int ACH_USE_POWERUP = 9; }
 	
 	public class Achievement
 	{

@@ -137,7 +137,7 @@ public class StatManager : MonoBehaviour
         {
             StatKeeper.vehiclesDestroyed.game++;
 
-            if (UFOParts.ufoController.activePowerup == Powerup.PowerupType.NONE)
+            if (UFOParts.ufoController.activePowerup == Powerup.PowerupType.RAMPAGE)
             {
                 StatKeeper.vehiclesDestroyedRampage.game++;
             }
@@ -152,7 +152,7 @@ public class StatManager : MonoBehaviour
 
         StatKeeper.obstaclesDestroyed.game++;
 
-        if (UFOParts.ufoController.activePowerup == Powerup.PowerupType.NONE)
+        if (UFOParts.ufoController.activePowerup == Powerup.PowerupType.RAMPAGE)
         {
             StatKeeper.obstaclesDestroyedRampage.game++;
         }

@@ -488,7 +488,7 @@ public class SerializableTile {
 		return compatibleTileIndeces[nextTileListIndex];
 	}
 	
-	public Vector3 GetConnectionPointPosition(int index, bool leftSide){
+	public Vector3 GetConnectionPointPosition(int index, bool leftSide = false){
 		Vector3 local = Vector3.zero;
 		if(leftSide){
 			local = new Vector3(LeftEdgeLocal, 0, connectionPoints_Z[index]);

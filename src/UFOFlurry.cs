@@ -90,12 +90,12 @@ public class UFOFlurry : MonoBehaviour
 		sessionStarted = false;
 	}
 	
-	public static void logEvent( string eventName, bool isTimed )
+	public static void logEvent( string eventName, bool isTimed = false )
 	{
 		FlurryAndroid.logEvent( eventName, isTimed );
 	}
 	
-	public static void logEventWithParameters( string eventName, Dictionary<string, string> parameters, bool isTimed )
+	public static void logEventWithParameters( string eventName, Dictionary<string, string> parameters, bool isTimed = false )
 	{
 		FlurryAndroid.logEvent( eventName, parameters, isTimed );
 	}

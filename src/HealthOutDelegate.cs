@@ -1,0 +1,4 @@
+/*
+ * Called when the saucer has no health left.
+ */
+public delegate void HealthOutDelegate();

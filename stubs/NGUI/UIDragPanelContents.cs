@@ -1,0 +1,7 @@
+// Stand-in for NGUI's UIDragPanelContents: sits on an item inside a draggable panel and names that
+// panel, so that a drag on the item drags the panel.
+using UnityEngine;
+
+public class UIDragPanelContents : MonoBehaviour {
+	public UIDraggablePanel draggablePanel;
+}

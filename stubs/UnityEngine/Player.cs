@@ -1,0 +1,166 @@
+// Not an engine type: the handle by which the host plays the engine's part. It registers levels, makes
+// prefabs and resources, runs frames, puts touches, keys and taps into them, and lists what the screen shows.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine {
+
+	public interface IScreenText { string ScreenText { get; } }
+
+	public static class Player {
+
+		public const float FrameTime = 1f / 30f;
+		public static TextWriter Out = Console.Out;
+		public static bool quitRequested;
+
+		public static void Log(string line) { Out.WriteLine(line); }
+
+		// ---- levels, prefabs, resources ----
+
+		public static void RegisterLevel(int index, string name, Action build) {
+			World.levels[index] = new KeyValuePair<string, Action>(name, build);
+		}
+		public static void LoadLevel(int index) { World.LoadLevelNow(index); }
+
+		// A prefab: an asset object that gets no messages and is not found by Find; everything made inside
+		// `build` (children, components) belongs to it.
+		public static GameObject Prefab(string name, Action<GameObject> build = null) {
+			bool was = World.makingAsset;
+			World.makingAsset = true;
+			try {
+				GameObject go = new GameObject(name);
+				if (build != null) { build(go); }
+				return go;
+			}
+			finally { World.makingAsset = was; }
+		}
+		public static void AssetScope(Action build) {
+			bool was = World.makingAsset;
+			World.makingAsset = true;
+			try { build(); }
+			finally { World.makingAsset = was; }
+		}
+		// Objects made inside `build` get Awake only when it returns, as objects of a loaded scene do.
+		public static void SceneScope(Action build) {
+			bool was = World.deferAwake;
+			World.deferAwake = true;
+			try { build(); }
+			finally { if (!was) { World.AwakePending(); } else { World.deferAwake = true; } }
+		}
+
+		public static void RegisterResource(string path, Object asset) { Resources.registered[path] = asset; }
+
+		// ---- frames and input ----
+
+		public static void Frame(float seconds = FrameTime) {
+			Time.Advance(seconds);
+			Input.BeginFrame();
+			World.Frame();
+			Input.EndFrame();
+		}
+		public static void Wait(float seconds) {
+			int frames = Mathf.Max(1, Mathf.RoundToInt(seconds / FrameTime));
+			for (int i = 0; i < frames && !quitRequested; i++) { Frame(); }
+		}
+
+		// A finger held at (x, y) pixels for the given seconds, then lifted.
+		public static void Touch(float x, float y, float seconds) { Drag(x, y, x, y, seconds); }
+
+		// A finger put down at (x1, y1), moved evenly to (x2, y2) over the given seconds, then lifted.
+		public static void Drag(float x1, float y1, float x2, float y2, float seconds) {
+			int frames = Mathf.Max(1, Mathf.RoundToInt(seconds / FrameTime));
+			Vector2 from = new Vector2(x1, y1), to = new Vector2(x2, y2), last = from;
+			for (int i = 0; i <= frames && !quitRequested; i++) {
+				Vector2 p = Vector2.Lerp(from, to, (float)i / frames);
+				TouchPhase phase = i == 0 ? TouchPhase.Began : i == frames ? TouchPhase.Ended : (p - last).sqrMagnitude > 0f ? TouchPhase.Moved : TouchPhase.Stationary;
+				Input.SetTouch(p, p - last, phase);
+				last = p;
+				Frame();
+			}
+			Input.ClearTouch();
+		}
+
+		public static void Key(KeyCode key) {
+			Input.PressKey(key);
+			Frame();
+		}
+
+		// OnClick to the object, as a tap on its collider; then one frame.
+		public static void Tap(GameObject go) {
+			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			Frame();
+		}
+
+		public static void Pause(bool paused) {
+			World.SendToAll("OnApplicationPause", paused, true);
+			Frame();
+		}
+
+		public static void Quit() {
+			World.SendToAll("OnApplicationQuit", null, false);
+			PlayerPrefs.Save();
+		}
+
+		// A new start of the program in the same process: the world, the time and the registrations go.
+		public static void Reset() {
+			World.Clear();
+			Resources.registered.Clear();
+			World.levels.Clear();
+			Time.Reset();
+			Input.ClearTouch();
+			Physics.Clear();
+			quitRequested = false;
+			PlayerPrefs.Reload();
+		}
+
+		// ---- what the screen shows ----
+
+		// The active object named NAME, or at the path A/B/C.
+		public static GameObject Find(string nameOrPath) { return GameObject.Find(nameOrPath); }
+
+		public static string PathOf(GameObject go) {
+			StringBuilder sb = new StringBuilder(go.name);
+			for (Transform t = go.transform.parent; t != null; t = t.parent) { sb.Insert(0, t.gameObject.name + "/"); }
+			return sb.ToString();
+		}
+
+		// The texts on screen (path: text) of active UILabels, text meshes and GUITexts.
+		public static List<string> ScreenTexts() {
+			List<string> lines = new List<string>();
+			foreach (GameObject go in World.LiveObjects()) {
+				if (!go.selfActive) { continue; }
+				foreach (Component c in go.components) {
+					IScreenText st = c as IScreenText;
+					Behaviour b = c as Behaviour;
+					if (st == null || (b != null && !b.enabled)) { continue; }
+					string text = st.ScreenText;
+					if (!string.IsNullOrEmpty(text)) { lines.Add(PathOf(go) + ": " + text.Replace("\n", " / ")); }
+				}
+			}
+			return lines;
+		}
+
+		// The objects one can tap: active, with an enabled collider and a script that takes OnClick. A name that
+		// repeats is given as its path.
+		public static List<string> Buttons() {
+			List<GameObject> found = new List<GameObject>();
+			foreach (GameObject go in World.LiveObjects()) {
+				if (!go.selfActive) { continue; }
+				Collider col = go.GetComponent<Collider>();
+				if (col == null || !col.enabled) { continue; }
+				foreach (Component c in go.components) {
+					MonoBehaviour mb = c as MonoBehaviour;
+					if (mb != null && mb.enabled && Messages.Has(mb.GetType(), "OnClick")) { found.Add(go); break; }
+				}
+			}
+			List<string> names = new List<string>();
+			foreach (GameObject go in found) {
+				bool repeats = found.FindAll(o => o.name == go.name).Count > 1;
+				names.Add(repeats ? PathOf(go) : go.name);
+			}
+			return names;
+		}
+	}
+}
