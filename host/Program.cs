@@ -78,8 +78,29 @@ namespace Host {
 			return f;
 		}
 
-		static void Select(GameObject go, string text) { throw new ArgumentException("select: no popup list yet"); }
-		static void Slide(GameObject go, float value) { throw new ArgumentException("slide: no slider yet"); }
-		static void Type(GameObject go, string text) { throw new ArgumentException("type: no text input yet"); }
+		// A choice made in the popup list on the object (one of its items, when it has any); then one frame.
+		static void Select(GameObject go, string text) {
+			UIPopupList popup = go.GetComponent<UIPopupList>();
+			if (popup == null) { throw new ArgumentException(go.name + " is not a popup list"); }
+			if (popup.items.Count > 0 && !popup.items.Contains(text)) { throw new ArgumentException(go.name + " offers: " + string.Join(", ", popup.items)); }
+			popup.selection = text;
+			UnityEngine.Player.Frame();
+		}
+
+		// The slider on the object moved to the value (0..1); then one frame.
+		static void Slide(GameObject go, float value) {
+			UISlider slider = go.GetComponent<UISlider>();
+			if (slider == null) { throw new ArgumentException(go.name + " is not a slider"); }
+			slider.sliderValue = value;
+			UnityEngine.Player.Frame();
+		}
+
+		// The text typed into the text input on the object; then one frame.
+		static void Type(GameObject go, string text) {
+			UIInput input = go.GetComponent<UIInput>();
+			if (input == null) { throw new ArgumentException(go.name + " is not a text input"); }
+			input.text = text;
+			UnityEngine.Player.Frame();
+		}
 	}
 }

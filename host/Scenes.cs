@@ -10,9 +10,9 @@ namespace Host {
 		public static void Register() {
 			UnityEngine.Player.RegisterLevel(0, "Menu", BuildMenu);
 			UnityEngine.Player.RegisterLevel(1, "Level", BuildLevel);
+			RegisterUFOs();
+			RegisterMenuResources();
 		}
 
-		static void BuildMenu() { }
-		static void BuildLevel() { }
 	}
 }

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 namespace Tests {
@@ -11,7 +12,17 @@ namespace Tests {
 		public readonly string dataDir;
 		public readonly StringWriter output = new StringWriter();
 
+		// The static state src keeps across starts of the program in one process: created flags, the panel lock,
+		// the store instance, the news flag, the analytics session.
+		static readonly string[] statics = { "StatKeeper.created", "InventoryKeeper._created", "Bestiary._created", "UFOSocial.initialized",
+			"MenuActivateNewPanel.clicked", "MainMenuStore.instance", "BreakingNewsBillboard.haveLink", "UFOFlurry.sessionStarted" };
+
 		public Game(bool debug = false, Action<string> prepare = null) {
+			foreach (string f in statics) {
+				string[] p = f.Split('.');
+				FieldInfo fi = typeof(MainMenuUI).Assembly.GetType(p[0]).GetField(p[1], BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+				fi.SetValue(null, fi.FieldType == typeof(bool) ? (object)false : null);
+			}
 			dataDir = Path.Combine(Path.GetTempPath(), "program-tests-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dataDir);
 			Environment.SetEnvironmentVariable("PROGRAM_DATA", dataDir);

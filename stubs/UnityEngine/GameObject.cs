@@ -1,5 +1,6 @@
 // Stand-in for the engine's GameObject, with the 3.x activation: `active` is the object's own flag,
-// SetActiveRecursively (and SetActive) set a whole subtree; inactive objects get no messages.
+// SetActiveRecursively (and SetActive) set a whole subtree, the children before the object itself (so an
+// OnEnable that hides some children has the last word); inactive objects get no messages.
 using System;
 using System.Collections.Generic;
 
@@ -45,8 +46,8 @@ namespace UnityEngine {
 		public void SetActive(bool value) { SetActiveRecursively(value); }
 
 		public void SetActiveRecursively(bool state) {
-			SetSelfActive(state);
 			foreach (Transform child in transform.ChildrenCopy()) { child.gameObject.SetActiveRecursively(state); }
+			SetSelfActive(state);
 		}
 
 		void SetSelfActive(bool value) {

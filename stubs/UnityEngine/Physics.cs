@@ -233,22 +233,28 @@ namespace UnityEngine {
 				if (now.Contains(pair)) { continue; }
 				touching.Remove(pair);
 				if (pair.Item1 == null || pair.Item2 == null) { continue; }
-				Send(pair.Item1.gameObject, "OnTriggerExit", pair.Item2);
-				Send(pair.Item2.gameObject, "OnTriggerExit", pair.Item1);
+				SendPair(pair.Item1, "OnTriggerExit", pair.Item2);
+				SendPair(pair.Item2, "OnTriggerExit", pair.Item1);
 			}
 			foreach (var pair in now) {
 				if (touching.Contains(pair)) { continue; }
 				touching.Add(pair);
 				if (!Live(pair.Item1) || !Live(pair.Item2)) { continue; }
-				Send(pair.Item1.gameObject, "OnTriggerEnter", pair.Item2);
+				SendPair(pair.Item1, "OnTriggerEnter", pair.Item2);
 				if (!Live(pair.Item1) || !Live(pair.Item2)) { continue; }
-				Send(pair.Item2.gameObject, "OnTriggerEnter", pair.Item1);
+				SendPair(pair.Item2, "OnTriggerEnter", pair.Item1);
 			}
 		}
 
 		static bool Live(Collider c) { return c != null && c._enabled && c.gameObject.selfActive; }
 
-		// The engine sends trigger and collision messages to the collider's object and to its Rigidbody's object.
+		// The engine sends trigger messages to the collider's object and to its Rigidbody's object.
+		static void SendPair(Collider to, string message, Collider other) {
+			Send(to.gameObject, message, other);
+			Rigidbody rb = to.attachedRigidbody;
+			if (rb != null && rb.gameObject != to.gameObject) { Send(rb.gameObject, message, other); }
+		}
+
 		static void Send(GameObject go, string message, object arg) {
 			if (go == null || !go.selfActive) { return; }
 			foreach (Component c in go.components.ToArray()) {

@@ -22,7 +22,12 @@ namespace UnityEngine {
 		public static void RegisterLevel(int index, string name, Action build) {
 			World.levels[index] = new KeyValuePair<string, Action>(name, build);
 		}
-		public static void LoadLevel(int index) { World.LoadLevelNow(index); }
+		// The app's start in a level: the level, then OnApplicationPause(false) to every awake script, as the engine
+		// sends when the app comes to the front.
+		public static void LoadLevel(int index) {
+			World.LoadLevelNow(index);
+			World.SendToAll("OnApplicationPause", false, true);
+		}
 
 		// A prefab: an asset object that gets no messages and is not found by Find; everything made inside
 		// `build` (children, components) belongs to it.
