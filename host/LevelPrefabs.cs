@@ -245,6 +245,29 @@ namespace Host {
 			});
 		}
 
+		// The ground of one tile (all tiles share it): 61.44 wide (24 nodes of 2.56), 40 deep, a solid top at the
+		// ground's height for things that fall; at the back a shelter: people who come near run to it (AITarget) and
+		// leave there (SafeZoneCollector).
+		static UFOEnvironment Environment() {
+			return Pooled<UFOEnvironment>("Environment", 0, Vector3.zero, 8, (go, e) => {
+				Show(go, new Mesh { name = "Ground", bounds = new Bounds(new Vector3(0f, -0.5f, 0f), new Vector3(TileWidth, 1f, 40f)) });
+				BoxCollider ground = go.AddComponent<BoxCollider>();
+				ground.center = new Vector3(0f, -0.51f, 0f);
+				ground.size = new Vector3(TileWidth, 1f, 40f);
+				GameObject shelter = Child(go, "Shelter", new Vector3(24f, 0f, 17f));
+				Show(shelter, Box(3f, 2.5f, 3f));
+				SphereCollider near = shelter.AddComponent<SphereCollider>();
+				near.isTrigger = true;
+				near.radius = 8f;
+				shelter.AddComponent<AITarget>();
+				BoxCollider door = Child(shelter, "SafeZone", Vector3.zero).AddComponent<BoxCollider>();
+				door.isTrigger = true;
+				door.center = new Vector3(0f, 1f, 0f);
+				door.size = new Vector3(3f, 2f, 3f);
+				door.gameObject.AddComponent<SafeZoneCollector>();
+			});
+		}
+
 		// Every pooled prefab, sorted into the obstacle and pickup managers' lists.
 		static void MakePrefabs() {
 			blank = new Material(Shader.Find("Diffuse")) { name = "Blank" };
@@ -280,14 +303,7 @@ namespace Host {
 				Show(go, Box(4f, 3f, 0.3f));
 				s.distanceLabel = go.AddComponent<tk2dTextMesh>();
 			});
-			// The ground of one tile (all tiles share it): 61.44 wide (24 nodes of 2.56), 40 deep, a solid top at
-			// the ground's height for things that fall.
-			environmentPrefab = Pooled<UFOEnvironment>("Environment", 0, Vector3.zero, 8, (go, e) => {
-				Show(go, new Mesh { name = "Ground", bounds = new Bounds(new Vector3(0f, -0.5f, 0f), new Vector3(TileWidth, 1f, 40f)) });
-				BoxCollider ground = go.AddComponent<BoxCollider>();
-				ground.center = new Vector3(0f, -0.51f, 0f);
-				ground.size = new Vector3(TileWidth, 1f, 40f);
-			});
+			environmentPrefab = Environment();
 
 			// The fence is a trigger 3 wide that flock members jump across (its right axis across their way).
 			fencePrefab = MakeObstacle("Fence", new Vector3(0.4f, 1.2f, 6f), 8, 1, 1f, (go, o) => {

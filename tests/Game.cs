@@ -17,18 +17,23 @@ namespace Tests {
 		static readonly string[] statics = { "StatKeeper.created", "InventoryKeeper._created", "Bestiary._created", "UFOSocial.initialized",
 			"MenuActivateNewPanel.clicked", "MainMenuStore.instance", "BreakingNewsBillboard.haveLink", "UFOFlurry.sessionStarted" };
 
-		public Game(bool debug = false, Action<string> prepare = null) {
+		readonly bool ownDir;
+
+		// `reuse`: the data folder of an earlier start (a new start over the same saved progress); it is not removed.
+		public Game(bool debug = false, Action<string> prepare = null, string reuse = null) {
 			foreach (string f in statics) {
 				string[] p = f.Split('.');
 				FieldInfo fi = typeof(MainMenuUI).Assembly.GetType(p[0]).GetField(p[1], BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
 				fi.SetValue(null, fi.FieldType == typeof(bool) ? (object)false : null);
 			}
-			dataDir = Path.Combine(Path.GetTempPath(), "program-tests-" + Guid.NewGuid().ToString("N"));
+			ownDir = reuse == null;
+			dataDir = reuse ?? Path.Combine(Path.GetTempPath(), "program-tests-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dataDir);
 			Environment.SetEnvironmentVariable("PROGRAM_DATA", dataDir);
 			if (prepare != null) { prepare(dataDir); }
 			UnityEngine.Player.Reset();
 			UnityEngine.Player.Out = output;
+			UnityEngine.Random.seed = 1; // each test plays the same random run, whatever ran before it
 			Host.Program.Start(debug);
 		}
 
@@ -41,7 +46,7 @@ namespace Tests {
 		public void Dispose() {
 			UnityEngine.Player.Reset();
 			UnityEngine.Player.Out = Console.Out;
-			try { Directory.Delete(dataDir, true); } catch (IOException) { }
+			if (ownDir) { try { Directory.Delete(dataDir, true); } catch (IOException) { } }
 		}
 	}
 }

@@ -31,6 +31,11 @@ namespace Tests {
 
 		static bool Shows(Game g, string text) { return g.Screen.Exists(s => s.EndsWith(": " + text)); }
 
+		static T Pooled<T>(ObjectManager m, Predicate<T> which) where T : RecycleableObject {
+			foreach (RecycleableObject r in m.objects) { if (r is T && which((T)r)) { T t = (T)r.recycler.nextFree; t.SetActive(true); return t; } }
+			throw new InvalidOperationException("no such " + typeof(T).Name + " in the pool");
+		}
+
 		[Fact]
 		public void RunStartShowsShipHealthMultiplierAndIntroThenBeam() {
 			using (Game g = Level()) {
@@ -55,6 +60,7 @@ namespace Tests {
 				Assert.True(UFOSpeedController.myTransform.position.x - x > 100f);
 				Assert.True(UFOSpeedController.moveSpeed > 12.5f);
 				Assert.True(StatKeeper.distance.game > 100);
+				Assert.True(Shows(g, "250m"));
 				Assert.Contains(g.Screen, s => s.StartsWith("HUD/InGameUI/Score: ") && int.Parse(s.Substring(s.IndexOf(": ") + 2)) > 100);
 				Assert.True(Managers.groundManager.LiveGroundTiles[0].position.x > x - 60f);
 			}
@@ -73,11 +79,21 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void CoinInTheBeamIsCountedAndTheMagnetPullsCoins() {
+		public void CoinsOnScreenSpinAndACoinInTheBeamSpiralsUpAndIsCounted() {
 			using (Game g = Level()) {
 				g.Run("wait 4");
+				CoinPickup spun = null;
+				for (int i = 0; i < 40 && spun == null; i++) {
+					g.Run("wait 0.25");
+					spun = Array.Find(UnityEngine.Object.FindObjectsOfType<CoinPickup>(), c => c.gameObject.active && c.animationNode.List != null
+						&& Camera.main.WorldToViewportPoint(c.transform.position).x is > 0.1f and < 0.9f);
+				}
+				Quaternion turn = spun.transform.rotation;
 				CoinPickup coin = Pooled<CoinPickup>(Managers.pickupManager);
 				coin.transform.position = UFOParts.beamController.beamTarget;
+				g.Run("wait 0.2");
+				Assert.True(Quaternion.Angle(turn, spun.transform.rotation) > 1f);
+				Assert.True(coin.transform.parent.name == "CollectedObjectParent" && coin.transform.position.y > UFOParts.beamController.beamTarget.y);
 				g.Run("wait 3");
 				Assert.True(StatKeeper.coins.game > 0);
 				Assert.True(StatKeeper.score.game > StatKeeper.distance.game);
@@ -107,11 +123,73 @@ namespace Tests {
 			}
 		}
 
+		// Rampage: named on the timer panel with its seconds, orange corners, a wider beam that smashes an obstacle for
+		// points without damage, all undone at the end. Multiply: its name and colour, and a lifted person's points doubled.
 		[Fact]
-		public void FirstRunStartsTheTutorial() {
-			using (Game g = Level(true)) {
+		public void RampageSmashesObstaclesAndMultiplyDoublesPoints() {
+			using (Game g = Level()) {
+				g.Run("wait 4", "drag 480 270 480 100 0.5");
+				InGameUI ui = UnityEngine.Object.FindObjectOfType<InGameUI>();
+				CapsuleCollider beam = (CapsuleCollider)UFOParts.beam.collider;
+				UFOParts.ufoController.activatePowerup(Pooled<Powerup>(Managers.pickupManager, p => p.powerupType == Powerup.PowerupType.RAMPAGE));
+				g.Run("wait 0.5");
+				Assert.True(Shows(g, "rampage") && Shows(g, "5"));
+				Assert.Equal(ui.rampageColor, ui.powerupCornerMaterial.GetColor("_Color"));
+				Assert.True(beam.radius > 1f);
+				Obstacle o = Pooled<Obstacle>(Managers.obstacleManager, p => p.damage > 1);
+				o.transform.position = UFOParts.beamController.beamTarget;
+				int score = StatKeeper.score.game;
+				g.Run("wait 1");
+				Assert.True(StatKeeper.score.game >= score + o.damage * 100);
+				Assert.Equal(3, HealthBars());
 				g.Run("wait 4");
-				Assert.Equal(GroundManager.GroundState.TUTORIAL, Managers.groundManager.groundState);
+				Assert.Equal(Powerup.PowerupType.NONE, UFOParts.ufoController.activePowerup);
+				Assert.Equal(1f, beam.radius);
+				Assert.Equal(Color.black, ui.powerupCornerMaterial.GetColor("_Color"));
+				UFOParts.ufoController.activatePowerup(Pooled<Powerup>(Managers.pickupManager, p => p.powerupType == Powerup.PowerupType.MULTIPLY));
+				g.Run("wait 0.5");
+				Assert.True(Shows(g, GRLanguage.GetString(GRLang.langID.POWERUP_DOUBLE).ToLower()));
+				Assert.Equal(ui.multiplyColor, ui.powerupCornerMaterial.GetColor("_Color"));
+				Pickup person = Pooled<Pickup>(Managers.pickupManager, p => p.GetComponent<AIPeople>() != null);
+				person.transform.position = UFOParts.beamController.beamTarget;
+				string doubled = "+" + 2 * person.scoreValue * UFOParts.ufoController.multiplyValue;
+				for (int i = 0; i < 25 && !Shows(g, doubled); i++) { g.Run("wait 0.2"); }
+				Assert.True(Shows(g, doubled));
+			}
+		}
+
+		// A first run plays the three lessons: coins and people pass with the beam in the middle, the obstacles lesson
+		// fails there (the beam lifts an obstacle) and comes again; with the beam moved clear it passes, normal play
+		// follows and the tutorial is marked done.
+		[Fact]
+		public void FirstRunPlaysTheTutorialRepeatingAFailedLesson() {
+			using (Game g = Level(true)) {
+				GroundManager ground = Managers.groundManager;
+				Action<Func<bool>> until = done => {
+					for (int i = 0; i < 200 && !done(); i++) { g.Run("wait 0.5"); }
+					Assert.True(done());
+				};
+				Assert.Equal(GroundManager.GroundState.TUTORIAL, ground.groundState);
+				until(() => ground.LiveGroundTiles.Exists(t => t.name == "LessonObstacles2"));
+				Assert.True(StatKeeper.coins.game > 0 && ground.groundState == GroundManager.GroundState.TUTORIAL);
+				g.Run("drag 480 270 480 100 0.5");
+				until(() => ground.groundState == GroundManager.GroundState.NORMAL);
+				Assert.Equal(1, PlayerPrefs.GetInt("Tutorial"));
+			}
+		}
+
+		// A person who reaches a shelter's door leaves the world, not counted as lifted.
+		[Fact]
+		public void PersonReachingTheShelterLeavesUncounted() {
+			using (Game g = Level()) {
+				g.Run("wait 4");
+				int people = StatKeeper.peopleCollected_game;
+				Pickup person = Pooled<Pickup>(Managers.pickupManager, p => p.GetComponent<AIPeople>() != null);
+				Vector3 door = GameObject.Find("SafeZone").transform.position;
+				person.transform.position = door;
+				g.Run("wait 0.1");
+				Assert.True(!person.gameObject.active || Vector3.Distance(person.transform.position, door) > 2f);
+				Assert.Equal(people, StatKeeper.peopleCollected_game);
 			}
 		}
 

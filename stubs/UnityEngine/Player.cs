@@ -135,7 +135,7 @@ namespace UnityEngine {
 		public static List<string> ScreenTexts() {
 			List<string> lines = new List<string>();
 			foreach (GameObject go in World.LiveObjects()) {
-				if (!go.selfActive) { continue; }
+				if (!go.selfActive || EdgeOn(go)) { continue; }
 				foreach (Component c in go.components) {
 					IScreenText st = c as IScreenText;
 					Behaviour b = c as Behaviour;
@@ -147,12 +147,15 @@ namespace UnityEngine {
 			return lines;
 		}
 
+		// A flat thing turned a quarter round about y (a panel flown out edge-on) cannot be seen or hit.
+		static bool EdgeOn(GameObject go) { return Mathf.Abs(go.transform.forward.x) > 0.99f; }
+
 		// The objects one can tap: active, with an enabled collider and a script that takes OnClick. A name that
 		// repeats is given as its path.
 		public static List<string> Buttons() {
 			List<GameObject> found = new List<GameObject>();
 			foreach (GameObject go in World.LiveObjects()) {
-				if (!go.selfActive) { continue; }
+				if (!go.selfActive || EdgeOn(go)) { continue; }
 				Collider col = go.GetComponent<Collider>();
 				if (col == null || !col.enabled) { continue; }
 				foreach (Component c in go.components) {

@@ -1,0 +1,239 @@
+// Issue 14: a run's jobs through the host's own scenes: item buttons, pause, death and game over, leaving it,
+// sharing, saved progress, debug pieces.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests {
+
+	public class RunTests {
+
+		// A fresh start with save lines ("PlayerPrefs.txt: i\tsingleUsePos\t4", "PlayerInventory.dat: Meter_Ups=1"),
+		// the tutorial passed; then Play and the level's first frame.
+		static Game Level(params string[] save) {
+			Game g = Menu(save);
+			Play(g);
+			return g;
+		}
+
+		static Game Menu(params string[] save) {
+			return new Game(false, d => {
+				File.WriteAllText(Path.Combine(d, "PlayerPrefs.txt"), "i\tTutorial\t1\n");
+				foreach (string s in save) { int c = s.IndexOf(": "); File.AppendAllText(Path.Combine(d, s.Substring(0, c)), s.Substring(c + 2) + "\n"); }
+			});
+		}
+
+		static void Play(Game g) {
+			g.Run("tap Play");
+			Until(g, () => Application.loadedLevel == 1);
+			g.Run("wait 0");
+		}
+
+		static void Until(Game g, Func<bool> done, float seconds = 60f) {
+			for (float t = 0; t < seconds && !done(); t += 0.1f) { g.Run("wait 0.1"); }
+			Assert.True(done());
+		}
+
+		static bool Shows(Game g, string text) { return g.Screen.Exists(s => s.EndsWith(": " + text)); }
+
+		static int HealthBars() {
+			int n = 0;
+			foreach (GameObject bar in UnityEngine.Object.FindObjectOfType<InGameDamageBar>().foregroundBars) { if (bar.active) { n++; } }
+			return n;
+		}
+
+		// One hit by an obstacle the beam lifts into the saucer (the program's own path), then the damage time.
+		static void Hurt(Game g) {
+			Obstacle o = null;
+			foreach (RecycleableObject r in Managers.obstacleManager.objects) {
+				Obstacle p = r as Obstacle;
+				if (p != null && p.damage > 0) { o = (Obstacle)p.recycler.nextFree; break; }
+			}
+			o.SetActive(true);
+			o.transform.position = UFOParts.beamController.beamTarget;
+			g.Run("wait 0.5");
+			UFOParts.beam.AddObstacle(o);
+			g.Run("wait 3");
+		}
+
+		// Hits until the saucer is down, then its fall until the game-over panel shows.
+		static void Die(Game g) {
+			for (int i = 0; i < 10 && UFOParts.ufoController.ufoStatus != UFOStatus.DEAD; i++) { Hurt(g); }
+			Until(g, () => GameObject.Find("GameOverPanel") != null);
+		}
+
+		[Fact]
+		public void OwnedItemButtonsShowAtTheChosenCornerAndHealRaiseTheMultiplierOrDash() {
+			using (Game g = Level("PlayerPrefs.txt: i\tsingleUsePos\t4", "PlayerInventory.dat: Health_Packs=2", "PlayerInventory.dat: Meter_Ups=1", "PlayerInventory.dat: Head_Starts=1")) {
+				g.Run("wait 3.5");
+				Assert.Null(GameObject.Find("SingleUseBottomLeft"));
+				Assert.Equal("SingleUseTopRight", GameObject.Find("MeterUpButton").transform.parent.name);
+				Assert.Contains("HeadStartButton", g.Buttons);
+				Assert.DoesNotContain("HealthPackButton", g.Buttons);
+				g.Run("tap MeterUpButton");
+				Assert.True(Shows(g, "2x"));
+				g.Run("tap HeadStartButton", "wait 1");
+				Assert.Equal(UFOStatus.BOOSTING, UFOParts.ufoController.ufoStatus);
+				Assert.False(UFOParts.beamController.beamActive);
+				Until(g, () => UFOParts.ufoController.ufoStatus == UFOStatus.PLAYING);
+				Assert.True(StatKeeper.distance.game >= 750);
+				g.Run("wait 3");
+				Assert.True(UFOParts.beamController.beamActive);
+				Hurt(g);
+				Assert.True(HealthBars() < 3);
+				Assert.Contains("HealthPackButton", g.Buttons);
+				g.Run("tap HealthPackButton", "wait 1");
+				Assert.Equal(3, HealthBars());
+				Assert.Equal(1, InventoryKeeper.healthPacks);
+				Hurt(g);
+				Assert.DoesNotContain("HealthPackButton", g.Buttons); // cooling down
+				g.Run("wait 16");
+				Assert.Contains("HealthPackButton", g.Buttons);
+			}
+		}
+
+		[Fact]
+		public void PauseShowsTheRunResumeCountsDownAndExitAsksFirst() {
+			using (Game g = Level()) {
+				g.Run("wait 5", "key escape", "wait 0.5");
+				Assert.Equal(0f, Time.timeScale);
+				Assert.True(Shows(g, "Score: " + StatKeeper.score.game) && Shows(g, "Coins: 0") && Shows(g, "Distance: " + StatKeeper.distance.game));
+				int distance = StatKeeper.distance.game;
+				g.Run("tap ResumeButton");
+				string seen = "";
+				for (int i = 0; i < 20; i++) {
+					g.Run("wait 0.25");
+					foreach (string s in new[] { "3", "2", "1" }) { if (Shows(g, s) && !seen.EndsWith(s)) { seen += s; } }
+				}
+				Assert.Equal("321", seen);
+				Assert.Equal(1f, Time.timeScale);
+				Assert.False(InGameUI.gamePaused);
+				Assert.DoesNotContain("ResumeButton", g.Buttons);
+				Assert.False(Shows(g, "Score: " + distance));
+				g.Run("wait 2");
+				Assert.True(StatKeeper.distance.game > distance);
+				g.Run("tap PauseButton", "wait 0.5", "tap ExitButton");
+				Assert.True(Shows(g, "exit to the main menu?"));
+				Assert.Equal(1, Application.loadedLevel);
+				g.Run("tap ExitYesButton", "wait 1");
+				Assert.Equal(0, Application.loadedLevel);
+				Assert.Contains("Play", g.Buttons);
+			}
+		}
+
+		[Fact]
+		public void DeathFallsThenGameOverShowsAchievementsCountsUpTitlesAndSaves() {
+			using (Game g = Level()) {
+				g.Run("wait 4");
+				for (int i = 0; i < 10 && UFOParts.ufoController.ufoStatus != UFOStatus.DEAD; i++) { Hurt(g); }
+				Assert.Equal(UFOStatus.DEAD, UFOParts.ufoController.ufoStatus);
+				Assert.False(UFOParts.beamController.beamActive);
+				Until(g, () => GameObject.Find("GameOverPanel") != null);
+				Assert.True(UFOParts.ufoController.transform.position.y < 1f);
+				Assert.NotNull(GameObject.Find("AchievementPopup"));
+				int shown = 0;
+				while (GameObject.Find("AchievementPopup") != null && shown < 50) {
+					Assert.Contains(g.Screen, s => s.StartsWith("HUD/InGameUI/AchievementPopup/AchievementName: "));
+					g.Run("tap AchievementNextButton");
+					shown++;
+				}
+				Assert.True(shown > 0);
+				g.Run("wait 0.2");
+				Assert.True(Shows(g, "Score: 0")); // coins, then distance, then score count up
+				g.Run("wait 8");
+				Assert.True(Shows(g, "Score: " + StatKeeper.score.game) && Shows(g, "Distance: " + StatKeeper.distance.game));
+				string title = g.Screen.Find(s => s.StartsWith("HUD/InGameUI/GameOverPanel/GameOverTitle: "));
+				Assert.True(StatManager.newHighScore); // the first run
+				Assert.Contains(title.Substring(title.IndexOf(": ") + 2), new[] { 0, 1, 2, 3, 4 }.Select(i => GRLanguage.GetString(GRLang.langID.GAMEOVER_NEW_HIGH_SCORE1 + i)));
+				Assert.Contains("gamesPlayed=1", File.ReadAllText(Path.Combine(g.dataDir, "PlayerData.dat")));
+			}
+		}
+
+		[Fact]
+		public void AfterGameOverPlayAgainStartsANewRunAndStoreOpensTheMenuOnTheStore() {
+			using (Game g = Level()) {
+				g.Run("wait 4");
+				Die(g);
+				g.Run("tap PlayAgainButton", "wait 0.5");
+				Assert.Equal(1, Application.loadedLevel);
+				Assert.Null(GameObject.Find("GameOverPanel"));
+				Assert.Equal(UFOStatus.INTRO, UFOParts.ufoController.ufoStatus);
+				Assert.Equal(0, StatKeeper.distance.game);
+				g.Run("wait 4");
+				Die(g);
+				g.Run("tap StoreButton", "wait 1");
+				Assert.Equal(0, Application.loadedLevel);
+				Assert.Contains("StoreBack", g.Buttons);
+				Assert.DoesNotContain("Play", g.Buttons);
+			}
+		}
+
+		[Fact]
+		public void SharingFromGameOverPostsAndGives100CoinsOnceADayEach() {
+			using (Game g = Level()) {
+				g.Run("wait 4");
+				Die(g);
+				while (GameObject.Find("AchievementPopup") != null) { g.Run("tap AchievementNextButton"); }
+				int coins = StatKeeper.availableCoins.Value;
+				g.Run("tap FacebookButton", "wait 0.2");
+				Assert.Contains("Facebook: post \"", g.Log);
+				Assert.Equal(coins + 100, StatKeeper.availableCoins.Value);
+				Assert.Null(GameObject.Find("FacebookIncentive"));
+				g.Run("tap TwitterButton", "wait 0.2");
+				Assert.Contains(g.Screen, s => s.StartsWith("HUD/InGameUI/TwitterPopup/TwitterUser: "));
+				g.Run("tap TwitterSendButton", "wait 0.2");
+				Assert.Contains("Twitter: login dialog", g.Log);
+				Assert.Contains("Twitter: tweet by ", g.Log);
+				Assert.Equal(coins + 200, StatKeeper.availableCoins.Value);
+				Assert.Null(GameObject.Find("TwitterIncentive"));
+				g.Run("tap FacebookButton", "wait 0.2", "tap TwitterButton", "wait 0.2", "tap TwitterSendButton", "wait 0.2");
+				Assert.Equal(coins + 200, StatKeeper.availableCoins.Value);
+			}
+		}
+
+		[Fact]
+		public void DebugFlagAddsTheDebugPiecesToTheLevelAndNoneOtherwise() {
+			foreach (bool debug in new[] { false, true }) {
+				using (Game g = new Game(debug, d => File.WriteAllText(Path.Combine(d, "PlayerPrefs.txt"), "i\tTutorial\t1\n"))) {
+					Assert.Null(UnityEngine.Object.FindObjectOfType<MenuDebugClickable>());
+					Play(g);
+					g.Run("wait 2");
+					Assert.Equal(debug, UnityEngine.Object.FindObjectOfType<Test>() != null && UnityEngine.Object.FindObjectOfType<GCTest>() != null);
+					Assert.Equal(debug, g.Screen.Exists(s => s.StartsWith("DebugUI/TileDisplay: ")) && g.Screen.Exists(s => s.StartsWith("DebugUI/FpsDisplay: ")));
+					Assert.Null(UnityEngine.Object.FindObjectOfType<MenuDebugClickable>());
+				}
+			}
+		}
+
+		[Fact]
+		public void ProgressSurvivesQuitAndANewStartAndGoingToTheBackgroundPausesAndSaves() {
+			using (Game g = Menu("PlayerData.dat: availableCoins=6000", "PlayerPrefs.txt: i\tstoretab\t1")) {
+				g.Run("tap Store", "wait 1", "tap BuyMeterUp", "tap BuyMeterUp", "tap BuyRampage", "tap StoreBack", "wait 1");
+				g.Run("tap Options", "wait 1", "tap Music", "tap OptionsBack", "wait 1");
+				Play(g);
+				g.Run("wait 4", "tap MeterUpButton", "pause", "wait 0.5");
+				Assert.True(InGameUI.gamePaused);
+				Assert.True(Shows(g, "Distance: " + StatKeeper.distance.game));
+				Assert.Contains("Meter_Ups=1", File.ReadAllText(Path.Combine(g.dataDir, "PlayerInventory.dat")));
+				g.Run("resume", "tap ResumeButton", "wait 4.5");
+				Die(g);
+				int coins = StatKeeper.availableCoins.Value, earned = StatKeeper.GetAchievements().Count(a => a.completed);
+				Assert.True(earned > 0);
+				UnityEngine.Player.Quit();
+				using (Game again = new Game(false, null, g.dataDir)) {
+					Assert.Equal(0, PlayerPrefs.GetInt("Music"));
+					again.Run("tap Stats", "wait 1");
+					Assert.Contains("StatsPanel/StatsList/StatsCoins: " + coins, again.Screen);
+					Assert.Contains(again.Screen, s => s.StartsWith("StatsPanel/StatsList/StatGrid/f/Text: " + GRLanguage.GetString(GRLang.langID.STAT_NUMBER_GAMES) + "...") && s.EndsWith(".1"));
+					again.Run("tap StatsBack", "wait 1", "tap Objectives", "wait 1");
+					Assert.Equal(46 - earned, again.Screen.FindAll(s => s.Contains("/NotEarned: [ ]")).Count);
+					again.Run("tap ObjectivesBack", "wait 1", "tap Store", "wait 1");
+					Assert.Contains("StorePanel/Upgrades/MeterUpCard/Owned: 1", again.Screen);
+					Assert.Contains("StorePanel/Upgrades/RampageCard/Pip1Full: [#]", again.Screen);
+				}
+			}
+		}
+	}
+}
