@@ -93,19 +93,19 @@ namespace Host {
 
 		// The tiles: 4 intro, 6 tutorial (coins, people, obstacles, then the same three again), 8 normal tiles for
 		// each of the 2 difficulties, and the road: 2 start, 6 road, 2 end tiles. A spawn list is
-		// "what x z, ..." in tile coordinates; "coins" is a row of five coins along x.
+		// "what x z, ..." in tile coordinates; "coins" is a row of five coins along x; each lesson has its sign.
 		static TileData MakeTiles() {
 			List<SerializableTile> t = new List<SerializableTile> {
 				Tile("Intro0", TileType.INTRO, 0, "fence -8 10, barrel 12 -10"),
 				Tile("Intro1", TileType.INTRO, 0, "coins 8 0, person 20 8"),
 				Tile("Intro2", TileType.INTRO, 0, "person -12 -6, flock 8 6, coins 0 -10"),
 				Tile("Intro3", TileType.INTRO, 0, "coins -6 0, cow 14 8"),
-				Tile("LessonCoins", TileType.TUTORIAL, 0, "coins -16 0, coins 0 6, coins 16 -6"),
-				Tile("LessonPeople", TileType.TUTORIAL, 0, "person -16 0, person -6 6, person 6 -6, person 16 0"),
-				Tile("LessonObstacles", TileType.TUTORIAL, 0, "fence -16 0, barrel -6 6, shed 8 -6, fence 20 4"),
-				Tile("LessonCoins2", TileType.TUTORIAL, 0, "coins -16 -6, coins 0 0, coins 16 6"),
-				Tile("LessonPeople2", TileType.TUTORIAL, 0, "person -16 6, person -6 -6, person 6 6, person 16 0"),
-				Tile("LessonObstacles2", TileType.TUTORIAL, 0, "barrel -16 -4, fence -6 0, silo 10 8, fence 20 -4"),
+				Tile("LessonCoins", TileType.TUTORIAL, 0, "coinsign -24 16, coins -16 0, coins 0 6, coins 16 -6"),
+				Tile("LessonPeople", TileType.TUTORIAL, 0, "humansign -24 16, person -16 0, person -6 6, person 6 -6, person 16 0"),
+				Tile("LessonObstacles", TileType.TUTORIAL, 0, "obstaclesign -24 16, fence -16 0, barrel -6 6, shed 8 -6, fence 20 4"),
+				Tile("LessonCoins2", TileType.TUTORIAL, 0, "coinsign -24 16, coins -16 -6, coins 0 0, coins 16 6"),
+				Tile("LessonPeople2", TileType.TUTORIAL, 0, "humansign -24 16, person -16 6, person -6 -6, person 6 6, person 16 0"),
+				Tile("LessonObstacles2", TileType.TUTORIAL, 0, "obstaclesign -24 16, barrel -16 -4, fence -6 0, silo 10 8, fence 20 -4"),
 				Tile("Pasture", TileType.NORMAL, 0, "person -15 5, coins 0 0, fence 12 -6"),
 				Tile("Meadow", TileType.NORMAL, 0, "flock -10 0, barrel 12 8"),
 				Tile("Paddock", TileType.NORMAL, 0, "cow -12 -6, person 8 6, coins 10 -4"),
@@ -205,6 +205,9 @@ namespace Host {
 					case "magnet": list.Add(Spawn(SpawnType.PICKUP, magnetPrefab, x, z)); continue;
 					case "multiply": list.Add(Spawn(SpawnType.PICKUP, multiplyPrefab, x, z)); continue;
 				}
+				// A lesson sign is handed out as it is, like an obstacle (Spawn_Lite.GetObstacle), but blocks no node.
+				int sign = Array.IndexOf(new[] { "coinsign", "humansign", "obstaclesign" }, w[0]);
+				if (sign >= 0) { list.Add(Spawn(SpawnType.OBSTACLE, lessonSigns[sign], x, z)); continue; }
 				Obstacle o = w[0] == "fence" ? fencePrefab : w[0] == "shed" ? shedPrefab : w[0] == "silo" ? siloPrefab : w[0] == "barrel" ? barrelPrefab
 					: w[0] == "house" ? housePrefab : w[0] == "barn" ? barnPrefab : w[0] == "windmill" ? windmillPrefab : null;
 				if (o == null) { throw new ArgumentException("unknown spawn " + w[0] + " in tile " + name); }

@@ -22,6 +22,8 @@ namespace Host {
 		static RecycleableObject debrisPrefab, rubblePrefab, dustPrefab;
 		static ObstaclePointTicker tickerPrefab;
 		static DistanceSign signPrefab;
+		// The lesson signs, one per lesson (TutorialText), spawned by the lesson tiles ("coinsign" etc.).
+		static RecycleableObject[] lessonSigns;
 		static UFOEnvironment environmentPrefab;
 		static Pickup peoplePrimary, cowPrimary;
 		static PiggyMudhole mudholePrefab;
@@ -303,6 +305,17 @@ namespace Host {
 				Show(go, Box(4f, 3f, 0.3f));
 				s.distanceLabel = go.AddComponent<tk2dTextMesh>();
 			});
+			lessonSigns = new RecycleableObject[3];
+			GRLang.langID[] lessons = { GRLang.langID.TUTORIAL_COINS, GRLang.langID.TUTORIAL_HUMANS, GRLang.langID.TUTORIAL_OBSTACLES };
+			for (int i = 0; i < 3; i++) {
+				lessonSigns[i] = Pooled<RecycleableObject>("TutorialSign" + i, 0, Vector3.zero, 2, (go, r) => {
+					Show(go, Box(6f, 3f, 0.3f));
+					TutorialText t = go.AddComponent<TutorialText>();
+					t.tutorialText = go.AddComponent<tk2dTextMesh>();
+					t.langText = lessons[i];
+				});
+			}
+			obstaclePool.AddRange(lessonSigns);
 			environmentPrefab = Environment();
 
 			// The fence is a trigger 3 wide that flock members jump across (its right axis across their way).

@@ -67,8 +67,10 @@ namespace Host {
 			body.isKinematic = true;
 			body.useGravity = false;
 			SphereCollider ufoCol = ufo.AddComponent<SphereCollider>();
-			ufoCol.center = new Vector3(0f, 0.5f, 0f); // above the beam's top, where the beam collects what it lifts
-			ufoCol.radius = 1f;
+			// Above the beam's top (where the beam collects what it lifts) and no wider there than the beam's collection
+			// box (0.5), so a lifted obstacle, however wide or tilted, meets that box first.
+			ufoCol.center = new Vector3(0f, 1f, 0f);
+			ufoCol.radius = 0.2f;
 			ufoCol.isTrigger = true;
 			UFOController uc = ufo.AddComponent<UFOController>();
 			uc.ufoPrefabNames = ufoNames;
@@ -142,8 +144,8 @@ namespace Host {
 			beamController.beamTypes = new[] { LvBeamType("DEFAULT"), LvBeamType("RAMPAGE") };
 
 			// What the saucer misses: a volume trailing far behind the camera (no body of its own, so only
-			// collectables, which have bodies, meet it).
-			GameObject missed = LvObj("CollectionManager", camParent.transform, -45f, 0, 0);
+			// collectables, which have bodies, meet it), left of where cars of the forward lane come in (about -56).
+			GameObject missed = LvObj("CollectionManager", camParent.transform, -65f, 0, 0);
 			BoxCollider missedCol = missed.AddComponent<BoxCollider>();
 			missedCol.size = new Vector3(4f, 40f, 120f);
 			missedCol.isTrigger = true;
@@ -241,9 +243,12 @@ namespace Host {
 			GameObject timerGo = LvObj("PowerupTimer", h, 0, -280f, 0);
 			UIPowerUpTimer timer = timerGo.AddComponent<UIPowerUpTimer>();
 			timer.hudCamera = hudCam;
+			// The name 20 pixels high (UIPowerUpTimer lays the row out by its size, just above the screen's bottom);
+			// the seconds on the meter beside it.
 			ui.powerupNameLabel = LvText("PowerupName", timerGo.transform, "", 0, 0);
-			ui.powerupTimeLabel = LvText("PowerupTime", timerGo.transform, "", 0, -30f);
+			ui.powerupNameLabel.transform.localScale = new Vector3(20f, 20f, 1f);
 			ui.powerupMeterPanel = LvMeter("PowerupMeter", timerGo.transform, 0, 0);
+			ui.powerupTimeLabel = LvText("PowerupTime", ui.powerupMeterPanel.transform, "", 0, 0);
 			timer.meter = ui.powerupMeterPanel;
 			timer.meterFrame = ui.powerupMeterPanel.meterFrames[0];
 			timer.powerUpLabel = ui.powerupNameLabel;

@@ -84,10 +84,10 @@ namespace Host {
 			Button(main, "Exit", L.MENU_EXIT, ui, "ExitApp");
 			Transform newsPivot = new GameObject("NewsPivot").transform;
 			newsPivot.parent = main;
-			newsPivot.localPosition = new Vector3(0f, 400f, 0f);
 			BreakingNewsBillboard news = Button(newsPivot, "News", (string)null, null, null).AddComponent<BreakingNewsBillboard>();
 			news.label = Label(news.transform, "Headline", "");
 			news.parentObject = newsPivot.gameObject;
+			newsPivot.localPosition = new Vector3(0f, 400f, 0f); // above the screen until news comes
 
 			BuildStats(stats, main);
 			menu.facebookLikeButton = BuildStore(store, main);
@@ -97,6 +97,20 @@ namespace Host {
 				t.eulerAngles = new Vector3(0f, -90f, 0f);
 				t.gameObject.SetActiveRecursively(false);
 			}
+			// NGUI's camera: orthographic in screen pixels about the panels' pivot, drawing the UI layer only (so not
+			// the level's distance signs that outlive the level).
+			foreach (Transform t in new Transform[] { main, stats, store, objectives, options, loading.transform }) { OnUiLayer(t); }
+			Camera cam = Add<Camera>(null, "UICamera");
+			cam.transform.position = new Vector3(0f, 0f, -100f);
+			cam.orthographic = true;
+			cam.orthographicSize = Screen.height / 2f;
+			cam.cullingMask = 1 << uiLayer;
+		}
+
+		const int uiLayer = 10;
+		static void OnUiLayer(Transform t) {
+			t.gameObject.layer = uiLayer;
+			foreach (Transform c in t) { OnUiLayer(c); }
 		}
 
 		static void BuildStats(Transform panel, Transform main) {
@@ -122,6 +136,7 @@ namespace Host {
 				item.dragContents = go.AddComponent<UIDragPanelContents>();
 				item.statLabel = Label(go.transform, "Text", "");
 				item.statLabel.transform.localScale = new Vector3(20f, 20f, 1f);
+				OnUiLayer(go.transform);
 			});
 			MenuBestiaryTab bt = Add<MenuBestiaryTab>(panel, "Bestiary");
 			sp.menuBestiary = bt;
@@ -230,6 +245,7 @@ namespace Host {
 			// coin packs and the social page reward
 			ms.GetCoinsGrid = Add<UIDraggablePanel>(panel, "CoinPacks");
 			ms.coinGrid = Add<UIGrid>(ms.GetCoinsGrid.transform, "PackGrid");
+			ms.coinGrid.transform.localPosition = new Vector3(-400f, 0f, 0f); // five cards from the left edge across the screen
 			for (int i = 0; i < 4; i++) {
 				StoreItemCoinpack pack = Add<StoreItemCoinpack>(ms.coinGrid.transform, "Pack" + (i + 1) + "Card");
 				pack.index = i;
@@ -255,6 +271,7 @@ namespace Host {
 			ma.achievementsProgress = Label(panel, "PercentComplete", "");
 			ma.achievementGrid = Add<UIGrid>(ma.transform, "AchievementGrid");
 			ma.achievementGrid.arrangement = UIGrid.Arrangement.Vertical;
+			ma.achievementGrid.cellHeight = 80f;
 			ma.achievementGridItemPrefab = UnityEngine.Player.Prefab("AchievementRow", go => {
 				MenuAchievementItem item = go.AddComponent<MenuAchievementItem>();
 				item.dragContents = go.AddComponent<UIDragPanelContents>();
@@ -263,6 +280,7 @@ namespace Host {
 				item.nameLabel = Label(go.transform, "Name", "");
 				item.nameLabel.transform.localScale = new Vector3(20f, 20f, 1f);
 				item.descriptionLabel = Label(go.transform, "Description", "");
+				OnUiLayer(go.transform);
 			});
 			Nav(panel, "ObjectivesBack", L.BACK, panel, main, MenuActivateNewPanel.panelType.MAINMENU, true);
 		}

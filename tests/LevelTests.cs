@@ -60,9 +60,11 @@ namespace Tests {
 				Assert.True(UFOSpeedController.myTransform.position.x - x > 100f);
 				Assert.True(UFOSpeedController.moveSpeed > 12.5f);
 				Assert.True(StatKeeper.distance.game > 100);
-				Assert.True(Shows(g, "250m"));
 				Assert.Contains(g.Screen, s => s.StartsWith("HUD/InGameUI/Score: ") && int.Parse(s.Substring(s.IndexOf(": ") + 2)) > 100);
 				Assert.True(Managers.groundManager.LiveGroundTiles[0].position.x > x - 60f);
+				// The 250m sign stands ahead; it comes into view as the saucer nears it.
+				for (int i = 0; i < 60 && !Shows(g, "250m"); i++) { g.Run("wait 0.5"); }
+				Assert.True(Shows(g, "250m") && StatKeeper.distance.game < 300);
 			}
 		}
 
@@ -158,9 +160,9 @@ namespace Tests {
 			}
 		}
 
-		// A first run plays the three lessons: coins and people pass with the beam in the middle, the obstacles lesson
-		// fails there (the beam lifts an obstacle) and comes again; with the beam moved clear it passes, normal play
-		// follows and the tutorial is marked done.
+		// A first run plays the three lessons, each with its sign: coins and people pass with the beam in the middle, the
+		// obstacles lesson fails there (the beam lifts an obstacle) and comes again; with the beam moved clear it passes,
+		// normal play follows and the tutorial is marked done.
 		[Fact]
 		public void FirstRunPlaysTheTutorialRepeatingAFailedLesson() {
 			using (Game g = Level(true)) {
@@ -170,6 +172,7 @@ namespace Tests {
 					Assert.True(done());
 				};
 				Assert.Equal(GroundManager.GroundState.TUTORIAL, ground.groundState);
+				until(() => ground.GetCurrentGroundTile(UFOParts.ufoController.transform.position)?.name == "LessonPeople" && Shows(g, "tutorial humans"));
 				until(() => ground.LiveGroundTiles.Exists(t => t.name == "LessonObstacles2"));
 				Assert.True(StatKeeper.coins.game > 0 && ground.groundState == GroundManager.GroundState.TUTORIAL);
 				g.Run("drag 480 270 480 100 0.5");

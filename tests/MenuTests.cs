@@ -1,5 +1,6 @@
 // The menu jobs (scene 0), played through the host's own scene as a player would.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -222,8 +223,9 @@ namespace Tests {
 		public void ObjectivesList46AchievementsWithTheirStateAndThePercentComplete() {
 			using (Game g = Menu()) {
 				g.Run("tap Objectives", "wait 1");
-				Assert.Equal(46, g.Screen.FindAll(s => s.Contains("/NotEarned: [ ]")).Count);
-				Assert.Contains(g.Screen, s => s.StartsWith("ObjectivesPanel/Achievements/AchievementGrid/46/Name: "));
+				List<string> seen = g.ScreenScrolling(GameObject.Find("Achievements").transform, new Vector3(0f, 400f, 0f), 10);
+				Assert.Equal(46, seen.FindAll(s => s.Contains("/NotEarned: [ ]")).Count);
+				Assert.Contains(seen, s => s.StartsWith("ObjectivesPanel/Achievements/AchievementGrid/46/Name: "));
 				Assert.Contains("ObjectivesPanel/PercentComplete: " + GRLanguage.GetString(GRLang.langID.PERCENT_COMPLETE, "%0", "0"), g.Screen);
 			}
 		}

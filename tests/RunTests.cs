@@ -209,8 +209,9 @@ namespace Tests {
 
 		[Fact]
 		public void ProgressSurvivesQuitAndANewStartAndGoingToTheBackgroundPausesAndSaves() {
-			using (Game g = Menu("PlayerData.dat: availableCoins=6000", "PlayerPrefs.txt: i\tstoretab\t1")) {
-				g.Run("tap Store", "wait 1", "tap BuyMeterUp", "tap BuyMeterUp", "tap BuyRampage", "tap StoreBack", "wait 1");
+			using (Game g = Menu("PlayerData.dat: availableCoins=16200", "PlayerPrefs.txt: i\tstoretab\t1")) {
+				g.Run("tap Store", "wait 1", "tap BuyMeterUp", "tap BuyMeterUp", "tap BuyRampage", "tap ShipsTab", "tap Ship1", "tap CreaturesTab", "tap BuyFarmer");
+				g.Run("tap StoreBack", "wait 1");
 				g.Run("tap Options", "wait 1", "tap Music", "tap OptionsBack", "wait 1");
 				Play(g);
 				g.Run("wait 4", "tap MeterUpButton", "pause", "wait 0.5");
@@ -228,10 +229,14 @@ namespace Tests {
 					Assert.Contains("StatsPanel/StatsList/StatsCoins: " + coins, again.Screen);
 					Assert.Contains(again.Screen, s => s.StartsWith("StatsPanel/StatsList/StatGrid/f/Text: " + GRLanguage.GetString(GRLang.langID.STAT_NUMBER_GAMES) + "...") && s.EndsWith(".1"));
 					again.Run("tap StatsBack", "wait 1", "tap Objectives", "wait 1");
-					Assert.Equal(46 - earned, again.Screen.FindAll(s => s.Contains("/NotEarned: [ ]")).Count);
-					again.Run("tap ObjectivesBack", "wait 1", "tap Store", "wait 1");
+					Assert.Equal(46 - earned, again.ScreenScrolling(GameObject.Find("Achievements").transform, new Vector3(0f, 400f, 0f), 10).FindAll(s => s.Contains("/NotEarned: [ ]")).Count);
+					again.Run("tap ObjectivesBack", "wait 1", "tap Store", "wait 1", "tap UpgradesTab");
 					Assert.Contains("StorePanel/Upgrades/MeterUpCard/Owned: 1", again.Screen);
 					Assert.Contains("StorePanel/Upgrades/RampageCard/Pip1Full: [#]", again.Screen);
+					again.Run("tap ShipsTab");
+					Assert.Contains("StorePanel/Ships/Ship1Card/Ship1/Select: " + GRLanguage.GetString(GRLang.langID.STORE_ITEM_SELECT), again.Screen);
+					again.Run("tap CreaturesTab");
+					Assert.Contains("StorePanel/Creatures/FarmerCard/Name: " + Bestiary.farmer.name, again.Screen);
 				}
 			}
 		}

@@ -1,8 +1,9 @@
 // Issue 13: the jobs of the world the saucer flies over, in the host's level: people and the photographer,
-// lifting creatures for points, flocks, tanks, windmills (rampage smashing is in LevelTests).
+// lifting creatures for points, flocks, obstacle hits and smashes, cars on the road, tanks, windmills.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -10,9 +11,14 @@ namespace Tests {
 
 	public class WorldTests {
 
-		// A fresh start, Play from the menu with the tutorial passed, then the intro flown (4 s).
-		static Game Level() {
-			Game g = new Game(false, d => File.WriteAllText(Path.Combine(d, "PlayerPrefs.txt"), "i\tTutorial\t1\n"));
+		// A fresh start, Play from the menu with the tutorial passed (more PlayerPrefs lines, a Bestiary.dat and a
+		// PlayerInventory.dat save if given), then the intro flown (4 s).
+		static Game Level(string prefs = "", string bestiary = "", string inventory = "") {
+			Game g = new Game(false, d => {
+				File.WriteAllText(Path.Combine(d, "PlayerPrefs.txt"), "i\tTutorial\t1\n" + prefs);
+				File.WriteAllText(Path.Combine(d, "Bestiary.dat"), bestiary);
+				File.WriteAllText(Path.Combine(d, "PlayerInventory.dat"), inventory);
+			});
 			g.Run("tap Play");
 			for (int i = 0; i < 100 && Application.loadedLevel != 1; i++) { g.Run("wait 0"); }
 			g.Run("wait 4");
@@ -56,27 +62,51 @@ namespace Tests {
 			}
 		}
 
+		// In high quality (the beam shrinks what nears the saucer) a lifted man rises, shrinks and is collected: "+N"
+		// on the ticker, the bestiary and the score count him. Ten more (the beam kept off obstacles, which would drop
+		// them; one a frame, so a man collected is soon lifted again) fill the multiplier meter: "2x", a speed bump of 1 and the alien's happy face.
 		[Fact]
 		public void LiftedCreaturesRiseAndAreCountedForPoints() {
-			using (Game g = Level()) {
+			using (Game g = Level("i\tqualitysetting\t0\n")) {
+				UFOParts.beam.beamInvincible = true;
 				Bestiary.BeastData oldMan = Bestiary.GetBeastByName(Bestiary.KEY_OLDMAN);
 				int caught = oldMan.stats.game, score = StatKeeper.score.game;
 				Pickup first = Spawn<Pickup>(Managers.pickupManager, p => p.name == Bestiary.KEY_OLDMAN, Beam);
-				float y = first.transform.position.y, top = y;
+				float y = first.transform.position.y, top = y, small = 1f;
 				for (int i = 0; i < 300 && oldMan.stats.game == caught; i++) {
 					g.Run("wait 0");
 					top = Mathf.Max(top, first.transform.position.y);
+					small = Mathf.Min(small, first.transform.localScale.x);
 				}
-				Assert.True(top > y + 2f);
+				Assert.True(top > y + 2f && small < 0.8f);
 				Assert.Equal(caught + 1, oldMan.stats.game);
 				Assert.True(StatKeeper.score.game >= score + first.scoreValue);
+				Assert.Contains("HUD/InGameUI/PointTicker/PointTick(Clone): +" + first.scoreValue, g.Screen);
+				UIMeter meter = UnityEngine.Object.FindObjectOfType<InGameUI>().multiplierMeterPanel;
+				TextureAnimator face = UnityEngine.Object.FindObjectOfType<TextureAnimator>();
+				TextureAnimator.Frame[] happy = Array.Find(face.animations, a => a.name == "Happy").frames;
+				int fullest = 0;
+				bool smiled = false;
+				Assert.Equal(0f, UFOSpeedController.totalMoveSpeed - UFOSpeedController.moveSpeed);
+				for (int i = 0; i < 200 && !g.Screen.Contains("HUD/InGameUI/Multiplier: 2x"); i++) {
+					if (i < 10) { Spawn<Pickup>(Managers.pickupManager, p => p.aiController is AIPeople, Beam); }
+					g.Run(i < 10 ? "wait 0" : "wait 0.2");
+					fullest = Math.Max(fullest, Array.FindIndex(meter.meterFrames, f => f.gameObject.active));
+					smiled |= Array.Exists(happy, f => f.texture == face.animationMaterial.mainTexture);
+				}
+				Assert.Contains("HUD/InGameUI/Multiplier: 2x", g.Screen);
+				Assert.True(fullest >= 3 && smiled);
+				Assert.Equal(1f, UFOSpeedController.totalMoveSpeed - UFOSpeedController.moveSpeed, 3);
 			}
 		}
 
+		// With the brown sheep dog unlocked (bought in the bestiary) a sheep flock runs with it; a member jumps a fence
+		// put across its way; members and dog lifted, the flock goes back to its pool.
 		[Fact]
 		public void FlockMovesAsAGroupAndGoesBackToItsPoolWhenEmptied() {
-			using (Game g = Level()) {
-				Flock flock = UnityEngine.Object.FindObjectOfType<Flock>();
+			using (Game g = Level("", Bestiary.KEY_SHEEPDOGBROWN + "_unlocked=1\n")) {
+				Flock flock = Spawn<Flock>(Managers.pickupManager, f => f.name == "SheepFlock", Beam + new Vector3(40f, 0f, 6f));
+				flock.StartPath();
 				for (int i = 0; i < 90 && flock.GetBoids().Count < 3; i++) { g.Run("wait 0"); }
 				List<Boid> members = new List<Boid>(flock.GetBoids());
 				Assert.True(members.Count >= 3);
@@ -84,8 +114,18 @@ namespace Tests {
 				for (int i = 0; i < 300 && Vector3.Distance(centre, flock.GetFlockCenter()) < 3f; i++) { g.Run("wait 0"); }
 				Assert.True(Vector3.Distance(centre, flock.GetFlockCenter()) >= 3f);
 				Assert.True(members.TrueForAll(b => Vector3.Distance(b.transform.position, flock.GetFlockCenter()) < 12f));
+				SheepDog dog = Array.Find(UnityEngine.Object.FindObjectsOfType<SheepDog>(), d => Vector3.Distance(d.transform.position, flock.GetFlockCenter()) < 12f);
+				Assert.NotNull(dog);
+				Boid jumper = members.Find(b => b.transform.position.x == members.ConvertAll(m => m.transform.position.x).Max());
+				Spawn<Obstacle>(Managers.obstacleManager, o => o.name == "Fence", jumper.transform.position + new Vector3(1.7f, 0f, 0f));
+				float y = jumper.transform.position.y, top = y;
+				for (int i = 0; i < 20; i++) { g.Run("wait 0"); top = Mathf.Max(top, jumper.transform.position.y); }
+				Assert.True(top > y + 0.4f);
 				Assert.True(flock.gameObject.active);
 				foreach (Boid b in new List<Boid>(flock.GetBoids())) { UFOParts.beam.AddPickup((Pickup)b.host); }
+				g.Run("wait 0");
+				Assert.True(flock.gameObject.active);
+				UFOParts.beam.AddPickup((Pickup)dog.host);
 				g.Run("wait 0");
 				Assert.False(flock.gameObject.active);
 			}
@@ -103,6 +143,97 @@ namespace Tests {
 				Obstacle barrel = Spawn<Obstacle>(Managers.obstacleManager, o => o.name == "Barrel", tank.transform.position + tank.transform.forward * 6f);
 				g.Run("wait 5");
 				Assert.False(barrel.gameObject.active && !barrel.destroyed);
+			}
+		}
+
+		// Job 4: with the magnet on and the multiplier at 2x (a meter-up item from the save), a wide fence under a tilted
+		// beam is pulled up into the saucer: a health bar turns red with a punch, the heart beats, the camera shakes, the
+		// corners turn red and the magnet is cancelled (the hit costs the power-up, not the 2x); a second hit with no
+		// power-up drops the multiplier to 1x. Under rampage a smashed shed shows a rising "+N" and throws its pieces.
+		[Fact]
+		public void ObstacleHitPunchesShakesAndCostsThePowerupThenTheMultiplier() {
+			using (Game g = Level("", "", "Meter_Ups=1\n")) {
+				InGameUI ui = UnityEngine.Object.FindObjectOfType<InGameUI>();
+				InGameDamageBar bars = ui.healthProgressBar;
+				Transform cam = Camera.main.transform;
+				Vector3 rest = cam.localPosition;
+				Action<string, int> hit = (name, bar) => {
+					Spawn<Obstacle>(Managers.obstacleManager, o => o.name == name, Beam);
+					for (int i = 0; i < 150 && bars.foregroundBars[bar].active; i++) { g.Run("wait 0"); }
+				};
+				g.Run("tap MeterUpButton");
+				Spawn<Powerup>(Managers.pickupManager, p => p.powerupType == Powerup.PowerupType.MAGNET, Beam);
+				for (int i = 0; i < 150 && UFOParts.ufoController.activePowerup == Powerup.PowerupType.NONE; i++) { g.Run("wait 0"); }
+				Assert.Equal(Powerup.PowerupType.MAGNET, UFOParts.ufoController.activePowerup);
+				g.Run("drag 480 270 900 270 0.5", "wait 2"); // past the beam's 2 s of immunity that the magnet gives
+				Assert.True(Vector3.Angle(UFOParts.beamController.transform.up, Vector3.up) > 30f);
+				hit("Fence", 2);
+				GameObject red = bars.redForegroundBars[2];
+				Assert.True(red.active && red.GetComponent<iTween>() != null);
+				Assert.True(ui.heart.fullHeart.active && ui.heart.GetComponent<iTween>() != null);
+				Assert.Equal(Color.red, ui.powerupCornerMaterial.GetColor("_Color"));
+				Assert.Equal(Powerup.PowerupType.NONE, UFOParts.ufoController.activePowerup);
+				Assert.Contains("HUD/InGameUI/Multiplier: 2x", g.Screen);
+				bool shook = false;
+				for (int i = 0; i < 10; i++) { shook |= cam.localPosition != rest; g.Run("wait 0"); }
+				Assert.True(shook);
+				g.Run("wait 2.5");
+				Assert.True(!red.active && bars.backgroundBars[2].active && ui.heart.emptyHeart.active && cam.localPosition == rest);
+				hit("Barrel", 1);
+				Assert.False(bars.foregroundBars[1].active);
+				Assert.Contains("HUD/InGameUI/Multiplier: 1x", g.Screen);
+				g.Run("wait 2.5");
+				Spawn<Powerup>(Managers.pickupManager, p => p.powerupType == Powerup.PowerupType.RAMPAGE, Beam);
+				for (int i = 0; i < 150 && UFOParts.ufoController.activePowerup == Powerup.PowerupType.NONE; i++) { g.Run("wait 0"); }
+				Obstacle shed = Spawn<Obstacle>(Managers.obstacleManager, o => o.name == "Shed", Beam);
+				g.Run("wait 0.2");
+				ObstaclePointTicker tick = UnityEngine.Object.FindObjectOfType<ObstaclePointTicker>();
+				Assert.Equal("+" + shed.damage * 100, tick.pointDisplay.text);
+				float y = tick.transform.position.y;
+				g.Run("wait 0.3");
+				Assert.True(tick.transform.position.y > y);
+				Assert.True(Array.FindAll(UnityEngine.Object.FindObjectsOfType<Rigidbody>(), b => b.name == "Debris(Clone)"
+					&& Vector3.Distance(b.position, shed.transform.position) < 15f).Length >= shed.destroyedPieces_Prefab.Length);
+				Assert.True(bars.foregroundBars[0].active);
+			}
+		}
+
+		// Job 5: on a road section cars drive the forward lane toward +x and the back lane toward -x, and are freed when
+		// they leave: forward cars ahead of the camera, back cars behind it. The normal stretch before the road is
+		// shortened through the ground manager's tuning (only before the first road); the beam is released so that it
+		// lifts no car.
+		[Fact]
+		public void CarsDriveBothWaysAlongTheirLanesAndLeaveAtTheEnds() {
+			using (Game g = Level()) {
+				GroundManager ground = Managers.groundManager;
+				float normal = ground.groundStateDuration;
+				ground.groundStateDuration = 1f;
+				UFOParts.beamController.releaseBeam();
+				Dictionary<AIVehicle, float> from = new Dictionary<AIVehicle, float>();
+				bool onLanes = true, forwardLeft = false, backLeft = false;
+				for (int i = 0; i < 1500 && !(forwardLeft && backLeft); i++) {
+					g.Run("wait 0.1");
+					if (ground.groundState == GroundManager.GroundState.VEHICLE) { ground.groundStateDuration = normal; }
+					float cam = Camera.main.transform.position.x;
+					foreach (Obstacle kind in Managers.obstacleManager.vehicles) {
+						foreach (RecycleableObject r in kind.recycler.objectList) {
+							AIVehicle v = (AIVehicle)((Obstacle)r).aiController;
+							float x = v.transform.position.x, start;
+							if (v.gameObject.active) {
+								if (!from.ContainsKey(v)) { from[v] = x; }
+								ReferenceList<Vector3> lane = v.forwardMoving ? ground.forwardVehiclePath : ground.backVehiclePath;
+								float near = v.CurrentWaypoint < 0 || v.CurrentWaypoint >= lane.Length ? 0f : float.MaxValue; // past a road end: leaving
+								foreach (Vector3 p in lane) { near = Mathf.Min(near, Vector3.Distance(Flat(p), Flat(v.transform.position))); }
+								onLanes &= near < 3.5f;
+							} else if (from.TryGetValue(v, out start)) {
+								from.Remove(v);
+								forwardLeft |= v.forwardMoving && x > start + 20f && x > cam;
+								backLeft |= !v.forwardMoving && x < start - 20f && x < cam - 20f;
+							}
+						}
+					}
+				}
+				Assert.True(onLanes && forwardLeft && backLeft);
 			}
 		}
 	}

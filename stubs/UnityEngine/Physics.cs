@@ -294,5 +294,8 @@ namespace UnityEngine {
 		}
 
 		internal static void Clear() { touching.Clear(); }
+		// An object switched off leaves its trigger pairs at once (no OnTriggerExit), so one switched on again in the
+		// same frame, still inside a trigger, gets OnTriggerEnter anew.
+		internal static void Forget(GameObject go) { touching.RemoveWhere(p => p.Item1.gameObject == go || p.Item2.gameObject == go); }
 	}
 }

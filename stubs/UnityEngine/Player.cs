@@ -131,11 +131,12 @@ namespace UnityEngine {
 			return sb.ToString();
 		}
 
-		// The texts on screen (path: text) of active UILabels, text meshes and GUITexts.
+		// The texts on screen (path: text) of active UILabels, text meshes and GUITexts that a camera sees.
 		public static List<string> ScreenTexts() {
 			List<string> lines = new List<string>();
+			List<Camera> cameras = Cameras();
 			foreach (GameObject go in World.LiveObjects()) {
-				if (!go.selfActive || EdgeOn(go)) { continue; }
+				if (!go.selfActive || EdgeOn(go) || !Seen(go, cameras)) { continue; }
 				foreach (Component c in go.components) {
 					IScreenText st = c as IScreenText;
 					Behaviour b = c as Behaviour;
@@ -149,6 +150,23 @@ namespace UnityEngine {
 
 		// A flat thing turned a quarter round about y (a panel flown out edge-on) cannot be seen or hit.
 		static bool EdgeOn(GameObject go) { return Mathf.Abs(go.transform.forward.x) > 0.99f; }
+
+		// Seen by an enabled camera (on screen, in its depth range and its layers), or the scene has no camera.
+		static bool Seen(GameObject go, List<Camera> cameras) {
+			if (cameras.Count == 0) { return true; }
+			foreach (Camera cam in cameras) {
+				if ((cam.cullingMask & (1 << go.layer)) == 0 || cam.targetTexture != null) { continue; }
+				Vector3 v = cam.WorldToViewportPoint(go.transform.position);
+				if (v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f && v.z >= cam.nearClipPlane && v.z <= cam.farClipPlane) { return true; }
+			}
+			return false;
+		}
+
+		static List<Camera> Cameras() {
+			List<Camera> cameras = new List<Camera>();
+			foreach (Camera cam in Object.FindObjectsOfType<Camera>()) { if (cam.enabled) { cameras.Add(cam); } }
+			return cameras;
+		}
 
 		// The objects one can tap: active, with an enabled collider and a script that takes OnClick. A name that
 		// repeats is given as its path.

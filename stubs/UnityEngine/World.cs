@@ -64,6 +64,7 @@ namespace UnityEngine {
 		}
 
 		internal static void Deactivated(GameObject go) {
+			Physics.Forget(go);
 			foreach (Component c in go.components.ToArray()) {
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb == null || mb.destroyed) { continue; }
