@@ -134,6 +134,7 @@ namespace Host {
 			st.statLabelPrefab = st.statTitlePrefab = UnityEngine.Player.Prefab("StatRow", go => {
 				MenuStatLabelItem item = go.AddComponent<MenuStatLabelItem>();
 				item.dragContents = go.AddComponent<UIDragPanelContents>();
+				go.AddComponent<BoxCollider>().size = new Vector3(800f, 36f, 1f);
 				item.statLabel = Label(go.transform, "Text", "");
 				item.statLabel.transform.localScale = new Vector3(20f, 20f, 1f);
 				OnUiLayer(go.transform);
@@ -275,6 +276,7 @@ namespace Host {
 			ma.achievementGridItemPrefab = UnityEngine.Player.Prefab("AchievementRow", go => {
 				MenuAchievementItem item = go.AddComponent<MenuAchievementItem>();
 				item.dragContents = go.AddComponent<UIDragPanelContents>();
+				go.AddComponent<BoxCollider>().size = new Vector3(800f, 70f, 1f);
 				item.badgeOn = Label(go.transform, "Earned", "[#]").gameObject;
 				item.badgeOff = Label(go.transform, "NotEarned", "[ ]").gameObject;
 				item.nameLabel = Label(go.transform, "Name", "");

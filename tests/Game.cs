@@ -43,13 +43,13 @@ namespace Tests {
 		public List<string> Screen { get { return UnityEngine.Player.ScreenTexts(); } }
 		public List<string> Buttons { get { return UnityEngine.Player.Buttons(); } }
 
-		// The texts seen while a scrolling list is dragged `steps` times by `step` (as a finger would; the draggable
-		// panel stand-in does not scroll), each once; the list is put back.
-		public List<string> ScreenScrolling(Transform list, Vector3 step, int steps) {
+		// The texts seen, each once, while the finger drags a scrolling list `times` times with the drag command.
+		public List<string> ScreenDragging(string drag, int times) {
 			List<string> seen = new List<string>();
-			Vector3 start = list.localPosition;
-			for (int i = 0; i <= steps; i++, list.localPosition += step) { foreach (string s in Screen) { if (!seen.Contains(s)) { seen.Add(s); } } }
-			list.localPosition = start;
+			for (int i = 0; i <= times; i++) {
+				foreach (string s in Screen) { if (!seen.Contains(s)) { seen.Add(s); } }
+				if (i < times) { Run(drag); }
+			}
 			return seen;
 		}
 

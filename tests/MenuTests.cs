@@ -223,7 +223,7 @@ namespace Tests {
 		public void ObjectivesList46AchievementsWithTheirStateAndThePercentComplete() {
 			using (Game g = Menu()) {
 				g.Run("tap Objectives", "wait 1");
-				List<string> seen = g.ScreenScrolling(GameObject.Find("Achievements").transform, new Vector3(0f, 400f, 0f), 10);
+				List<string> seen = g.ScreenDragging("drag 480 160 480 560 0.3", 9);
 				Assert.Equal(46, seen.FindAll(s => s.Contains("/NotEarned: [ ]")).Count);
 				Assert.Contains(seen, s => s.StartsWith("ObjectivesPanel/Achievements/AchievementGrid/46/Name: "));
 				Assert.Contains("ObjectivesPanel/PercentComplete: " + GRLanguage.GetString(GRLang.langID.PERCENT_COMPLETE, "%0", "0"), g.Screen);

@@ -229,7 +229,7 @@ namespace Tests {
 					Assert.Contains("StatsPanel/StatsList/StatsCoins: " + coins, again.Screen);
 					Assert.Contains(again.Screen, s => s.StartsWith("StatsPanel/StatsList/StatGrid/f/Text: " + GRLanguage.GetString(GRLang.langID.STAT_NUMBER_GAMES) + "...") && s.EndsWith(".1"));
 					again.Run("tap StatsBack", "wait 1", "tap Objectives", "wait 1");
-					Assert.Equal(46 - earned, again.ScreenScrolling(GameObject.Find("Achievements").transform, new Vector3(0f, 400f, 0f), 10).FindAll(s => s.Contains("/NotEarned: [ ]")).Count);
+					Assert.Equal(46 - earned, again.ScreenDragging("drag 480 160 480 560 0.3", 9).FindAll(s => s.Contains("/NotEarned: [ ]")).Count);
 					again.Run("tap ObjectivesBack", "wait 1", "tap Store", "wait 1", "tap UpgradesTab");
 					Assert.Contains("StorePanel/Upgrades/MeterUpCard/Owned: 1", again.Screen);
 					Assert.Contains("StorePanel/Upgrades/RampageCard/Pip1Full: [#]", again.Screen);

@@ -73,18 +73,40 @@ namespace UnityEngine {
 		// A finger held at (x, y) pixels for the given seconds, then lifted.
 		public static void Touch(float x, float y, float seconds) { Drag(x, y, x, y, seconds); }
 
-		// A finger put down at (x1, y1), moved evenly to (x2, y2) over the given seconds, then lifted.
+		// A finger put down at (x1, y1), moved evenly to (x2, y2) over the given seconds, then lifted. As the UI's
+		// event camera does, the object first under the finger gets OnDrag(delta in pixels) while it moves.
 		public static void Drag(float x1, float y1, float x2, float y2, float seconds) {
 			int frames = Mathf.Max(1, Mathf.RoundToInt(seconds / FrameTime));
 			Vector2 from = new Vector2(x1, y1), to = new Vector2(x2, y2), last = from;
+			GameObject pressed = UnderFinger(from);
 			for (int i = 0; i <= frames && !quitRequested; i++) {
 				Vector2 p = Vector2.Lerp(from, to, (float)i / frames);
 				TouchPhase phase = i == 0 ? TouchPhase.Began : i == frames ? TouchPhase.Ended : (p - last).sqrMagnitude > 0f ? TouchPhase.Moved : TouchPhase.Stationary;
 				Input.SetTouch(p, p - last, phase);
+				if (pressed != null && pressed.selfActive && (p - last).sqrMagnitude > 0f) { pressed.SendMessage("OnDrag", p - last, SendMessageOptions.DontRequireReceiver); }
 				last = p;
 				Frame();
 			}
 			Input.ClearTouch();
+		}
+
+		// The nearest collider under a screen point, through the cameras from the front (highest depth) back.
+		static GameObject UnderFinger(Vector2 point) {
+			List<Camera> cameras = Cameras();
+			cameras.Sort((a, b) => b.depth.CompareTo(a.depth));
+			foreach (Camera cam in cameras) {
+				Ray ray = cam.ScreenPointToRay(point);
+				RaycastHit best = new RaycastHit();
+				bool found = false;
+				foreach (GameObject go in World.LiveObjects()) {
+					Collider col = go.GetComponent<Collider>();
+					RaycastHit hit;
+					if (!go.selfActive || col == null || !col.enabled || (cam.cullingMask & (1 << go.layer)) == 0) { continue; }
+					if (col.Raycast(ray, out hit, cam.farClipPlane) && (!found || hit.distance < best.distance)) { best = hit; found = true; }
+				}
+				if (found) { return best.collider.gameObject; }
+			}
+			return null;
 		}
 
 		public static void Key(KeyCode key) {
