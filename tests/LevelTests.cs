@@ -141,7 +141,15 @@ namespace Tests {
 				Obstacle o = Pooled<Obstacle>(Managers.obstacleManager, p => p.damage > 1);
 				o.transform.position = UFOParts.beamController.beamTarget;
 				int score = StatKeeper.score.game;
-				g.Run("wait 1");
+				g.Run("wait 0.2");
+				ObstaclePointTicker tick = UnityEngine.Object.FindObjectOfType<ObstaclePointTicker>();
+				Assert.Equal("+" + o.damage * 100, tick.pointDisplay.text);
+				float y = tick.transform.position.y;
+				g.Run("wait 0.3");
+				Assert.True(tick.transform.position.y > y);
+				Assert.True(Array.FindAll(UnityEngine.Object.FindObjectsOfType<Rigidbody>(), b => b.name == "Debris(Clone)"
+					&& Vector3.Distance(b.position, o.transform.position) < 15f).Length >= o.destroyedPieces_Prefab.Length);
+				g.Run("wait 0.5");
 				Assert.True(StatKeeper.score.game >= score + o.damage * 100);
 				Assert.Equal(3, HealthBars());
 				g.Run("wait 4");

@@ -149,7 +149,7 @@ namespace Tests {
 		// Job 4: with the magnet on and the multiplier at 2x (a meter-up item from the save), a wide fence under a tilted
 		// beam is pulled up into the saucer: a health bar turns red with a punch, the heart beats, the camera shakes, the
 		// corners turn red and the magnet is cancelled (the hit costs the power-up, not the 2x); a second hit with no
-		// power-up drops the multiplier to 1x. Under rampage a smashed shed shows a rising "+N" and throws its pieces.
+		// power-up drops the multiplier to 1x.
 		[Fact]
 		public void ObstacleHitPunchesShakesAndCostsThePowerupThenTheMultiplier() {
 			using (Game g = Level("", "", "Meter_Ups=1\n")) {
@@ -182,19 +182,6 @@ namespace Tests {
 				hit("Barrel", 1);
 				Assert.False(bars.foregroundBars[1].active);
 				Assert.Contains("HUD/InGameUI/Multiplier: 1x", g.Screen);
-				g.Run("wait 2.5");
-				Spawn<Powerup>(Managers.pickupManager, p => p.powerupType == Powerup.PowerupType.RAMPAGE, Beam);
-				for (int i = 0; i < 150 && UFOParts.ufoController.activePowerup == Powerup.PowerupType.NONE; i++) { g.Run("wait 0"); }
-				Obstacle shed = Spawn<Obstacle>(Managers.obstacleManager, o => o.name == "Shed", Beam);
-				g.Run("wait 0.2");
-				ObstaclePointTicker tick = UnityEngine.Object.FindObjectOfType<ObstaclePointTicker>();
-				Assert.Equal("+" + shed.damage * 100, tick.pointDisplay.text);
-				float y = tick.transform.position.y;
-				g.Run("wait 0.3");
-				Assert.True(tick.transform.position.y > y);
-				Assert.True(Array.FindAll(UnityEngine.Object.FindObjectsOfType<Rigidbody>(), b => b.name == "Debris(Clone)"
-					&& Vector3.Distance(b.position, shed.transform.position) < 15f).Length >= shed.destroyedPieces_Prefab.Length);
-				Assert.True(bars.foregroundBars[0].active);
 			}
 		}
 
