@@ -77,15 +77,15 @@ namespace Host {
 			uc.ufoRotation = LvObj("UFORotation", ufo.transform, 0, 0, 0).transform;
 			uc.introAnimation = ufo.AddComponent<Animation>();
 			uc.introAnimation.clip = AnimationClip.Create("Intro", 3f);
-			uc.introSound = LvSound(ufo, "intro", 2f);
-			uc.hitSound = LvSound(ufo, "hit", 0.5f);
-			uc.downfallSound = LvSound(ufo, "downfall", 1.5f);
-			uc.crashSound = LvSound(ufo, "crash", 0.5f);
-			uc.pickupCollectedSound = LvSound(ufo, "pickupCollected", 0.3f);
-			uc.powerupSound = LvSound(ufo, "powerup", 0.5f);
-			uc.regenHealthSound = LvSound(ufo, "regenHealth", 0.5f);
-			uc.speedBoostSound = LvSound(ufo, "speedBoost", 1f);
-			uc.ambientSound = LvSound(ufo, "ambience", 10f);
+			uc.introSound = Sound(ufo, "intro", 2f);
+			uc.hitSound = Sound(ufo, "hit", 0.5f);
+			uc.downfallSound = Sound(ufo, "downfall", 1.5f);
+			uc.crashSound = Sound(ufo, "crash", 0.5f);
+			uc.pickupCollectedSound = Sound(ufo, "pickupCollected", 0.3f);
+			uc.powerupSound = Sound(ufo, "powerup", 0.5f);
+			uc.regenHealthSound = Sound(ufo, "regenHealth", 0.5f);
+			uc.speedBoostSound = Sound(ufo, "speedBoost", 1f);
+			uc.ambientSound = Sound(ufo, "ambience", 10f);
 			uc.ambientSound.loop = true;
 			uc.normalAmbience = uc.ambientSound.clip;
 			uc.powerupAmbience = AudioClip.Create("powerupAmbience", 10f);
@@ -202,7 +202,7 @@ namespace Host {
 			hudCamGo.AddComponent<InGamePauseCamera>();
 
 			GameObject uiGo = LvObj("InGameUI", hud.transform, 0, 0, 0);
-			LvSound(uiGo, "multiplierUp", 0.5f);
+			Sound(uiGo, "multiplierUp", 0.5f);
 			InGameUI ui = uiGo.AddComponent<InGameUI>();
 			Transform h = uiGo.transform;
 
@@ -295,7 +295,7 @@ namespace Host {
 			LvButton("ExitYesButton", confirm.transform, uiGo, "ConfirmExitYes", -80f, -60f);
 			LvButton("ExitNoButton", confirm.transform, uiGo, "ConfirmExitNo", 80f, -60f);
 			GameObject cd = LvObj("Countdown", h, 0, 0, -5f);
-			LvSound(cd, "countdown", 0.3f);
+			Sound(cd, "countdown", 0.3f);
 			UIInGameCountdown countdown = cd.AddComponent<UIInGameCountdown>();
 			countdown.UICamera = uiCam;
 			countdown.label = LvText("CountdownNumber", cd.transform, "", 0, 0);
@@ -315,9 +315,9 @@ namespace Host {
 			ui.coinValueLabel = anims.coinValueLabel = LvLabel("GameOverCoins", over.transform, "");
 			ui.distanceValueLabel = anims.distanceValueLabel = LvLabel("GameOverDistance", over.transform, "");
 			ui.totalCoinCount = LvLabel("TotalCoins", over.transform, "");
-			anims.coinAudio = LvSound(over, "coinCount", 2f);
+			anims.coinAudio = Sound(over, "coinCount", 2f);
 			anims.coinAudio.loop = true;
-			anims.countDoneAudio = LvSound(LvObj("CountDone", over.transform, 0, 0, 0), "countDone", 0.5f);
+			anims.countDoneAudio = Sound(LvObj("CountDone", over.transform, 0, 0, 0), "countDone", 0.5f);
 			LvButton("PlayAgainButton", over.transform, uiGo, "RestartLevelFromGameOver", -150f, -200f);
 			LvButton("MainMenuButton", over.transform, uiGo, "MainMenu", 0f, -200f);
 			LvButton("StoreButton", over.transform, uiGo, "GoToStore", 150f, -200f);
@@ -330,7 +330,7 @@ namespace Host {
 			ui.achievementNameLabel = LvLabel("AchievementName", ach.transform, "");
 			ui.achievementDescriptionLabel = LvLabel("AchievementDescription", ach.transform, "");
 			LvButton("AchievementNextButton", ach.transform, uiGo, "ShowAchievementWindow", 0, -100f);
-			ui.achievmentAudio = LvSound(ach, "achievement", 1f);
+			ui.achievmentAudio = Sound(ach, "achievement", 1f);
 			GameObject tw = LvObj("TwitterPopup", h, 0, 0, -5f);
 			ui.twitterPopup = tw;
 			ui.twitterMessage = LvObj("TwitterMessage", tw.transform, 0, 0, 0).AddComponent<UIInput>();
@@ -338,7 +338,7 @@ namespace Host {
 			LvButton("TwitterSendButton", tw.transform, uiGo, "TwitterSendMessage", -100f, -100f);
 			LvButton("TwitterCancelButton", tw.transform, uiGo, "TwitterCancel", 100f, -100f);
 			LvButton("TwitterLogoutButton", tw.transform, uiGo, "TwitterLogout", 0f, -160f);
-			ui.outroSound = LvSound(over, "outro", 2f);
+			ui.outroSound = Sound(over, "outro", 2f);
 
 			ui.loading = LvLabel("Loading", h, "loading...").gameObject;
 			ui.InGameBlur = Camera.main.GetComponent<BlurEffect>();
@@ -407,12 +407,6 @@ namespace Host {
 			ps.loop = false;
 			ps.duration = 1f;
 			return ps;
-		}
-
-		static AudioSource LvSound(GameObject go, string clip, float seconds) {
-			AudioSource s = go.AddComponent<AudioSource>();
-			s.clip = AudioClip.Create(clip, seconds);
-			return s;
 		}
 
 		// A tk2d text with a mesh, so that its renderer's bounds follow the text.
