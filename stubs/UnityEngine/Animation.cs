@@ -50,15 +50,6 @@ namespace UnityEngine {
 			return true;
 		}
 
-		public void Stop() {
-			foreach (AnimationState s in states) Stop(s);
-		}
-
-		public void Stop(string name) {
-			AnimationState s = this[name];
-			if (s != null) Stop(s);
-		}
-
 		static void Stop(AnimationState s) {
 			s.enabled = false;
 			s.time = 0f;

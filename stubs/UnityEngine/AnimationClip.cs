@@ -12,5 +12,5 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+	public enum WrapMode { Default = 0, Loop = 2 }
 }

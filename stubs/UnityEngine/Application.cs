@@ -5,12 +5,11 @@ using System.IO;
 
 namespace UnityEngine {
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
+	public enum RuntimePlatform { Android = 11 }
 
 	public static class Application {
 
 		public static int targetFrameRate = -1;
-		public static bool runInBackground;
 
 		public static void LoadLevel(int index) { World.pendingLevel = index; }
 		public static void LoadLevel(string name) {
@@ -20,9 +19,6 @@ namespace UnityEngine {
 			Debug.LogError("Level '" + name + "' is not registered");
 		}
 		public static int loadedLevel { get { return World.loadedLevel; } }
-		public static string loadedLevelName { get { return World.loadedLevelName; } }
-		public static bool isLoadingLevel { get { return World.pendingLevel >= 0; } }
-		public static int levelCount { get { return World.levels.Count; } }
 
 		public static string persistentDataPath {
 			get {
@@ -30,13 +26,10 @@ namespace UnityEngine {
 				return Path.GetFullPath(string.IsNullOrEmpty(dir) ? "data" : dir);
 			}
 		}
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isMobilePlatform { get { return true; } }
 
 		public static void OpenURL(string url) { Player.Log("OpenURL: " + url); }
 

@@ -13,7 +13,7 @@ namespace UnityEngine {
 		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		static readonly Dictionary<Type, List<FieldInfo>> fieldCache = new Dictionary<Type, List<FieldInfo>>();
 
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation) {
+		internal static Object Clone(Object original) {
 			if (original == null) { throw new ArgumentException("The Object you want to instantiate is null."); }
 			GameObject go = original as GameObject;
 			Component comp = original as Component;
@@ -23,8 +23,6 @@ namespace UnityEngine {
 			List<GameObject> made = new List<GameObject>();
 			GameObject copy = CopyTree(source, null, map, made);
 			copy.name = source.name + "(Clone)";
-			if (position.HasValue) { copy.transform.position = position.Value; }
-			if (rotation.HasValue) { copy.transform.rotation = rotation.Value; }
 			foreach (var kv in map) {
 				Component from = kv.Key as Component;
 				if (from != null && !(from is Transform)) { CopyFields(from, (Component)kv.Value, map); }

@@ -8,20 +8,10 @@ namespace UnityEngine {
 		public AudioSource audio { get { return go.GetComponent<AudioSource>(); } }
 		public Animation animation { get { return go.GetComponent<Animation>(); } }
 		public Camera camera { get { return go.GetComponent<Camera>(); } }
-		public GUIText guiText { get { return go.GetComponent<GUIText>(); } }
-		public Light light { get { return go.GetComponent<Light>(); } }
-		public ParticleSystem particleSystem { get { return go.GetComponent<ParticleSystem>(); } }
 	}
 
 	public sealed partial class GameObject {
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 }

@@ -20,9 +20,6 @@ namespace UnityEngine {
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
-		public GameObject(string name, params Type[] components) : this(name, true) {
-			foreach (Type t in components) { AddComponent(t); }
-		}
 
 		internal GameObject(string name, bool register) {
 			this.name = name;
@@ -41,7 +38,6 @@ namespace UnityEngine {
 			set { SetSelfActive(value); }
 		}
 		public bool activeSelf { get { return selfActive; } }
-		public bool activeInHierarchy { get { return selfActive && !destroyed && !isAsset; } }
 
 		public void SetActive(bool value) { SetActiveRecursively(value); }
 
@@ -64,7 +60,6 @@ namespace UnityEngine {
 			return c;
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(string className) { return AddComponent(World.FindType(className)); }
 
 		internal void AttachComponent(Component c) {
 			c.AttachTo(this);
@@ -78,35 +73,13 @@ namespace UnityEngine {
 			return null;
 		}
 		public T GetComponent<T>() where T : Component { return GetComponent(typeof(T)) as T; }
-		public Component GetComponent(string type) {
-			foreach (Component c in components) {
-				if (c.GetType().Name == type && !c.destroyed) { return c; }
-			}
-			return null;
-		}
 		public Component[] GetComponents(Type type) { return transform.GetComponents(type); }
-		public T[] GetComponents<T>() where T : Component { return transform.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() where T : Component { return transform.GetComponentInChildren<T>(); }
-		public Component GetComponentInChildren(Type type) { return transform.GetComponentInChildren(type); }
-		public T[] GetComponentsInChildren<T>() where T : Component { return transform.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return transform.GetComponentsInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type type) { return transform.GetComponentsInChildren(type); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return transform.GetComponentsInChildren(type, includeInactive); }
-
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) {
 			Messages.Send(this, methodName, value, options, value != null || false);
 		}
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-			for (Transform t = transform; t != null; t = t.parent) { Messages.Send(t.gameObject, methodName, value, SendMessageOptions.DontRequireReceiver, value != null); }
-		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) {
 			if (!selfActive) { return; }
 			Messages.Send(this, methodName, parameter, SendMessageOptions.DontRequireReceiver, parameter != null);
@@ -128,19 +101,6 @@ namespace UnityEngine {
 				t = t.parent;
 			}
 			return !path.StartsWith("/") || t == null;
-		}
-
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag) {
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag) {
-			List<GameObject> found = new List<GameObject>();
-			foreach (GameObject go in World.LiveObjects()) {
-				if (go.selfActive && go.tag == tag) { found.Add(go); }
-			}
-			return found.ToArray();
 		}
 	}
 

@@ -15,7 +15,7 @@ namespace UnityEngine {
 		public TouchPhase phase;
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Menu = 319, Home = 278 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Input {
 
@@ -24,9 +24,6 @@ namespace UnityEngine {
 		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> keysNext = new HashSet<KeyCode>();
 		static Vector3 _mousePosition;
-
-		public static Vector3 acceleration = new Vector3(0f, 0f, -1f);
-		public static bool multiTouchEnabled = true;
 
 		internal static void SetTouch(Vector2 position, Vector2 delta, TouchPhase phase) {
 			nextTouch = new Touch { fingerId = 0, position = position, deltaPosition = delta, phase = phase, tapCount = 1 };
@@ -51,7 +48,6 @@ namespace UnityEngine {
 
 		public static int touchCount { get { return hasTouch ? 1 : 0; } }
 		public static Touch GetTouch(int index) { return touch; }
-		public static Touch[] touches { get { return hasTouch ? new Touch[] { touch } : new Touch[0]; } }
 
 		public static Vector3 mousePosition { get { return _mousePosition; } }
 		public static bool GetMouseButton(int button) { return button == 0 && hasTouch && touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled; }
@@ -59,7 +55,5 @@ namespace UnityEngine {
 		public static bool GetMouseButtonUp(int button) { return button == 0 && hasTouch && touch.phase == TouchPhase.Ended; }
 
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
-		public static bool anyKeyDown { get { return keysDown.Count > 0 || GetMouseButtonDown(0); } }
 	}
 }

@@ -1,5 +1,5 @@
-// Stand-in for the engine's Material: a shader and named colour, float, vector and texture properties
-// kept in dictionaries; color is "_Color", mainTexture is "_MainTex". Nothing is drawn.
+// Stand-in for the engine's Material: a shader and named colour, float and texture properties kept in
+// dictionaries; mainTexture is "_MainTex". Nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -8,7 +8,6 @@ namespace UnityEngine {
 		internal Renderer owner; // the renderer that made this copy through Renderer.material
 		Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		Dictionary<string, float> floats = new Dictionary<string, float>();
-		Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
 		Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
 		public Material(Shader shader) {
@@ -20,13 +19,7 @@ namespace UnityEngine {
 			shader = source.shader;
 			colors = new Dictionary<string, Color>(source.colors);
 			floats = new Dictionary<string, float>(source.floats);
-			vectors = new Dictionary<string, Vector4>(source.vectors);
 			textures = new Dictionary<string, Texture>(source.textures);
-		}
-
-		public Color color {
-			get { return GetColor("_Color"); }
-			set { SetColor("_Color", value); }
 		}
 
 		public Texture mainTexture {
@@ -37,8 +30,6 @@ namespace UnityEngine {
 		public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
 		public Color GetColor(string propertyName) { Color c; colors.TryGetValue(propertyName, out c); return c; }
 		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
-		public float GetFloat(string propertyName) { float f; floats.TryGetValue(propertyName, out f); return f; }
-		public void SetVector(string propertyName, Vector4 value) { vectors[propertyName] = value; }
 		public void SetTexture(string propertyName, Texture value) { textures[propertyName] = value; }
 		public Texture GetTexture(string propertyName) { Texture t; textures.TryGetValue(propertyName, out t); return t; }
 	}

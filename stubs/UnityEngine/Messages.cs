@@ -62,7 +62,7 @@ namespace UnityEngine {
 			try { result = m.Invoke(mb, args); }
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
 			finally { World.current = previous; }
-			if (result is IEnumerator) { return mb.StartCoroutineFromMessage((IEnumerator)result, name); }
+			if (result is IEnumerator) { return mb.StartCoroutine((IEnumerator)result); }
 			return result;
 		}
 

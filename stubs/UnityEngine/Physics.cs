@@ -72,24 +72,18 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { Force = 0, Impulse = 1, Acceleration = 5 }
 
 	public class Rigidbody : Component {
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 		public bool isKinematic;
 		public bool useGravity = true;
 		public float mass = 1f;
 		public float drag;
-		public float angularDrag = 0.05f;
-		public bool freezeRotation;
-		internal bool sleeping;
 		internal Collider restingOn;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode) {
 			if (isKinematic) { return; }
 			switch (mode) {
@@ -99,7 +93,6 @@ namespace UnityEngine {
 				default: velocity += force; break;
 			}
 		}
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
 
 		// A push away from the point, weaker with distance and none beyond the radius.
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) {
@@ -113,12 +106,6 @@ namespace UnityEngine {
 			Vector3 push = dist > 0f ? dir / dist : Vector3.up;
 			AddForce(push * explosionForce * falloff, mode);
 		}
-
-		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion q) { transform.rotation = q; }
-		public void Sleep() { sleeping = true; }
-		public void WakeUp() { sleeping = false; }
-		public bool IsSleeping() { return sleeping; }
 	}
 
 	public class Collision {
@@ -126,23 +113,12 @@ namespace UnityEngine {
 		public Rigidbody rigidbody;
 		public Vector3 relativeVelocity;
 		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public struct RaycastHit {
 		public Vector3 point;
-		public Vector3 normal;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-	}
-
-	public struct LayerMask {
-		public int value;
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
-		public static int NameToLayer(string name) { return -1; }
 	}
 
 	public static class Physics {
@@ -185,7 +161,6 @@ namespace UnityEngine {
 				Collider landed = null;
 				foreach (Collider other in colliders) {
 					if (other.isTrigger || other.gameObject == go || other.attachedRigidbody != null) { continue; }
-					if (!IgnoreNone(own, other)) { continue; }
 					Bounds b = other.bounds;
 					if (!mine.Intersects(b) || mine.center.y < b.max.y - 0.5f * mine.size.y) { continue; }
 					Vector3 p = go.transform.position;
@@ -206,12 +181,6 @@ namespace UnityEngine {
 			}
 		}
 
-		static bool IgnoreNone(Collider a, Collider b) { return !ignoredLayers.Contains((a.gameObject.layer, b.gameObject.layer)); }
-		static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
-		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) {
-			if (ignore) { ignoredLayers.Add((a, b)); ignoredLayers.Add((b, a)); } else { ignoredLayers.Remove((a, b)); ignoredLayers.Remove((b, a)); }
-		}
-
 		static void Triggers(List<Collider> colliders) {
 			int n = colliders.Count;
 			Bounds[] bounds = new Bounds[n];
@@ -224,7 +193,7 @@ namespace UnityEngine {
 					if (!a.isTrigger && !b.isTrigger) { continue; }
 					if (bodies[i] == null && bodies[j] == null) { continue; }
 					if (bodies[i] != null && bodies[i] == bodies[j]) { continue; }
-					if (!IgnoreNone(a, b) || !bounds[i].Intersects(bounds[j])) { continue; }
+					if (!bounds[i].Intersects(bounds[j])) { continue; }
 					var key = a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a);
 					now.Add(key);
 				}
@@ -273,24 +242,9 @@ namespace UnityEngine {
 			}
 			return hit;
 		}
-		public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-			RaycastHit h;
-			return Raycast(ray, out h, distance, layerMask);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-			return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-			RaycastHit h;
-			return Raycast(new Ray(origin, direction), out h, distance, layerMask);
-		}
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers) {
 			Vector3 d = end - start;
 			return Raycast(new Ray(start, d), out hitInfo, d.magnitude, layerMask);
-		}
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) {
-			RaycastHit h;
-			return Linecast(start, end, out h, layerMask);
 		}
 
 		internal static void Clear() { touching.Clear(); }

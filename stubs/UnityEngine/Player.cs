@@ -47,13 +47,6 @@ namespace UnityEngine {
 			try { build(); }
 			finally { World.makingAsset = was; }
 		}
-		// Objects made inside `build` get Awake only when it returns, as objects of a loaded scene do.
-		public static void SceneScope(Action build) {
-			bool was = World.deferAwake;
-			World.deferAwake = true;
-			try { build(); }
-			finally { if (!was) { World.AwakePending(); } else { World.deferAwake = true; } }
-		}
 
 		public static void RegisterResource(string path, Object asset) { Resources.registered[path] = asset; }
 

@@ -5,8 +5,6 @@ namespace UnityEngine {
 		public int depth;
 		public RenderTextureFormat format;
 
-		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.ARGB32) { }
-
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format) {
 			_width = width;
 			_height = height;

@@ -13,7 +13,6 @@ namespace UnityEngine {
 		internal static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>();
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
 		public static Object Load(string path, Type type) {
 			Object o;
@@ -31,7 +30,5 @@ namespace UnityEngine {
 			registered[path] = so;
 			return so;
 		}
-
-		public static void UnloadUnusedAssets() { }
 	}
 }

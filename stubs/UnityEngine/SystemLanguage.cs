@@ -1,4 +1,4 @@
-// Stand-in for the engine's SystemLanguage: the languages the scripts test, English and Unknown.
+// Stand-in for the engine's SystemLanguage: English and the languages the scripts test.
 namespace UnityEngine {
-	public enum SystemLanguage { English, French, German, Italian, Spanish, Unknown }
+	public enum SystemLanguage { English, French, German, Italian, Spanish }
 }

@@ -4,7 +4,6 @@ namespace UnityEngine {
 		byte[] _bytes;
 
 		public TextAsset(byte[] bytes) { _bytes = bytes; }
-		public TextAsset(string text) : this(System.Text.Encoding.UTF8.GetBytes(text)) { }
 
 		public byte[] bytes { get { return _bytes; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(_bytes); } }

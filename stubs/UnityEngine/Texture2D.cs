@@ -1,5 +1,5 @@
-// Stand-in for the engine's Texture2D: a blank texture of a given size. ReadPixels and Apply have
-// nothing to copy, since nothing is drawn.
+// Stand-in for the engine's Texture2D: a blank texture of a given size. ReadPixels has nothing to copy,
+// since nothing is drawn.
 namespace UnityEngine {
 	public class Texture2D : Texture {
 		public TextureFormat format = TextureFormat.ARGB32;
@@ -14,7 +14,6 @@ namespace UnityEngine {
 		}
 
 		public void ReadPixels(Rect source, int destX, int destY) { }
-		public void Apply() { }
 	}
 
 	public enum TextureFormat { ARGB32 = 5 }

@@ -7,15 +7,10 @@ namespace UnityEngine {
 		static float _timeScale = 1f;
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
 		public static float fixedDeltaTime = 0.02f;
-		public static float maximumDeltaTime = 0.3333333f;
-		internal static float levelLoadTime;
-		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
-		public static float fixedTime { get { return time; } }
 
 		public static float timeScale {
 			get { return _timeScale; }
@@ -31,7 +26,7 @@ namespace UnityEngine {
 		}
 
 		internal static void Reset() {
-			_timeScale = 1f; deltaTime = 0f; unscaledDeltaTime = 0f; time = 0f; realtimeSinceStartup = 0f; frameCount = 0; levelLoadTime = 0f;
+			_timeScale = 1f; deltaTime = 0f; unscaledDeltaTime = 0f; time = 0f; realtimeSinceStartup = 0f; frameCount = 0;
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // Part of the engine stand-in: the live objects, their messages (Awake, OnEnable, Start, Update, LateUpdate,
-// OnDisable, OnDestroy), coroutines, Invoke, Destroy at the end of the frame and level loading.
+// OnDisable, OnDestroy), coroutines, Destroy at the end of the frame and level loading.
 using System;
 using System.Collections.Generic;
 
@@ -28,14 +28,6 @@ namespace UnityEngine {
 		}
 
 		internal static List<GameObject> LiveObjects() { return objects.FindAll(o => !o.destroyed); }
-
-		internal static Type FindType(string name) {
-			foreach (var asm in AppDomain.CurrentDomain.GetAssemblies()) {
-				Type t = asm.GetType(name) ?? asm.GetType("UnityEngine." + name);
-				if (t != null) { return t; }
-			}
-			throw new ArgumentException("No type named " + name);
-		}
 
 		// ---- life cycle ----
 
@@ -114,11 +106,6 @@ namespace UnityEngine {
 				if (mb.started && mb._enabled && mb.gameObject.selfActive && !mb.destroyed) { Messages.Engine(mb, "Update"); }
 			}
 			foreach (MonoBehaviour mb in Behaviours(false)) {
-				foreach (Invocation inv in mb.invocations.ToArray()) {
-					if (mb.destroyed || inv.due > Time.time || !mb.invocations.Contains(inv)) { continue; }
-					if (inv.repeat > 0f) { inv.due += inv.repeat; } else { mb.invocations.Remove(inv); }
-					Messages.Call(mb, inv.methodName, null, false, true);
-				}
 				foreach (Coroutine co in mb.coroutines.ToArray()) {
 					if (!co.done && !mb.destroyed && !co.Waiting()) { co.Step(); }
 				}
@@ -204,7 +191,6 @@ namespace UnityEngine {
 			foreach (var entry in destroyQueue.ToArray()) { if (entry.Key == null) { destroyQueue.Remove(entry); } }
 			loadedLevel = index;
 			loadedLevelName = level.Key;
-			Time.levelLoadTime = Time.time;
 			deferAwake = true;
 			try { level.Value(); }
 			finally { AwakePending(); }

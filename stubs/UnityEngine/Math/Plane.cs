@@ -10,17 +10,6 @@ namespace UnityEngine {
 			m_Normal = inNormal.normalized;
 			m_Distance = -Vector3.Dot(m_Normal, inPoint);
 		}
-		public Plane(Vector3 inNormal, float d) {
-			m_Normal = inNormal.normalized;
-			m_Distance = d;
-		}
-		public Plane(Vector3 a, Vector3 b, Vector3 c) {
-			m_Normal = Vector3.Cross(b - a, c - a).normalized;
-			m_Distance = -Vector3.Dot(m_Normal, a);
-		}
-
-		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
-		public float distance { get { return m_Distance; } set { m_Distance = value; } }
 
 		public void SetNormalAndPosition(Vector3 inNormal, Vector3 inPoint) {
 			m_Normal = inNormal.normalized;
@@ -28,7 +17,6 @@ namespace UnityEngine {
 		}
 
 		public float GetDistanceToPoint(Vector3 inPt) { return Vector3.Dot(m_Normal, inPt) + m_Distance; }
-		public bool GetSide(Vector3 inPt) { return GetDistanceToPoint(inPt) > 0f; }
 
 		// False with enter 0 when the ray is parallel; false with a negative enter when the plane is behind.
 		public bool Raycast(Ray ray, out float enter) {

@@ -10,8 +10,6 @@ namespace UnityEngine {
 
 		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
-		public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
-
 		// Read back from the rotation matrix, each angle in 0..360.
 		public Vector3 eulerAngles {
 			get {
