@@ -21,10 +21,7 @@ namespace Host {
 		// of each program start (Player.Reset clears the resources).
 		internal static void AddAssetManager() {
 			if (!(Resources.Load("ManagerData/AssetData") is AssetData)) { UnityEngine.Player.AssetScope(MakeLevelData); }
-			GameObject go = new GameObject("AssetManager");
-			go.active = false;
-			go.AddComponent<AssetManager>().managersPrefab = managersPrefab;
-			go.active = true;
+			new GameObject("AssetManager").AddComponent<AssetManager>().managersPrefab = managersPrefab;
 		}
 
 		static void MakeLevelData() {
@@ -42,7 +39,7 @@ namespace Host {
 			UnityEngine.Player.Prefab("Managers", go => {
 				m = go.AddComponent<Managers>();
 				GroundManager ground = go.AddComponent<GroundManager>();
-				ground.groundSpawnPoint = Child(go, "GroundSpawnPoint", Vector3.zero).transform;
+				ground.groundSpawnPoint = Obj("GroundSpawnPoint", go.transform, 0, 0, 0).transform;
 				ground.environmentPrefab = environmentPrefab;
 				ground.distanceSigns = new DistanceSign[] { signPrefab };
 				ground.distanceSignIncrement = 250;
@@ -50,7 +47,7 @@ namespace Host {
 				ground.vehicleStateDuration = 15f;
 				ground.vehicleStateDurationIncrease = 5f;
 
-				ObstacleManager obstacles = Child(go, "ObstacleManager", Vector3.zero).AddComponent<ObstacleManager>();
+				ObstacleManager obstacles = Obj("ObstacleManager", go.transform, 0, 0, 0).AddComponent<ObstacleManager>();
 				obstacles.objects = obstaclePool.ToArray();
 				obstacles.pieces = new RecycleableObject[] { debrisPrefab };
 				obstacles.vehicles = new Obstacle[] { truckPrefab, sedanPrefab, policeCarPrefab, jeepPrefab };

@@ -9,7 +9,7 @@ namespace Host {
 
 	public static partial class Scenes {
 
-		// Obstacles (StatManager tells these apart; "level" wires StatManager's fields to them).
+		// Obstacles (StatManager tells these apart; LvStatManager in LevelScene.cs wires its fields to them).
 		internal static Obstacle fencePrefab, shedPrefab, siloPrefab, barrelPrefab, housePrefab, barnPrefab, windmillPrefab;
 		// Vehicles (ObstacleManager.vehicles: two civil cars, police, military) and the tank.
 		internal static Obstacle truckPrefab, sedanPrefab, policeCarPrefab, jeepPrefab, tankPrefab;
@@ -35,24 +35,11 @@ namespace Host {
 			return new Mesh { name = "Box", bounds = new Bounds(new Vector3(0f, y * 0.5f, 0f), new Vector3(x, y, z)) };
 		}
 
-		static GameObject Child(GameObject parent, string name, Vector3 localPosition) {
-			GameObject go = new GameObject(name);
-			go.transform.parent = parent.transform;
-			go.transform.localPosition = localPosition;
-			return go;
-		}
-
 		static MeshRenderer Show(GameObject go, Mesh mesh) {
 			go.AddComponent<MeshFilter>().sharedMesh = mesh;
 			MeshRenderer r = go.AddComponent<MeshRenderer>();
 			r.sharedMaterial = blank;
 			return r;
-		}
-
-		static AudioSource Sound(GameObject go, string name, float seconds) {
-			AudioSource a = go.AddComponent<AudioSource>();
-			a.clip = AudioClip.Create(name, seconds);
-			return a;
 		}
 
 		// A pooled prefab: T on a box of the given size (none when size is zero) with a solid box collider,
@@ -98,7 +85,7 @@ namespace Host {
 				Body(go, true, false);
 				o.meshFilter = go.GetComponent<MeshFilter>();
 				o.meshRenderer = go.GetComponent<MeshRenderer>();
-				o.shadow = Show(Child(go, "Shadow", new Vector3(0f, 0.01f, 0f)), shadowMesh);
+				o.shadow = Show(Obj("Shadow", go.transform, 0, 0.01f, 0), shadowMesh);
 				o.damage = damage;
 				o.weight = weight;
 				o.disableShadowOnPickup = true;
@@ -127,11 +114,11 @@ namespace Host {
 				v.velocityRetention = 0.8f;
 				v.shockStrength = 5f;
 				v.followsRoad = true;
-				v.carObject = Child(go, "Body", Vector3.zero).transform;
-				v.frontWheels = Child(go, "FrontWheels", new Vector3(0f, 0.4f, 1.4f)).transform;
-				v.backWheels = Child(go, "BackWheels", new Vector3(0f, 0.4f, -1.4f)).transform;
-				v.lights = new MeshRenderer[] { Show(Child(go, "Lights", new Vector3(0f, 0.8f, 2.2f)), Box(1.6f, 0.2f, 0.1f)) };
-				ParticleSystem exhaust = Child(go, "Exhaust", new Vector3(0f, 0.4f, -2.2f)).AddComponent<ParticleSystem>();
+				v.carObject = Obj("Body", go.transform, 0, 0, 0).transform;
+				v.frontWheels = Obj("FrontWheels", go.transform, 0, 0.4f, 1.4f).transform;
+				v.backWheels = Obj("BackWheels", go.transform, 0, 0.4f, -1.4f).transform;
+				v.lights = new MeshRenderer[] { Show(Obj("Lights", go.transform, 0, 0.8f, 2.2f), Box(1.6f, 0.2f, 0.1f)) };
+				ParticleSystem exhaust = Obj("Exhaust", go.transform, 0, 0.4f, -2.2f).AddComponent<ParticleSystem>();
 				exhaust.playOnAwake = false;
 				v.exhaustEffect = exhaust;
 				v.introSound = Sound(go, name + "Intro", 1.5f);
@@ -139,10 +126,10 @@ namespace Host {
 		}
 
 		// A walker: a Pickup on layer 8 with a ToggleMover, a body that the scripts move by velocity and a shadow.
-		static T Walker<T>(string name, int count, Vector3 size, Action<GameObject, T, ToggleMover> build) where T : Pickup {
-			return Pooled<T>(name, 8, size, count, (go, p) => {
+		static Pickup Walker(string name, int count, Vector3 size, Action<GameObject, Pickup, ToggleMover> build) {
+			return Pooled<Pickup>(name, 8, size, count, (go, p) => {
 				Body(go, false, false);
-				p.shadow = Show(Child(go, "Shadow", new Vector3(0f, 0.01f, 0f)), shadowMesh);
+				p.shadow = Show(Obj("Shadow", go.transform, 0, 0.01f, 0), shadowMesh);
 				p.disableShadowOnPickup = true;
 				p.weight = 1f;
 				ToggleMover mover = go.AddComponent<ToggleMover>();
@@ -158,7 +145,7 @@ namespace Host {
 
 		// A person (or a cow) that walks the tile's nav grid once the beam comes near.
 		static Pickup Person(string name, int count, float speed) {
-			return Walker<Pickup>(name, count, new Vector3(0.8f, 1.8f, 0.8f), (go, p, mover) => {
+			return Walker(name, count, new Vector3(0.8f, 1.8f, 0.8f), (go, p, mover) => {
 				AIPeople ai = go.AddComponent<AIPeople>();
 				p.aiController = ai;
 				ai.mover = mover;
@@ -171,7 +158,7 @@ namespace Host {
 
 		// The reporter: photographs the UFO, then walks toward the beam.
 		static Pickup Photographer(string name, int count) {
-			return Walker<Pickup>(name, count, new Vector3(0.8f, 1.8f, 0.8f), (go, p, mover) => {
+			return Walker(name, count, new Vector3(0.8f, 1.8f, 0.8f), (go, p, mover) => {
 				AIPhotographer ai = go.AddComponent<AIPhotographer>();
 				p.aiController = ai;
 				ai.mover = mover;
@@ -192,7 +179,7 @@ namespace Host {
 		// A flock member (sheep, pig, soldier): a GroundBoid that its Flock switches on and steers (off for the pigs
 		// that a mudhole spawns alone).
 		static Pickup Beast(string name, int count) {
-			return Walker<Pickup>(name, count, new Vector3(0.9f, 1f, 1.4f), (go, p, mover) => {
+			return Walker(name, count, new Vector3(0.9f, 1f, 1.4f), (go, p, mover) => {
 				GroundBoid boid = go.AddComponent<GroundBoid>();
 				boid.enabled = false;
 				boid.mover = mover;
@@ -201,7 +188,7 @@ namespace Host {
 		}
 
 		static Pickup Dog(string name) {
-			return Walker<Pickup>(name, 2, new Vector3(0.6f, 0.8f, 1.2f), (go, p, mover) => { p.aiController = go.AddComponent<SheepDog>(); });
+			return Walker(name, 2, new Vector3(0.6f, 0.8f, 1.2f), (go, p, mover) => { p.aiController = go.AddComponent<SheepDog>(); });
 		}
 
 		static Flock MakeFlock(string name, Pickup[] dogs) {
@@ -222,16 +209,14 @@ namespace Host {
 			});
 		}
 
-		static BestiaryManager.BeastCollection Collection(string name, Pickup primary, params Pickup[] beasts) {
+		static void Collection(string name, Pickup primary, params Pickup[] beasts) {
 			BestiaryManager.BeastAsset[] assets = new BestiaryManager.BeastAsset[beasts.Length];
 			for (int i = 0; i < beasts.Length; i++) {
 				assets[i] = new BestiaryManager.BeastAsset { name = beasts[i].name, prefab = beasts[i] };
 				pickupPool.Add(beasts[i]);
 			}
 			if (Array.IndexOf(beasts, primary) < 0) { pickupPool.Add(primary); }
-			BestiaryManager.BeastCollection c = new BestiaryManager.BeastCollection { name = name, primary = primary, beasts = assets };
-			collections.Add(c);
-			return c;
+			collections.Add(new BestiaryManager.BeastCollection { name = name, primary = primary, beasts = assets });
 		}
 
 		static Powerup MakePowerup(string name, Powerup.PowerupType type) {
@@ -256,13 +241,13 @@ namespace Host {
 				BoxCollider ground = go.AddComponent<BoxCollider>();
 				ground.center = new Vector3(0f, -0.51f, 0f);
 				ground.size = new Vector3(TileWidth, 1f, 40f);
-				GameObject shelter = Child(go, "Shelter", new Vector3(24f, 0f, 17f));
+				GameObject shelter = Obj("Shelter", go.transform, 24f, 0, 17f);
 				Show(shelter, Box(3f, 2.5f, 3f));
 				SphereCollider near = shelter.AddComponent<SphereCollider>();
 				near.isTrigger = true;
 				near.radius = 8f;
 				shelter.AddComponent<AITarget>();
-				BoxCollider door = Child(shelter, "SafeZone", Vector3.zero).AddComponent<BoxCollider>();
+				BoxCollider door = Obj("SafeZone", shelter.transform, 0, 0, 0).AddComponent<BoxCollider>();
 				door.isTrigger = true;
 				door.center = new Vector3(0f, 1f, 0f);
 				door.size = new Vector3(3f, 2f, 3f);
@@ -289,12 +274,7 @@ namespace Host {
 				Body(go, false, true);
 			});
 			rubblePrefab = Pooled<RecycleableObject>("Rubble", 0, Vector3.zero, 3, (go, r) => Show(go, Box(4f, 0.5f, 4f)));
-			dustPrefab = Pooled<RecycleableObject>("Dust", 0, Vector3.zero, 4, (go, r) => {
-				ParticleSystem p = go.AddComponent<ParticleSystem>();
-				p.loop = false;
-				p.playOnAwake = false;
-				p.duration = 1f;
-			});
+			dustPrefab = Pooled<RecycleableObject>("Dust", 0, Vector3.zero, 4, (go, r) => Burst(go));
 			tickerPrefab = Pooled<ObstaclePointTicker>("ObstaclePointTicker", 0, Vector3.zero, 4, (go, t) => {
 				t.pointDisplay = go.AddComponent<tk2dTextMesh>();
 				t.moveSpeed = 3f;
@@ -336,7 +316,7 @@ namespace Host {
 			housePrefab = MakeObstacle("House", new Vector3(8f, 6f, 6f), 3, 4, 8f, (go, o) => {
 				o.destroyedObject_Prefab = rubblePrefab;
 				o.destroyedPieces_Prefab = Pieces(new Vector3(-2f, 3f, 0f), new Vector3(2f, 3f, 0f), new Vector3(0f, 5f, 0f));
-				o.accessories = new MeshRenderer[] { Show(Child(go, "Chimney", new Vector3(2f, 6f, 0f)), Box(0.8f, 1.5f, 0.8f)) };
+				o.accessories = new MeshRenderer[] { Show(Obj("Chimney", go.transform, 2f, 6f, 0), Box(0.8f, 1.5f, 0.8f)) };
 				Material later = new Material(blank) { name = "Painted" };
 				o.materialTiers = new Obstacle.MaterialTier[] { new Obstacle.MaterialTier { material = blank, distance = 0f }, new Obstacle.MaterialTier { material = later, distance = 1000f } };
 			});
@@ -347,9 +327,9 @@ namespace Host {
 			windmillPrefab = MakeObstacle("Windmill", new Vector3(2f, 10f, 2f), 2, 3, 5f, (go, o) => {
 				AIWindmill w = go.AddComponent<AIWindmill>();
 				o.aiController = w;
-				GameObject rudder = Child(go, "Rudder", new Vector3(0f, 9f, 0f));
+				GameObject rudder = Obj("Rudder", go.transform, 0, 9f, 0);
 				w.windmillRudder = rudder.transform;
-				GameObject blades = Child(rudder, "Blades", new Vector3(0f, 0f, 1.2f));
+				GameObject blades = Obj("Blades", rudder.transform, 0, 0, 1.2f);
 				Show(blades, Box(8f, 8f, 0.2f));
 				w.windmillBlades = blades.transform;
 			});
@@ -357,22 +337,12 @@ namespace Host {
 			sedanPrefab = MakeVehicle("Sedan", 5f, 3f);
 			policeCarPrefab = MakeVehicle("PoliceCar", 8f, 3f);
 			jeepPrefab = MakeVehicle("Jeep", 6f, 4f);
-			tankPrefab = Pooled<Obstacle>("Tank", 20, Vector3.zero, 2, (go, o) => {
-				Show(go, Box(3f, 2f, 5f));
-				BoxCollider trigger = go.AddComponent<BoxCollider>();
-				trigger.isTrigger = true;
-				trigger.center = new Vector3(0f, 1f, 0f);
-				trigger.size = new Vector3(3f, 2f, 5f);
-				Body(go, true, false);
-				o.meshFilter = go.GetComponent<MeshFilter>();
-				o.meshRenderer = go.GetComponent<MeshRenderer>();
-				o.shadow = Show(Child(go, "Shadow", new Vector3(0f, 0.01f, 0f)), shadowMesh);
-				o.damage = 5;
-				o.weight = 10f;
-				o.accessories = new MeshRenderer[0];
-				o.materialTiers = new Obstacle.MaterialTier[0];
+			// The tank: on layer 20, a trigger, its shadow kept when lifted.
+			tankPrefab = MakeObstacle("Tank", new Vector3(3f, 2f, 5f), 2, 5, 10f, (go, o) => {
+				go.layer = 20;
+				go.GetComponent<BoxCollider>().isTrigger = true;
+				o.disableShadowOnPickup = false;
 				o.destroyedPieces_Prefab = Pieces(new Vector3(0f, 2f, 0f));
-				o.destructionEffect_Prefab = dustPrefab;
 				AITank t = go.AddComponent<AITank>();
 				o.aiController = t;
 				t.topSpeed = 6f;
@@ -381,8 +351,8 @@ namespace Host {
 				t.maxRotation = 30f;
 				t.fallAcceleration = 60f;
 				t.introSound = Sound(go, "TankIntro", 2f);
-				t.chassis = Child(go, "Chassis", new Vector3(0f, 1f, 0f)).transform;
-				t.cogs = new Transform[] { Child(go, "CogLeft", new Vector3(-1.5f, 0.5f, 0f)).transform, Child(go, "CogRight", new Vector3(1.5f, 0.5f, 0f)).transform };
+				t.chassis = Obj("Chassis", go.transform, 0, 1f, 0).transform;
+				t.cogs = new Transform[] { Obj("CogLeft", go.transform, -1.5f, 0.5f, 0).transform, Obj("CogRight", go.transform, 1.5f, 0.5f, 0).transform };
 			});
 			obstaclePool.AddRange(new RecycleableObject[] { fencePrefab, shedPrefab, siloPrefab, barrelPrefab, housePrefab, barnPrefab, windmillPrefab,
 				truckPrefab, sedanPrefab, policeCarPrefab, jeepPrefab, tankPrefab, tickerPrefab, rubblePrefab, dustPrefab });

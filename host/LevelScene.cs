@@ -21,10 +21,10 @@ namespace Host {
 					p.bubbleMaterial = new Material(Shader.Find("Diffuse"));
 					p.ufoBase = LvMesh("Base", go.transform, 0, 0, 0, new Vector3(3f, 0.6f, 3f)).transform;
 					p.ufoBottom = LvMesh("Bottom", go.transform, 0, -0.4f, 0, new Vector3(2f, 0.3f, 2f)).transform;
-					GameObject alien = LvObj("Alien", go.transform, 0, 0.6f, 0);
+					GameObject alien = Obj("Alien", go.transform, 0, 0.6f, 0);
 					LvMesh("AlienBody", alien.transform, 0, 0.4f, 0, new Vector3(0.6f, 0.8f, 0.2f));
 					AlienController ac = alien.AddComponent<AlienController>();
-					ac.wiggleJoint = LvObj("WiggleJoint", alien.transform, 0, 0.8f, 0);
+					ac.wiggleJoint = Obj("WiggleJoint", alien.transform, 0, 0.8f, 0);
 					ac.idleInterval = 4f;
 					TextureAnimator ta = alien.AddComponent<TextureAnimator>();
 					ta.animationMaterial = alienMat;
@@ -43,8 +43,8 @@ namespace Host {
 
 		static void BuildLevel() {
 			// Camera rig: CameraParent follows the rig in x; the main camera looks down on the ground.
-			GameObject camParent = LvObj("CameraParent", null, 0, 0, 0);
-			GameObject camGo = LvObj("Main Camera", camParent.transform, 0, 18f, -22f);
+			GameObject camParent = Obj("CameraParent", null, 0, 0, 0);
+			GameObject camGo = Obj("Main Camera", camParent.transform, 0, 18f, -22f);
 			camGo.tag = "MainCamera";
 			camGo.transform.rotation = Quaternion.Euler(40f, 0f, 0f);
 			camGo.AddComponent<Camera>();
@@ -58,14 +58,12 @@ namespace Host {
 			AddAssetManager();
 
 			// The moving rig and the saucer.
-			GameObject rig = LvObj("UFOSpeedControl", null, 0, 0, 0);
+			GameObject rig = Obj("UFOSpeedControl", null, 0, 0, 0);
 			rig.AddComponent<UFOSpeedController>().blurEffect = motionBlur;
 			camParent.AddComponent<CameraSmoothFollow>().target = rig.transform;
 
-			GameObject ufo = LvObj("UFO", rig.transform, 0, 0, 2f);
-			Rigidbody body = ufo.AddComponent<Rigidbody>();
-			body.isKinematic = true;
-			body.useGravity = false;
+			GameObject ufo = Obj("UFO", rig.transform, 0, 0, 2f);
+			Body(ufo, true, false);
 			SphereCollider ufoCol = ufo.AddComponent<SphereCollider>();
 			// Above the beam's top (where the beam collects what it lifts) and no wider there than the beam's collection
 			// box (0.5), so a lifted obstacle, however wide or tilted, meets that box first.
@@ -74,7 +72,7 @@ namespace Host {
 			ufoCol.isTrigger = true;
 			UFOController uc = ufo.AddComponent<UFOController>();
 			uc.ufoPrefabNames = ufoNames;
-			uc.ufoRotation = LvObj("UFORotation", ufo.transform, 0, 0, 0).transform;
+			uc.ufoRotation = Obj("UFORotation", ufo.transform, 0, 0, 0).transform;
 			uc.introAnimation = ufo.AddComponent<Animation>();
 			uc.introAnimation.clip = AnimationClip.Create("Intro", 3f);
 			uc.introSound = Sound(ufo, "intro", 2f);
@@ -109,8 +107,8 @@ namespace Host {
 
 			// The beam: BeamController under the saucer; "Beam" (scaled in y to the ground) with its own body so
 			// that its triggers are its own; the magnet reaches down around the beam.
-			GameObject bc = LvObj("BeamController", ufo.transform, 0, -0.5f, 0);
-			GameObject beamGo = LvObj("Beam", bc.transform, 0, 0, 0);
+			GameObject bc = Obj("BeamController", ufo.transform, 0, -0.5f, 0);
+			GameObject beamGo = Obj("Beam", bc.transform, 0, 0, 0);
 			beamGo.AddComponent<Rigidbody>().isKinematic = true;
 			CapsuleCollider capsule = beamGo.AddComponent<CapsuleCollider>();
 			capsule.center = new Vector3(0f, -0.5f, 0f);
@@ -125,8 +123,8 @@ namespace Host {
 			beam.pullStrength = 5f;
 			beam.grabStrength = 10f;
 			beam.objectSpacing = 1f;
-			LvObj("CollectedObjectParent", bc.transform, 0, 0, 0);
-			GameObject magnet = LvObj("Magnet", bc.transform, 0, -6f, 0);
+			Obj("CollectedObjectParent", bc.transform, 0, 0, 0);
+			GameObject magnet = Obj("Magnet", bc.transform, 0, -6f, 0);
 			magnet.AddComponent<Rigidbody>().isKinematic = true;
 			SphereCollider magCol = magnet.AddComponent<SphereCollider>();
 			magCol.radius = 8f;
@@ -134,18 +132,18 @@ namespace Host {
 			magnet.AddComponent<Magnet>();
 			GameObject indicator = LvMesh("BeamIndicator", null, 0, 0, 2f, new Vector3(1f, 0.05f, 1f));
 			LvMesh("ImpactHighlight", indicator.transform, 0, 0, 0, new Vector3(1f, 0.05f, 1f));
-			LvObj("ImpactLight", indicator.transform, 0, 1f, 0).AddComponent<Light>().range = 4f;
+			Obj("ImpactLight", indicator.transform, 0, 1f, 0).AddComponent<Light>().range = 4f;
 			BeamController beamController = bc.AddComponent<BeamController>();
 			beamController.animationSpeed = 0.5f;
 			beamController.beamMaxX = 15f;
-			beamController.beamSystemParent = LvObj("BeamSystemParent", null, 0, 0, 2f);
-			beamController.impactSystemParent = LvObj("ImpactSystemParent", indicator.transform, 0, 0, 0);
-			beamController.trailSystemParent = LvObj("TrailSystemParent", bc.transform, 0, 0, 0);
+			beamController.beamSystemParent = Obj("BeamSystemParent", null, 0, 0, 2f);
+			beamController.impactSystemParent = Obj("ImpactSystemParent", indicator.transform, 0, 0, 0);
+			beamController.trailSystemParent = Obj("TrailSystemParent", bc.transform, 0, 0, 0);
 			beamController.beamTypes = new[] { LvBeamType("DEFAULT"), LvBeamType("RAMPAGE") };
 
 			// What the saucer misses: a volume trailing far behind the camera (no body of its own, so only
 			// collectables, which have bodies, meet it), left of where cars of the forward lane come in (about -56).
-			GameObject missed = LvObj("CollectionManager", camParent.transform, -65f, 0, 0);
+			GameObject missed = Obj("CollectionManager", camParent.transform, -65f, 0, 0);
 			BoxCollider missedCol = missed.AddComponent<BoxCollider>();
 			missedCol.size = new Vector3(4f, 40f, 120f);
 			missedCol.isTrigger = true;
@@ -154,7 +152,7 @@ namespace Host {
 			LvStatManager();
 
 			// The intro sign beside the start, with the best score and distance.
-			GameObject sign = LvObj("IntroSign", null, 12f, 0f, 8f);
+			GameObject sign = Obj("IntroSign", null, 12f, 0f, 8f);
 			IntroSign introSign = sign.AddComponent<IntroSign>();
 			introSign.highScoreText = LvText("IntroHighScoreTitle", sign.transform, "", 0, 3f);
 			introSign.highScore = LvText("IntroHighScore", sign.transform, "", 0, 2f);
@@ -163,18 +161,18 @@ namespace Host {
 			LvInGameUI(uc);
 
 			if (debug) {
-				GameObject d = LvObj("DebugUI", null, 0, -1000f, 0);
+				GameObject d = Obj("DebugUI", null, 0, -1000f, 0);
 				DebugUI dui = d.AddComponent<DebugUI>();
 				dui.fpsDisplay = LvText("FpsDisplay", d.transform, "", -400f, 300f);
 				dui.tileDisplay = LvText("TileDisplay", d.transform, "", -400f, 280f);
-				LvObj("Test", null, 0, -1000f, 0).AddComponent<Test>();
-				LvObj("GCTest", null, 0, -1000f, 0).AddComponent<GCTest>();
+				Obj("Test", null, 0, -1000f, 0).AddComponent<Test>();
+				Obj("GCTest", null, 0, -1000f, 0).AddComponent<GCTest>();
 			}
 		}
 
-		// StatManager with the obstacle prefabs it tells apart (the pooled prefabs from LevelData.cs).
+		// StatManager with the obstacle prefabs it tells apart (the pooled prefabs from LevelPrefabs.cs).
 		static void LvStatManager() {
-			GameObject go = LvObj("StatManager", null, 0, -1000f, 0);
+			GameObject go = Obj("StatManager", null, 0, -1000f, 0);
 			StatManager sm = go.AddComponent<StatManager>();
 			sm.fence = fencePrefab;
 			sm.shed = shedPrefab;
@@ -193,20 +191,20 @@ namespace Host {
 		// item buttons in four corner groups, pause button; the pause panel with the countdown and the exit
 		// confirmation; the game-over panel with the achievement and twitter popups.
 		static void LvInGameUI(UFOController uc) {
-			GameObject hud = LvObj("HUD", null, 0, -1000f, 0);
-			GameObject hudCamGo = LvObj("HUDCamera", hud.transform, 0, 0, -10f);
+			GameObject hud = Obj("HUD", null, 0, -1000f, 0);
+			GameObject hudCamGo = Obj("HUDCamera", hud.transform, 0, 0, -10f);
 			Camera hudCam = hudCamGo.AddComponent<Camera>();
 			hudCam.orthographic = true;
 			hudCam.orthographicSize = 320f;
 			hudCam.depth = 1f;
 			hudCamGo.AddComponent<InGamePauseCamera>();
 
-			GameObject uiGo = LvObj("InGameUI", hud.transform, 0, 0, 0);
+			GameObject uiGo = Obj("InGameUI", hud.transform, 0, 0, 0);
 			Sound(uiGo, "multiplierUp", 0.5f);
 			InGameUI ui = uiGo.AddComponent<InGameUI>();
 			Transform h = uiGo.transform;
 
-			GameObject uiCam = LvObj("UICamera", hud.transform, 0, 0, -20f);
+			GameObject uiCam = Obj("UICamera", hud.transform, 0, 0, -20f);
 			Camera ngui = uiCam.AddComponent<Camera>();
 			ngui.orthographic = true;
 			ngui.depth = 2f;
@@ -215,32 +213,32 @@ namespace Host {
 			ui.scoreLabel = LvText("Score", h, "0", 380f, 290f);
 			ui.multiplierLabel = LvText("Multiplier", h, "1x", -440f, 290f);
 			ui.multiplierMeterPanel = LvMeter("MultiplierMeter", h, -380f, 290f);
-			uc.pointTicker = LvObj("PointTicker", h, 0, 0, 0).AddComponent<PointTicker>();
+			uc.pointTicker = Obj("PointTicker", h, 0, 0, 0).AddComponent<PointTicker>();
 			uc.pointTicker.tickText = LvText("PointTick", uc.pointTicker.transform, "+0", 380f, 250f);
 			uc.pointTicker.moveSpeed = 60f;
 			uc.pointTicker.moveDistance = 80f;
 			uc.pointTicker.fadeDistance = 40f;
 
 			// Health: five bars (background, foreground, red) and the heart.
-			GameObject bars = LvObj("HealthBar", h, -300f, 250f, 0);
+			GameObject bars = Obj("HealthBar", h, -300f, 250f, 0);
 			InGameDamageBar damageBar = bars.AddComponent<InGameDamageBar>();
 			damageBar.backgroundBars = new GameObject[5];
 			damageBar.foregroundBars = new GameObject[5];
 			damageBar.redForegroundBars = new GameObject[5];
 			for (int i = 0; i < 5; i++) {
-				damageBar.backgroundBars[i] = LvObj("HealthBarEmpty" + i, bars.transform, i * 20f, 0, 0);
-				damageBar.foregroundBars[i] = LvObj("HealthBarFull" + i, bars.transform, i * 20f, 0, 0);
-				damageBar.redForegroundBars[i] = LvObj("HealthBarRed" + i, bars.transform, i * 20f, 0, 0);
+				damageBar.backgroundBars[i] = Obj("HealthBarEmpty" + i, bars.transform, i * 20f, 0, 0);
+				damageBar.foregroundBars[i] = Obj("HealthBarFull" + i, bars.transform, i * 20f, 0, 0);
+				damageBar.redForegroundBars[i] = Obj("HealthBarRed" + i, bars.transform, i * 20f, 0, 0);
 			}
 			ui.healthProgressBar = damageBar;
-			GameObject heartGo = LvObj("Heart", h, -340f, 250f, 0);
+			GameObject heartGo = Obj("Heart", h, -340f, 250f, 0);
 			ui.heart = heartGo.AddComponent<InGameHeart>();
-			ui.heart.fullHeart = LvObj("HeartFull", heartGo.transform, 0, 0, 0);
-			ui.heart.emptyHeart = LvObj("HeartEmpty", heartGo.transform, 0, 0, 0);
-			ui.heart.emptyOutlineHeart = LvObj("HeartOutline", heartGo.transform, 0, 0, 0);
+			ui.heart.fullHeart = Obj("HeartFull", heartGo.transform, 0, 0, 0);
+			ui.heart.emptyHeart = Obj("HeartEmpty", heartGo.transform, 0, 0, 0);
+			ui.heart.emptyOutlineHeart = Obj("HeartOutline", heartGo.transform, 0, 0, 0);
 
 			// Power-up timer panel (name, seconds, meter) and the four coloured corners.
-			GameObject timerGo = LvObj("PowerupTimer", h, 0, -280f, 0);
+			GameObject timerGo = Obj("PowerupTimer", h, 0, -280f, 0);
 			UIPowerUpTimer timer = timerGo.AddComponent<UIPowerUpTimer>();
 			timer.hudCamera = hudCam;
 			// The name 20 pixels high (UIPowerUpTimer lays the row out by its size, just above the screen's bottom);
@@ -259,7 +257,7 @@ namespace Host {
 			ui.rampageColor = new Color(1f, 0.5f, 0f);
 			ui.multiplyColor = new Color(0f, 0.5f, 1f);
 			ui.magnetColor = Color.green;
-			RampageCorners corners = LvObj("Corners", h, 0, 0, 0).AddComponent<RampageCorners>();
+			RampageCorners corners = Obj("Corners", h, 0, 0, 0).AddComponent<RampageCorners>();
 			corners.HUD_Camera = hudCam;
 			string[] cornerNames = { "CornerTopLeft", "CornerTopRight", "CornerBottomLeft", "CornerBottomRight" };
 			ui.powerupCorners = new GameObject[4];
@@ -281,7 +279,7 @@ namespace Host {
 			LvButton("PauseButton", h, uiGo, "PauseGameButton", 440f, 250f);
 
 			// Pause panel, countdown, exit confirmation.
-			GameObject pause = LvObj("PausePanel", h, 0, 0, 0);
+			GameObject pause = Obj("PausePanel", h, 0, 0, 0);
 			ui.pausePanel = pause;
 			LvLabel("PauseTitle", pause.transform, "paused");
 			ui.pauseScoreValueLabel = LvLabel("PauseScore", pause.transform, "");
@@ -289,12 +287,12 @@ namespace Host {
 			ui.pauseDistanceValueLabel = LvLabel("PauseDistance", pause.transform, "");
 			LvButton("ResumeButton", pause.transform, uiGo, "ResumeGame", -100f, -150f);
 			LvButton("ExitButton", pause.transform, uiGo, "ShowExitConfirm", 100f, -150f);
-			GameObject confirm = LvObj("ConfirmPopup", h, 0, 0, -5f);
+			GameObject confirm = Obj("ConfirmPopup", h, 0, 0, -5f);
 			ui.confirmPopup = confirm;
 			LvLabel("ConfirmText", confirm.transform, "exit to the main menu?");
 			LvButton("ExitYesButton", confirm.transform, uiGo, "ConfirmExitYes", -80f, -60f);
 			LvButton("ExitNoButton", confirm.transform, uiGo, "ConfirmExitNo", 80f, -60f);
-			GameObject cd = LvObj("Countdown", h, 0, 0, -5f);
+			GameObject cd = Obj("Countdown", h, 0, 0, -5f);
 			Sound(cd, "countdown", 0.3f);
 			UIInGameCountdown countdown = cd.AddComponent<UIInGameCountdown>();
 			countdown.UICamera = uiCam;
@@ -305,7 +303,7 @@ namespace Host {
 			ui.countdown = countdown;
 
 			// Game over: counted-up labels, title, buttons, share buttons and their coin incentives.
-			GameObject over = LvObj("GameOverPanel", h, 0, 0, 0);
+			GameObject over = Obj("GameOverPanel", h, 0, 0, 0);
 			ui.gameOverPanel = over;
 			GameOverPanelAnimations anims = over.AddComponent<GameOverPanelAnimations>();
 			ui.gameOverPanelAnims = anims;
@@ -317,7 +315,7 @@ namespace Host {
 			ui.totalCoinCount = LvLabel("TotalCoins", over.transform, "");
 			anims.coinAudio = Sound(over, "coinCount", 2f);
 			anims.coinAudio.loop = true;
-			anims.countDoneAudio = Sound(LvObj("CountDone", over.transform, 0, 0, 0), "countDone", 0.5f);
+			anims.countDoneAudio = Sound(Obj("CountDone", over.transform, 0, 0, 0), "countDone", 0.5f);
 			LvButton("PlayAgainButton", over.transform, uiGo, "RestartLevelFromGameOver", -150f, -200f);
 			LvButton("MainMenuButton", over.transform, uiGo, "MainMenu", 0f, -200f);
 			LvButton("StoreButton", over.transform, uiGo, "GoToStore", 150f, -200f);
@@ -325,15 +323,15 @@ namespace Host {
 			LvButton("TwitterButton", over.transform, uiGo, "TwitterButtonPress", 150f, -260f);
 			anims.facebookIncentive = LvLabel("FacebookIncentive", over.transform, "+100").gameObject;
 			anims.twitterIncentive = LvLabel("TwitterIncentive", over.transform, "+100").gameObject;
-			GameObject ach = LvObj("AchievementPopup", h, 0, 0, -5f);
+			GameObject ach = Obj("AchievementPopup", h, 0, 0, -5f);
 			ui.achievementPopup = ach;
 			ui.achievementNameLabel = LvLabel("AchievementName", ach.transform, "");
 			ui.achievementDescriptionLabel = LvLabel("AchievementDescription", ach.transform, "");
 			LvButton("AchievementNextButton", ach.transform, uiGo, "ShowAchievementWindow", 0, -100f);
 			ui.achievmentAudio = Sound(ach, "achievement", 1f);
-			GameObject tw = LvObj("TwitterPopup", h, 0, 0, -5f);
+			GameObject tw = Obj("TwitterPopup", h, 0, 0, -5f);
 			ui.twitterPopup = tw;
-			ui.twitterMessage = LvObj("TwitterMessage", tw.transform, 0, 0, 0).AddComponent<UIInput>();
+			ui.twitterMessage = Obj("TwitterMessage", tw.transform, 0, 0, 0).AddComponent<UIInput>();
 			ui.twitterUsernameLabel = LvLabel("TwitterUser", tw.transform, "");
 			LvButton("TwitterSendButton", tw.transform, uiGo, "TwitterSendMessage", -100f, -100f);
 			LvButton("TwitterCancelButton", tw.transform, uiGo, "TwitterCancel", 100f, -100f);
@@ -345,7 +343,7 @@ namespace Host {
 		}
 
 		static InGameSingleUseButtonGroup LvButtonGroup(string name, Transform parent, float x, float y) {
-			GameObject g = LvObj(name, parent, x, y, 0);
+			GameObject g = Obj(name, parent, x, y, 0);
 			InGameSingleUseButtonGroup grp = g.AddComponent<InGameSingleUseButtonGroup>();
 			grp.healthPackButton = LvItemButton<InGameHealthPackButton>("HealthPackButton", g.transform, 0f);
 			grp.meterUpButton = LvItemButton<InGameMeterUpButton>("MeterUpButton", g.transform, 60f);
@@ -357,7 +355,7 @@ namespace Host {
 		}
 
 		static InGamePowerupButton LvItemButton<T>(string name, Transform parent, float y) where T : InGamePowerupButton {
-			GameObject b = LvObj(name, parent, 0, y, 0);
+			GameObject b = Obj(name, parent, 0, y, 0);
 			b.AddComponent<BoxCollider>().size = new Vector3(50f, 50f, 1f);
 			return b.AddComponent<T>();
 		}
@@ -387,31 +385,18 @@ namespace Host {
 			return b;
 		}
 
-		static GameObject LvObj(string name, Transform parent, float x, float y, float z) {
-			GameObject go = new GameObject(name);
-			if (parent != null) { go.transform.parent = parent; }
-			go.transform.localPosition = new Vector3(x, y, z);
-			return go;
-		}
-
 		static GameObject LvMesh(string name, Transform parent, float x, float y, float z, Vector3 size) {
-			GameObject go = LvObj(name, parent, x, y, z);
+			GameObject go = Obj(name, parent, x, y, z);
 			go.AddComponent<MeshFilter>().sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, size) };
 			go.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Diffuse"));
 			return go;
 		}
 
-		static ParticleSystem LvParticles(string name, Transform parent) {
-			ParticleSystem ps = LvObj(name, parent, 0, 0, 0).AddComponent<ParticleSystem>();
-			ps.playOnAwake = false;
-			ps.loop = false;
-			ps.duration = 1f;
-			return ps;
-		}
+		static ParticleSystem LvParticles(string name, Transform parent) { return Burst(Obj(name, parent, 0, 0, 0)); }
 
 		// A tk2d text with a mesh, so that its renderer's bounds follow the text.
 		static tk2dTextMesh LvText(string name, Transform parent, string text, float x, float y) {
-			GameObject go = LvObj(name, parent, x, y, 0);
+			GameObject go = Obj(name, parent, x, y, 0);
 			go.AddComponent<MeshFilter>();
 			go.AddComponent<MeshRenderer>();
 			tk2dTextMesh t = go.AddComponent<tk2dTextMesh>();
@@ -420,26 +405,25 @@ namespace Host {
 		}
 
 		static UILabel LvLabel(string name, Transform parent, string text) {
-			UILabel l = LvObj(name, parent, 0, 0, 0).AddComponent<UILabel>();
+			UILabel l = Obj(name, parent, 0, 0, 0).AddComponent<UILabel>();
 			l.text = text;
 			return l;
 		}
 
 		static UIMeter LvMeter(string name, Transform parent, float x, float y) {
-			GameObject go = LvObj(name, parent, x, y, 0);
+			GameObject go = Obj(name, parent, x, y, 0);
 			UIMeter m = go.AddComponent<UIMeter>();
 			m.meterFrames = new tk2dSprite[5];
 			for (int i = 0; i < 5; i++) { m.meterFrames[i] = LvMesh(name + "Frame" + i, go.transform, 0, 0, 0, new Vector3(60f, 20f, 0f)).AddComponent<tk2dSprite>(); }
 			return m;
 		}
 
-		static GameObject LvButton(string name, Transform parent, GameObject target, string function, float x, float y) {
-			GameObject go = LvObj(name, parent, x, y, 0);
+		static void LvButton(string name, Transform parent, GameObject target, string function, float x, float y) {
+			GameObject go = Obj(name, parent, x, y, 0);
 			go.AddComponent<BoxCollider>().size = new Vector3(80f, 40f, 1f);
 			ButtonPunch p = go.AddComponent<ButtonPunch>();
 			p.onClickTarget = target;
 			p.onClickFunction = function;
-			return go;
 		}
 	}
 }

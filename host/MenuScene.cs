@@ -40,10 +40,11 @@ namespace Host {
 			Transform options = new GameObject("OptionsPanel").transform;
 
 			// main panel
-			Label(main, "Logo", L.GAME_NAME).gameObject.AddComponent<Animation>().AddClip(AnimationClip.Create("outro_logo", 0.5f), "outro_logo");
-			GameObject farmer = new GameObject("Farmer");
-			farmer.transform.parent = main;
-			farmer.AddComponent<Animation>().AddClip(AnimationClip.Create("outro_farmer_grp", 0.5f), "outro_farmer_grp");
+			Animation logo = Label(main, "Logo", L.GAME_NAME).gameObject.AddComponent<Animation>();
+			logo.AddClip(AnimationClip.Create("outro_logo", 0.5f), "outro_logo");
+			GameObject farmer = Obj("Farmer", main, 0, 0, 0);
+			Animation farmerOutro = farmer.AddComponent<Animation>();
+			farmerOutro.AddClip(AnimationClip.Create("outro_farmer_grp", 0.5f), "outro_farmer_grp");
 			FarmerBlink blink = farmer.AddComponent<FarmerBlink>();
 			blink.farmerBlinkMaterial = new Material(Shader.Find("Diffuse"));
 			blink.eyesOpen = Tex("farmer_eyes_open"); blink.blink1 = Tex("farmer_blink1"); blink.blink2 = Tex("farmer_blink2"); blink.blink3 = Tex("farmer_blink3");
@@ -59,12 +60,12 @@ namespace Host {
 			Label(loading.transform, "LoadingTitle", "Loading...");
 			loading.tip = Label(loading.transform, "Tip", "");
 			MainMenuPlayButton play = Button(main, "Play", L.PLAY, null, null).AddComponent<MainMenuPlayButton>();
-			play.gameObject.AddComponent<AudioSource>().clip = AudioClip.Create("invitation", 1f);
+			Sound(play.gameObject, "invitation", 1f);
 			play.camera2Pivot = loading;
 			play.soundManager = sound;
 			play.outroBeam = beam;
-			play.outroFarmer = farmer.GetComponent<Animation>();
-			play.outroLogo = main.Find("Logo").GetComponent<Animation>();
+			play.outroFarmer = farmerOutro;
+			play.outroLogo = logo;
 			play.particles = fling;
 			play.beamParticles = beamParticles;
 			play.easeType = iTween.EaseType.easeOutQuad;
@@ -82,8 +83,7 @@ namespace Host {
 			Button(main, "Facebook", "Facebook", ui, "MainMenuFacebookPress");
 			Button(main, "Twitter", "Twitter", ui, "MainMenuTwitter");
 			Button(main, "Exit", L.MENU_EXIT, ui, "ExitApp");
-			Transform newsPivot = new GameObject("NewsPivot").transform;
-			newsPivot.parent = main;
+			Transform newsPivot = Obj("NewsPivot", main, 0, 0, 0).transform;
 			BreakingNewsBillboard news = Button(newsPivot, "News", (string)null, null, null).AddComponent<BreakingNewsBillboard>();
 			news.label = Label(news.transform, "Headline", "");
 			news.parentObject = newsPivot.gameObject;
@@ -118,10 +118,8 @@ namespace Host {
 			Label(panel, "StatsTitle", L.STATS_TITLE);
 			sp.statButton = Tab(panel, "ShowStats", L.STATS_GAME_TAB, panel.gameObject, "ShowStats");
 			sp.bestiaryButton = Tab(panel, "ShowBestiary", L.STORE_TAB_HUMANS, panel.gameObject, "ShowBestiary");
-			sp.scrollBarStats = new GameObject("StatsScrollbar");
-			sp.scrollBarStats.transform.parent = panel;
-			sp.scrollBarBestiary = new GameObject("BestiaryScrollbar");
-			sp.scrollBarBestiary.transform.parent = panel;
+			sp.scrollBarStats = Obj("StatsScrollbar", panel, 0, 0, 0);
+			sp.scrollBarBestiary = Obj("BestiaryScrollbar", panel, 0, 0, 0);
 			MenuStatsTab st = Add<MenuStatsTab>(panel, "StatsList");
 			sp.menuStats = st;
 			sp.panelStats = st.gameObject;
@@ -185,8 +183,7 @@ namespace Host {
 			MenuStoreNotEnoughCoins nec = Add<MenuStoreNotEnoughCoins>(panel, "NotEnoughCoins");
 			nec.notEnoughCoins = Label(nec.transform, "NotEnoughCoinsPopup", L.NOT_ENOUGH_COINS).gameObject;
 			Button(nec.notEnoughCoins.transform, "PopupCancel", L.CANCEL, nec.gameObject, "CancelPopup");
-			ButtonPunch toCoins = Button(nec.notEnoughCoins.transform, "PopupGetCoins", L.STORE_GET_COINS_TAB, nec.gameObject, "CancelToCoins").GetComponent<ButtonPunch>();
-			toCoins = toCoins.gameObject.AddComponent<ButtonPunch>();
+			ButtonPunch toCoins = Button(nec.notEnoughCoins.transform, "PopupGetCoins", L.STORE_GET_COINS_TAB, nec.gameObject, "CancelToCoins").AddComponent<ButtonPunch>();
 			toCoins.onClickTarget = panel.gameObject;
 			toCoins.onClickFunction = "TabGetCoins";
 			nec.particleEffect = Add<ParticleSystem>(nec.transform, "StoreSparkles").gameObject;
@@ -202,8 +199,8 @@ namespace Host {
 				card.nameLabel = Label(card.transform, "Name", L.ALIEN_NAME_1 + i).gameObject;
 				card.lockedLabel = Label(card.transform, "Locked", L.ITEM_LOCKED).gameObject;
 				card.selectedLabel = Label(card.transform, "Selected", L.STORE_ITEM_SELECTED);
-				card.frame = new GameObject("Frame"); card.frame.transform.parent = card.transform;
-				card.selectedFrame = new GameObject("SelectedFrame"); card.selectedFrame.transform.parent = card.transform;
+				card.frame = Obj("Frame", card.transform, 0, 0, 0);
+				card.selectedFrame = Obj("SelectedFrame", card.transform, 0, 0, 0);
 				card.selectedIcon = Add<UISprite>(card.transform, "SelectedIcon").gameObject;
 				card.unselectedIcon = Add<UISprite>(card.transform, "Icon").gameObject;
 				card.button = Button(card.transform, "Ship" + i, (string)null, ufos.gameObject, "SetUFO" + i);
@@ -293,7 +290,7 @@ namespace Host {
 			Checkbox(panel, "Sound", L.OPTIONS_SOUND, sound, "OnActivateSound", false);
 			Checkbox(panel, "Tutorial", L.OPTIONS_TUTORIAL, ui, "OnActivateTutorial", true);
 			Label(panel, "SensitivityTitle", L.OPTIONS_SENSITIVITY);
-			Add<MenuTouchSensitivity>(panel, "TouchSensitivity").slider = Add<UISlider>(panel.Find("TouchSensitivity"), null);
+			Add<MenuTouchSensitivity>(panel, "TouchSensitivity").slider = panel.Find("TouchSensitivity").gameObject.AddComponent<UISlider>();
 			Label(panel, "QualityTitle", "Quality");
 			Add<MenuOptionQuality>(panel, "Quality").popup = Popup(panel.Find("Quality"), L.QUALITY_HIGH, L.QUALITY_MEDIUM, L.QUALITY_LOW);
 			Label(panel, "ButtonPositionTitle", L.OPTIONS_SINGLE_USE_POS);
@@ -304,9 +301,8 @@ namespace Host {
 
 		// ---- pieces ----
 
-		// A component on a new child named name (parent null: a root); name null: on the parent itself.
+		// A component on a new child named name (parent null: a root).
 		static T Add<T>(Transform parent, string name) where T : Component {
-			if (name == null) { return parent.gameObject.AddComponent<T>(); }
 			GameObject go = new GameObject(name);
 			if (parent != null) { go.transform.parent = parent; }
 			return go.AddComponent<T>();
@@ -352,10 +348,8 @@ namespace Host {
 
 		static TabButton Tab(Transform parent, string name, L text, GameObject target, string function) {
 			TabButton tab = Button(parent, name, text, target, function).AddComponent<TabButton>();
-			tab.selectedBackground = new GameObject("Selected");
-			tab.selectedBackground.transform.parent = tab.transform;
-			tab.unselectedBackground = new GameObject("Unselected");
-			tab.unselectedBackground.transform.parent = tab.transform;
+			tab.selectedBackground = Obj("Selected", tab.transform, 0, 0, 0);
+			tab.unselectedBackground = Obj("Unselected", tab.transform, 0, 0, 0);
 			return tab;
 		}
 

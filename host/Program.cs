@@ -1,7 +1,6 @@
 // The start: plays the engine's part. Registers scene 0 "Menu" and scene 1 "Level" and the resources, loads
 // scene 0, then reads one command a line (standard input or a script file) and prints what happens.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using UnityEngine;

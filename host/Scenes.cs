@@ -14,5 +14,29 @@ namespace Host {
 			RegisterMenuResources();
 		}
 
+		// Pieces that all scenes use.
+
+		static GameObject Obj(string name, Transform parent, float x, float y, float z) {
+			GameObject go = new GameObject(name);
+			if (parent != null) { go.transform.parent = parent; }
+			go.transform.localPosition = new Vector3(x, y, z);
+			return go;
+		}
+
+		static AudioSource Sound(GameObject go, string name, float seconds) {
+			AudioSource a = go.AddComponent<AudioSource>();
+			a.clip = AudioClip.Create(name, seconds);
+			return a;
+		}
+
+		// A one-shot particle system that waits to be played.
+		static ParticleSystem Burst(GameObject go) {
+			ParticleSystem ps = go.AddComponent<ParticleSystem>();
+			ps.playOnAwake = false;
+			ps.loop = false;
+			ps.duration = 1f;
+			return ps;
+		}
+
 	}
 }

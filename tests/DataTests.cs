@@ -1,6 +1,5 @@
 // The rules that purchases, stats and every text rest on: stored ints and the string pack.
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 

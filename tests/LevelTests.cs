@@ -1,7 +1,6 @@
 // Scene 1 "Level" (issue 12): run start, flight, steering, coins, power-ups, tutorial, missed objects; and the
 // rule that a beamed obstacle hurts the saucer when no power-up is on (issue 8).
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,40 +8,13 @@ namespace Tests {
 
 	public class LevelTests {
 
-		// A fresh start, then Play from the menu; the tutorial is passed unless `tutorial`.
-		static Game Level(bool tutorial = false) {
-			Game g = new Game(false, d => File.WriteAllText(Path.Combine(d, "PlayerPrefs.txt"), tutorial ? "" : "i\tTutorial\t1\n"));
-			g.Run("tap Play");
-			for (int i = 0; i < 100 && Application.loadedLevel != 1; i++) { g.Run("wait 0"); }
-			g.Run("wait 0");
-			return g;
-		}
-
-		static T Pooled<T>(ObjectManager m) where T : RecycleableObject {
-			foreach (RecycleableObject r in m.objects) { if (r is T) { T t = (T)r.recycler.nextFree; t.SetActive(true); return t; } }
-			throw new InvalidOperationException("no " + typeof(T).Name + " in the pool");
-		}
-
-		static int HealthBars() {
-			int n = 0;
-			foreach (GameObject bar in UnityEngine.Object.FindObjectOfType<InGameDamageBar>().foregroundBars) { if (bar.active) { n++; } }
-			return n;
-		}
-
-		static bool Shows(Game g, string text) { return g.Screen.Exists(s => s.EndsWith(": " + text)); }
-
-		static T Pooled<T>(ObjectManager m, Predicate<T> which) where T : RecycleableObject {
-			foreach (RecycleableObject r in m.objects) { if (r is T && which((T)r)) { T t = (T)r.recycler.nextFree; t.SetActive(true); return t; } }
-			throw new InvalidOperationException("no such " + typeof(T).Name + " in the pool");
-		}
-
 		[Fact]
 		public void RunStartShowsShipHealthMultiplierAndIntroThenBeam() {
-			using (Game g = Level()) {
+			using (Game g = Game.Level()) {
 				Assert.NotNull(GameObject.Find("UFO_Classic(Clone)"));
-				Assert.Equal(3, HealthBars());
-				Assert.True(Shows(g, "1x"));
-				Assert.True(Shows(g, "0 pts") && Shows(g, "0 m"));
+				Assert.Equal(3, g.HealthBars);
+				Assert.True(g.Shows("1x"));
+				Assert.True(g.Shows("0 pts") && g.Shows("0 m"));
 				Assert.Equal(UFOStatus.INTRO, UFOParts.ufoController.ufoStatus);
 				Assert.False(UFOParts.beamController.beamActive);
 				g.Run("wait 4");
@@ -53,7 +25,7 @@ namespace Tests {
 
 		[Fact]
 		public void FlightMovesOnFasterAndScoreCountsUpWithDistance() {
-			using (Game g = Level()) {
+			using (Game g = Game.Level()) {
 				g.Run("wait 4");
 				float x = UFOSpeedController.myTransform.position.x;
 				g.Run("wait 10");
@@ -63,14 +35,14 @@ namespace Tests {
 				Assert.Contains(g.Screen, s => s.StartsWith("HUD/InGameUI/Score: ") && int.Parse(s.Substring(s.IndexOf(": ") + 2)) > 100);
 				Assert.True(Managers.groundManager.LiveGroundTiles[0].position.x > x - 60f);
 				// The 250m sign stands ahead; it comes into view as the saucer nears it.
-				for (int i = 0; i < 60 && !Shows(g, "250m"); i++) { g.Run("wait 0.5"); }
-				Assert.True(Shows(g, "250m") && StatKeeper.distance.game < 300);
+				for (int i = 0; i < 60 && !g.Shows("250m"); i++) { g.Run("wait 0.5"); }
+				Assert.True(g.Shows("250m") && StatKeeper.distance.game < 300);
 			}
 		}
 
 		[Fact]
 		public void DraggingMovesTheBeamPointAndTheSaucerLeans() {
-			using (Game g = Level()) {
+			using (Game g = Game.Level()) {
 				g.Run("wait 4");
 				Vector3 before = UFOParts.beamController.beamTarget - UFOSpeedController.myTransform.position;
 				g.Run("drag 480 200 700 450 1");
@@ -82,7 +54,7 @@ namespace Tests {
 
 		[Fact]
 		public void CoinsOnScreenSpinAndACoinInTheBeamSpiralsUpAndIsCounted() {
-			using (Game g = Level()) {
+			using (Game g = Game.Level()) {
 				g.Run("wait 4");
 				CoinPickup spun = null;
 				for (int i = 0; i < 40 && spun == null; i++) {
@@ -91,7 +63,7 @@ namespace Tests {
 						&& Camera.main.WorldToViewportPoint(c.transform.position).x is > 0.1f and < 0.9f);
 				}
 				Quaternion turn = spun.transform.rotation;
-				CoinPickup coin = Pooled<CoinPickup>(Managers.pickupManager);
+				CoinPickup coin = Game.Pooled<CoinPickup>(Managers.pickupManager);
 				coin.transform.position = UFOParts.beamController.beamTarget;
 				g.Run("wait 0.2");
 				Assert.True(Quaternion.Angle(turn, spun.transform.rotation) > 1f);
@@ -104,7 +76,7 @@ namespace Tests {
 
 		[Fact]
 		public void MagnetPowerupShowsTimerPullsCoinsAndEnds() {
-			using (Game g = Level()) {
+			using (Game g = Game.Level()) {
 				g.Run("wait 4");
 				Powerup magnet = null;
 				foreach (RecycleableObject r in Managers.pickupManager.objects) {
@@ -113,9 +85,9 @@ namespace Tests {
 				}
 				UFOParts.ufoController.activatePowerup(magnet);
 				g.Run("wait 1");
-				Assert.True(Shows(g, "magnet"));
+				Assert.True(g.Shows("magnet"));
 				Assert.True(UFOParts.beamController.magnetized);
-				CoinPickup coin = Pooled<CoinPickup>(Managers.pickupManager);
+				CoinPickup coin = Game.Pooled<CoinPickup>(Managers.pickupManager);
 				coin.transform.position = UFOParts.beamController.beamTarget + new Vector3(5f, 0f, 3f);
 				g.Run("wait 3");
 				Assert.True(StatKeeper.coins.game > 0);
@@ -129,16 +101,16 @@ namespace Tests {
 		// points without damage, all undone at the end. Multiply: its name and colour, and a lifted person's points doubled.
 		[Fact]
 		public void RampageSmashesObstaclesAndMultiplyDoublesPoints() {
-			using (Game g = Level()) {
+			using (Game g = Game.Level()) {
 				g.Run("wait 4", "drag 480 270 480 100 0.5");
 				InGameUI ui = UnityEngine.Object.FindObjectOfType<InGameUI>();
 				CapsuleCollider beam = (CapsuleCollider)UFOParts.beam.collider;
-				UFOParts.ufoController.activatePowerup(Pooled<Powerup>(Managers.pickupManager, p => p.powerupType == Powerup.PowerupType.RAMPAGE));
+				UFOParts.ufoController.activatePowerup(Game.Pooled<Powerup>(Managers.pickupManager, p => p.powerupType == Powerup.PowerupType.RAMPAGE));
 				g.Run("wait 0.5");
-				Assert.True(Shows(g, "rampage") && Shows(g, "5"));
+				Assert.True(g.Shows("rampage") && g.Shows("5"));
 				Assert.Equal(ui.rampageColor, ui.powerupCornerMaterial.GetColor("_Color"));
 				Assert.True(beam.radius > 1f);
-				Obstacle o = Pooled<Obstacle>(Managers.obstacleManager, p => p.damage > 1);
+				Obstacle o = Game.Pooled<Obstacle>(Managers.obstacleManager, p => p.damage > 1);
 				o.transform.position = UFOParts.beamController.beamTarget;
 				int score = StatKeeper.score.game;
 				g.Run("wait 0.2");
@@ -151,20 +123,20 @@ namespace Tests {
 					&& Vector3.Distance(b.position, o.transform.position) < 15f).Length >= o.destroyedPieces_Prefab.Length);
 				g.Run("wait 0.5");
 				Assert.True(StatKeeper.score.game >= score + o.damage * 100);
-				Assert.Equal(3, HealthBars());
+				Assert.Equal(3, g.HealthBars);
 				g.Run("wait 4");
 				Assert.Equal(Powerup.PowerupType.NONE, UFOParts.ufoController.activePowerup);
 				Assert.Equal(1f, beam.radius);
 				Assert.Equal(Color.black, ui.powerupCornerMaterial.GetColor("_Color"));
-				UFOParts.ufoController.activatePowerup(Pooled<Powerup>(Managers.pickupManager, p => p.powerupType == Powerup.PowerupType.MULTIPLY));
+				UFOParts.ufoController.activatePowerup(Game.Pooled<Powerup>(Managers.pickupManager, p => p.powerupType == Powerup.PowerupType.MULTIPLY));
 				g.Run("wait 0.5");
-				Assert.True(Shows(g, GRLanguage.GetString(GRLang.langID.POWERUP_DOUBLE).ToLower()));
+				Assert.True(g.Shows(GRLanguage.GetString(GRLang.langID.POWERUP_DOUBLE).ToLower()));
 				Assert.Equal(ui.multiplyColor, ui.powerupCornerMaterial.GetColor("_Color"));
-				Pickup person = Pooled<Pickup>(Managers.pickupManager, p => p.GetComponent<AIPeople>() != null);
+				Pickup person = Game.Pooled<Pickup>(Managers.pickupManager, p => p.GetComponent<AIPeople>() != null);
 				person.transform.position = UFOParts.beamController.beamTarget;
 				string doubled = "+" + 2 * person.scoreValue * UFOParts.ufoController.multiplyValue;
-				for (int i = 0; i < 25 && !Shows(g, doubled); i++) { g.Run("wait 0.2"); }
-				Assert.True(Shows(g, doubled));
+				for (int i = 0; i < 25 && !g.Shows(doubled); i++) { g.Run("wait 0.2"); }
+				Assert.True(g.Shows(doubled));
 			}
 		}
 
@@ -173,18 +145,15 @@ namespace Tests {
 		// normal play follows and the tutorial is marked done.
 		[Fact]
 		public void FirstRunPlaysTheTutorialRepeatingAFailedLesson() {
-			using (Game g = Level(true)) {
+			using (Game g = Game.Menu()) {
+				g.Play();
 				GroundManager ground = Managers.groundManager;
-				Action<Func<bool>> until = done => {
-					for (int i = 0; i < 200 && !done(); i++) { g.Run("wait 0.5"); }
-					Assert.True(done());
-				};
 				Assert.Equal(GroundManager.GroundState.TUTORIAL, ground.groundState);
-				until(() => ground.GetCurrentGroundTile(UFOParts.ufoController.transform.position)?.name == "LessonPeople" && Shows(g, "tutorial humans"));
-				until(() => ground.LiveGroundTiles.Exists(t => t.name == "LessonObstacles2"));
+				g.Until(() => ground.GetCurrentGroundTile(UFOParts.ufoController.transform.position)?.name == "LessonPeople" && g.Shows("tutorial humans"), 100f, 0.5f);
+				g.Until(() => ground.LiveGroundTiles.Exists(t => t.name == "LessonObstacles2"), 100f, 0.5f);
 				Assert.True(StatKeeper.coins.game > 0 && ground.groundState == GroundManager.GroundState.TUTORIAL);
 				g.Run("drag 480 270 480 100 0.5");
-				until(() => ground.groundState == GroundManager.GroundState.NORMAL);
+				g.Until(() => ground.groundState == GroundManager.GroundState.NORMAL, 100f, 0.5f);
 				Assert.Equal(1, PlayerPrefs.GetInt("Tutorial"));
 			}
 		}
@@ -192,10 +161,10 @@ namespace Tests {
 		// A person who reaches a shelter's door leaves the world, not counted as lifted.
 		[Fact]
 		public void PersonReachingTheShelterLeavesUncounted() {
-			using (Game g = Level()) {
+			using (Game g = Game.Level()) {
 				g.Run("wait 4");
 				int people = StatKeeper.peopleCollected_game;
-				Pickup person = Pooled<Pickup>(Managers.pickupManager, p => p.GetComponent<AIPeople>() != null);
+				Pickup person = Game.Pooled<Pickup>(Managers.pickupManager, p => p.GetComponent<AIPeople>() != null);
 				Vector3 door = GameObject.Find("SafeZone").transform.position;
 				person.transform.position = door;
 				g.Run("wait 0.1");
@@ -206,10 +175,10 @@ namespace Tests {
 
 		[Fact]
 		public void CoinLeftBehindIsCountedAsMissed() {
-			using (Game g = Level()) {
+			using (Game g = Game.Level()) {
 				g.Run("wait 4");
 				int missed = StatKeeper.coinsMissed.Value;
-				CoinPickup coin = Pooled<CoinPickup>(Managers.pickupManager);
+				CoinPickup coin = Game.Pooled<CoinPickup>(Managers.pickupManager);
 				coin.transform.position = GameObject.Find("CollectionManager").transform.position;
 				g.Run("wait 0.1");
 				Assert.Equal(missed + 1, StatKeeper.coinsMissed.Value);
@@ -219,19 +188,14 @@ namespace Tests {
 		// Issue 8: with no power-up on, an obstacle caught by the beam is pulled up and hurts the saucer.
 		[Fact]
 		public void ObstacleInTheBeamHurtsTheSaucerWithoutPowerup() {
-			using (Game g = Level()) {
+			using (Game g = Game.Level()) {
 				g.Run("wait 4");
-				Obstacle o = null;
-				foreach (RecycleableObject r in Managers.obstacleManager.objects) {
-					Obstacle p = r as Obstacle;
-					if (p != null && p.damage > 0) { o = (Obstacle)p.recycler.nextFree; break; }
-				}
-				o.SetActive(true);
+				Obstacle o = Game.Pooled<Obstacle>(Managers.obstacleManager, p => p.damage > 0);
 				o.transform.position = UFOParts.beamController.beamTarget;
 				g.Run("wait 1");
 				UFOParts.beam.AddObstacle(o);
 				g.Run("wait 4");
-				Assert.Equal(3 - o.damage, HealthBars());
+				Assert.Equal(3 - o.damage, g.HealthBars);
 			}
 		}
 	}

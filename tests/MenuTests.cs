@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -16,22 +15,13 @@ namespace Tests {
 
 	public class MenuTests {
 
-		// A fresh start with save lines: "PlayerPrefs.txt: i\tMusic\t0", "PlayerData.dat: availableCoins=5000".
-		static Game Menu(params string[] save) {
-			return new Game(false, dir => {
-				foreach (string s in save) {
-					int c = s.IndexOf(": ");
-					File.AppendAllText(Path.Combine(dir, s.Substring(0, c)), s.Substring(c + 2) + "\n");
-				}
-			});
-		}
-
-		static bool Shows(Game g, string text) { return g.Screen.Exists(s => s.Contains(text)); }
+		// Whether a text on the screen (with its object's path) contains `part`.
+		static bool OnScreen(Game g, string part) { return g.Screen.Exists(s => s.Contains(part)); }
 		static string Text(string id) { return GRLanguage.GetString((GRLang.langID)Enum.Parse(typeof(GRLang.langID), id)); }
 
 		[Fact]
 		public void StartUpBootsManagersAndShowsTheMainPanelWithTheFarmerBlinkingAndMusicAsSet() {
-			using (Game g = Menu("PlayerPrefs.txt: i\tqualitysetting\t2", "PlayerPrefs.txt: i\tMusic\t0")) {
+			using (Game g = Game.Menu("PlayerPrefs.txt: i\tqualitysetting\t2", "PlayerPrefs.txt: i\tMusic\t0")) {
 				Assert.Equal(QualityType.LOW, Quality.DisplayQuality);
 				foreach (string line in new[] { "Billing: init", "Ads: init", "Ads: interstitial at StartUp", "Twitter: init", "Facebook: init" }) { Assert.Contains(line, g.Log); }
 				if (UnityEngine.Object.FindObjectOfType(typeof(AssetManager)) != null) { Assert.Contains("Analytics: session start", g.Log); }
@@ -45,19 +35,19 @@ namespace Tests {
 				for (int i = 0; i < 240 && !blinked; i++) { g.Run("wait 0.03"); blinked = farmer.farmerBlinkMaterial.mainTexture != farmer.eyesOpen; }
 				Assert.True(blinked);
 			}
-			using (Game g = Menu()) { Assert.Equal(1f, GameObject.Find("MenuMusic").GetComponent<AudioSource>().volume); }
+			using (Game g = Game.Menu()) { Assert.Equal(1f, GameObject.Find("MenuMusic").GetComponent<AudioSource>().volume); }
 		}
 
 		[Fact]
 		public void PlayShowsTheLoadingCardWithTheQualityTipFourTimesThenLoadsTheLevel() {
-			using (Game g = Menu("PlayerPrefs.txt: i\ttipView\t3")) {
+			using (Game g = Game.Menu("PlayerPrefs.txt: i\ttipView\t3")) {
 				g.Run("tap Play", "wait 0.6");
 				Assert.Contains("LoadingCard/Tip: " + Text("QUALITY_SETTING_TIP"), g.Screen);
 				Assert.True(GameObject.Find("Farmer").GetComponent<Animation>().IsPlaying("outro_farmer_grp") || g.Log.Contains("startGameMenu"));
 				g.Run("wait 1");
 				Assert.Equal(1, Application.loadedLevel);
 			}
-			using (Game g = Menu("PlayerPrefs.txt: i\ttipView\t4")) {
+			using (Game g = Game.Menu("PlayerPrefs.txt: i\ttipView\t4")) {
 				g.Run("tap Play", "wait 0.6");
 				Assert.DoesNotContain("LoadingCard/Tip: " + Text("QUALITY_SETTING_TIP"), g.Screen);
 				Assert.Contains(g.Screen, s => s.StartsWith("LoadingCard/Tip: Loading tip"));
@@ -66,7 +56,7 @@ namespace Tests {
 
 		[Fact]
 		public void PanelsSwingInAndTheBackKeyReturnsAndGameOverCanOpenTheStore() {
-			using (Game g = Menu()) {
+			using (Game g = Game.Menu()) {
 				foreach (string panel in new[] { "Stats", "Store", "Objectives", "Options" }) {
 					g.Run("tap " + panel, "wait 0.4");
 					Assert.True(GameObject.Find(panel + "Panel").transform.eulerAngles.y > 180f); // still swinging in from -90
@@ -79,7 +69,7 @@ namespace Tests {
 				}
 			}
 			SceneData.GoToMenuPage = SceneData.MenuPage.MENU_STORE;
-			using (Game g = Menu()) {
+			using (Game g = Game.Menu()) {
 				g.Run("wait 0.1");
 				Assert.Contains("StoreBack", g.Buttons);
 				Assert.Equal(SceneData.MenuPage.MENU_MAIN, SceneData.GoToMenuPage);
@@ -88,7 +78,7 @@ namespace Tests {
 
 		[Fact]
 		public void ShipsBuyALockedOneSelectAnOwnedOneAndShowThePopupWhenShort() {
-			using (Game g = Menu("PlayerData.dat: availableCoins=12000", "PlayerPrefs.txt: i\tstoretab\t0")) {
+			using (Game g = Game.Menu("PlayerData.dat: availableCoins=12000", "PlayerPrefs.txt: i\tstoretab\t0")) {
 				g.Run("tap Store", "wait 1");
 				Assert.Contains("StorePanel/Ships/Ship1Card/Ship1/Price: 10000", g.Screen);
 				g.Run("tap Ship1");
@@ -101,14 +91,14 @@ namespace Tests {
 				g.Run("tap Ship2");
 				Assert.Contains("StorePanel/NotEnoughCoins/NotEnoughCoinsPopup: " + Text("NOT_ENOUGH_COINS"), g.Screen);
 				g.Run("tap PopupGetCoins");
-				Assert.False(Shows(g, "NotEnoughCoinsPopup"));
+				Assert.False(OnScreen(g, "NotEnoughCoinsPopup"));
 				Assert.Contains("BuyPack1", g.Buttons);
 			}
 		}
 
 		[Fact]
 		public void UpgradesShowPriceAndPipsAndMaxOutAtTierThree() {
-			using (Game g = Menu("PlayerData.dat: availableCoins=9200", "PlayerPrefs.txt: i\tstoretab\t1")) {
+			using (Game g = Game.Menu("PlayerData.dat: availableCoins=9200", "PlayerPrefs.txt: i\tstoretab\t1")) {
 				g.Run("tap Store", "wait 1");
 				Assert.Contains("StorePanel/Upgrades/UfoUpgradeCard/BuyUfoUpgrade/Price: 1000", g.Screen);
 				Assert.Contains("StorePanel/Upgrades/MagnetCard/BuyMagnet/Price: 200", g.Screen);
@@ -122,13 +112,13 @@ namespace Tests {
 				Assert.Contains("StorePanel/StoreCoins: 1000", g.Screen);
 				g.Run("tap BuyUfoUpgrade", "tap BuyMultiply");
 				Assert.Contains("StorePanel/Upgrades/UfoUpgradeCard/Pip1Full: [#]", g.Screen);
-				Assert.True(Shows(g, "NotEnoughCoinsPopup"));
+				Assert.True(OnScreen(g, "NotEnoughCoinsPopup"));
 			}
 		}
 
 		[Fact]
 		public void SingleUseItemsShowPriceAndCountOwned() {
-			using (Game g = Menu("PlayerData.dat: availableCoins=6000", "PlayerPrefs.txt: i\tstoretab\t1")) {
+			using (Game g = Game.Menu("PlayerData.dat: availableCoins=6000", "PlayerPrefs.txt: i\tstoretab\t1")) {
 				g.Run("tap Store", "wait 1");
 				Assert.Contains("StorePanel/Upgrades/HeadStartCard/BuyHeadStart/Price: 2000", g.Screen);
 				Assert.Contains("StorePanel/Upgrades/MeterUpCard/BuyMeterUp/Price: 1000", g.Screen);
@@ -143,7 +133,7 @@ namespace Tests {
 
 		[Fact]
 		public void CreaturesShowNameAndWorthOnceBoughtAndFreeOnesComeOwned() {
-			using (Game g = Menu("PlayerData.dat: availableCoins=250", "PlayerPrefs.txt: i\tstoretab\t2")) {
+			using (Game g = Game.Menu("PlayerData.dat: availableCoins=250", "PlayerPrefs.txt: i\tstoretab\t2")) {
 				g.Run("tap Store", "wait 1");
 				Assert.Contains("StorePanel/Creatures/Old_ManCard/Name: " + Bestiary.oldMan.name, g.Screen);
 				Assert.DoesNotContain("BuyOld_Man", g.Buttons);
@@ -159,13 +149,13 @@ namespace Tests {
 
 		[Fact]
 		public void CoinPacksShowAndAnUnpaidPurchaseClosesTheWaitScreenWithNoCoins() {
-			using (Game g = Menu("PlayerData.dat: availableCoins=100")) {
+			using (Game g = Game.Menu("PlayerData.dat: availableCoins=100")) {
 				g.Run("tap Store", "wait 1", "tap GetCoins");
 				Assert.Contains("StorePanel/CoinPacks/PackGrid/Pack4Card/Coins: 200,000", g.Screen);
 				GameObject.Find("BuyPack2").SendMessage("OnClick"); // the tap, before its frame: the stand-in answers on the next one
-				Assert.True(Shows(g, "StorePanel/WaitScreen"));
+				Assert.True(OnScreen(g, "StorePanel/WaitScreen"));
 				g.Run("wait 0.2");
-				Assert.False(Shows(g, "StorePanel/WaitScreen"));
+				Assert.False(OnScreen(g, "StorePanel/WaitScreen"));
 				Assert.Contains("StorePanel/StoreCoins: 100", g.Screen);
 				Assert.Contains("cancelled", g.Log);
 			}
@@ -173,39 +163,39 @@ namespace Tests {
 
 		[Fact]
 		public void SocialPageRewardGives800CoinsOnce() {
-			using (Game g = Menu("PlayerPrefs.txt: i\tstoretab\t3")) {
+			using (Game g = Game.Menu("PlayerPrefs.txt: i\tstoretab\t3")) {
 				g.Run("tap Store", "wait 1", "tap LikeForCoins");
 				Assert.Contains("OpenURL: http://www.facebook.com/", g.Log);
 				Assert.DoesNotContain("LikeForCoins", g.Buttons);
 				Assert.Equal(800, StatKeeper.availableCoins.Value);
 				Assert.Equal(1, InventoryKeeper.usedFacebookLike);
 			}
-			using (Game g = Menu("PlayerInventory.dat: fbLike=1", "PlayerPrefs.txt: i\tstoretab\t3")) {
+			using (Game g = Game.Menu("PlayerInventory.dat: fbLike=1", "PlayerPrefs.txt: i\tstoretab\t3")) {
 				g.Run("tap Store", "wait 1");
-				Assert.False(Shows(g, "SocialRewardCard"));
+				Assert.False(OnScreen(g, "SocialRewardCard"));
 			}
 		}
 
 		[Fact]
 		public void BadgesCountAffordableItemsOnTheStoreButtonAndEachTab() {
-			using (Game g = Menu("PlayerData.dat: availableCoins=2000")) {
+			using (Game g = Game.Menu("PlayerData.dat: availableCoins=2000")) {
 				g.Run("wait 0.1");
 				Assert.Contains("MainPanel/Store/StoreBadgeCount: " + InventoryKeeper.affordableItems, g.Screen);
 				Assert.True(InventoryKeeper.affordableItems > 0);
 				g.Run("tap Store", "wait 1");
 				Assert.Contains("StorePanel/UpgradesTab/BadgeCount: 6", g.Screen);
 				Assert.Contains("StorePanel/CreaturesTab/BadgeCount: 2", g.Screen);
-				Assert.False(Shows(g, "ShipsTab/BadgeCount"));
+				Assert.False(OnScreen(g, "ShipsTab/BadgeCount"));
 			}
-			using (Game g = Menu()) {
+			using (Game g = Game.Menu()) {
 				g.Run("wait 0.1");
-				Assert.False(Shows(g, "StoreBadge"));
+				Assert.False(OnScreen(g, "StoreBadge"));
 			}
 		}
 
 		[Fact]
 		public void StatsShowBestAndLifetimeRowsAndTheBestiaryCountsUnlockedCreatures() {
-			using (Game g = Menu("PlayerData.dat: gamesPlayed=7", "PlayerData.dat: availableCoins=42", "Bestiary.dat: Farmer_unlocked=1")) {
+			using (Game g = Game.Menu("PlayerData.dat: gamesPlayed=7", "PlayerData.dat: availableCoins=42", "Bestiary.dat: Farmer_unlocked=1")) {
 				g.Run("tap Stats", "wait 1");
 				Assert.Contains("StatsPanel/StatsList/StatsCoins: 42", g.Screen);
 				Assert.Contains("StatsPanel/StatsList/StatGrid/a/Text: " + Text("BEST_SINGLE_GAME"), g.Screen);
@@ -221,7 +211,7 @@ namespace Tests {
 
 		[Fact]
 		public void ObjectivesList46AchievementsWithTheirStateAndThePercentComplete() {
-			using (Game g = Menu()) {
+			using (Game g = Game.Menu()) {
 				g.Run("tap Objectives", "wait 1");
 				List<string> seen = g.ScreenDragging("drag 480 160 480 560 0.3", 9);
 				Assert.Equal(46, seen.FindAll(s => s.Contains("/NotEarned: [ ]")).Count);
@@ -232,7 +222,7 @@ namespace Tests {
 
 		[Fact]
 		public void OptionsAreKeptInPrefsAndChangesAreLoggedOnLeaving() {
-			using (Game g = Menu()) {
+			using (Game g = Game.Menu()) {
 				g.Run("tap Options", "wait 1", "tap Music", "tap Sound", "tap Tutorial", "slide TouchSensitivity 0.8",
 					"select Quality " + Text("QUALITY_LOW"), "select ButtonPosition " + Text("POSITION_TOP_RIGHT"));
 				Assert.Equal(0f, GameObject.Find("MenuMusic").GetComponent<AudioSource>().volume);
@@ -247,7 +237,7 @@ namespace Tests {
 
 		[Fact]
 		public void LinksOpenTheirAddressesAndExitEndsTheSessionAndQuits() {
-			using (Game g = Menu()) {
+			using (Game g = Game.Menu()) {
 				g.Run("tap MoreGames", "tap Facebook", "tap Twitter");
 				Assert.Contains("OpenURL: http://market.android.com/", g.Log);
 				Assert.Contains("OpenURL: http://www.facebook.com/", g.Log);
@@ -260,12 +250,12 @@ namespace Tests {
 
 		[Fact]
 		public void NewsWithNoAnswerLogsTheErrorAndStaysHidden() {
-			using (Game g = Menu()) {
+			using (Game g = Game.Menu()) {
 				for (int i = 0; i < 200 && !g.Log.Contains("WWW Error"); i++) { g.Run("wait 0.1"); Thread.Sleep(50); } // the request takes real time
 				Assert.Contains("WWW Error: ", g.Log);
 				g.Run("wait 2");
 				Assert.Equal(400f, GameObject.Find("NewsPivot").transform.localPosition.y);
-				Assert.False(Shows(g, "Headline"));
+				Assert.False(OnScreen(g, "Headline"));
 			}
 		}
 

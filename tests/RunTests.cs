@@ -10,48 +10,9 @@ namespace Tests {
 
 	public class RunTests {
 
-		// A fresh start with save lines ("PlayerPrefs.txt: i\tsingleUsePos\t4", "PlayerInventory.dat: Meter_Ups=1"),
-		// the tutorial passed; then Play and the level's first frame.
-		static Game Level(params string[] save) {
-			Game g = Menu(save);
-			Play(g);
-			return g;
-		}
-
-		static Game Menu(params string[] save) {
-			return new Game(false, d => {
-				File.WriteAllText(Path.Combine(d, "PlayerPrefs.txt"), "i\tTutorial\t1\n");
-				foreach (string s in save) { int c = s.IndexOf(": "); File.AppendAllText(Path.Combine(d, s.Substring(0, c)), s.Substring(c + 2) + "\n"); }
-			});
-		}
-
-		static void Play(Game g) {
-			g.Run("tap Play");
-			Until(g, () => Application.loadedLevel == 1);
-			g.Run("wait 0");
-		}
-
-		static void Until(Game g, Func<bool> done, float seconds = 60f) {
-			for (float t = 0; t < seconds && !done(); t += 0.1f) { g.Run("wait 0.1"); }
-			Assert.True(done());
-		}
-
-		static bool Shows(Game g, string text) { return g.Screen.Exists(s => s.EndsWith(": " + text)); }
-
-		static int HealthBars() {
-			int n = 0;
-			foreach (GameObject bar in UnityEngine.Object.FindObjectOfType<InGameDamageBar>().foregroundBars) { if (bar.active) { n++; } }
-			return n;
-		}
-
 		// One hit by an obstacle the beam lifts into the saucer (the program's own path), then the damage time.
 		static void Hurt(Game g) {
-			Obstacle o = null;
-			foreach (RecycleableObject r in Managers.obstacleManager.objects) {
-				Obstacle p = r as Obstacle;
-				if (p != null && p.damage > 0) { o = (Obstacle)p.recycler.nextFree; break; }
-			}
-			o.SetActive(true);
+			Obstacle o = Game.Pooled<Obstacle>(Managers.obstacleManager, p => p.damage > 0);
 			o.transform.position = UFOParts.beamController.beamTarget;
 			g.Run("wait 0.5");
 			UFOParts.beam.AddObstacle(o);
@@ -61,31 +22,31 @@ namespace Tests {
 		// Hits until the saucer is down, then its fall until the game-over panel shows.
 		static void Die(Game g) {
 			for (int i = 0; i < 10 && UFOParts.ufoController.ufoStatus != UFOStatus.DEAD; i++) { Hurt(g); }
-			Until(g, () => GameObject.Find("GameOverPanel") != null);
+			g.Until(() => GameObject.Find("GameOverPanel") != null);
 		}
 
 		[Fact]
 		public void OwnedItemButtonsShowAtTheChosenCornerAndHealRaiseTheMultiplierOrDash() {
-			using (Game g = Level("PlayerPrefs.txt: i\tsingleUsePos\t4", "PlayerInventory.dat: Health_Packs=2", "PlayerInventory.dat: Meter_Ups=1", "PlayerInventory.dat: Head_Starts=1")) {
+			using (Game g = Game.Level("PlayerPrefs.txt: i\tsingleUsePos\t4", "PlayerInventory.dat: Health_Packs=2", "PlayerInventory.dat: Meter_Ups=1", "PlayerInventory.dat: Head_Starts=1")) {
 				g.Run("wait 3.5");
 				Assert.Null(GameObject.Find("SingleUseBottomLeft"));
 				Assert.Equal("SingleUseTopRight", GameObject.Find("MeterUpButton").transform.parent.name);
 				Assert.Contains("HeadStartButton", g.Buttons);
 				Assert.DoesNotContain("HealthPackButton", g.Buttons);
 				g.Run("tap MeterUpButton");
-				Assert.True(Shows(g, "2x"));
+				Assert.True(g.Shows("2x"));
 				g.Run("tap HeadStartButton", "wait 1");
 				Assert.Equal(UFOStatus.BOOSTING, UFOParts.ufoController.ufoStatus);
 				Assert.False(UFOParts.beamController.beamActive);
-				Until(g, () => UFOParts.ufoController.ufoStatus == UFOStatus.PLAYING);
+				g.Until(() => UFOParts.ufoController.ufoStatus == UFOStatus.PLAYING);
 				Assert.True(StatKeeper.distance.game >= 750);
 				g.Run("wait 3");
 				Assert.True(UFOParts.beamController.beamActive);
 				Hurt(g);
-				Assert.True(HealthBars() < 3);
+				Assert.True(g.HealthBars < 3);
 				Assert.Contains("HealthPackButton", g.Buttons);
 				g.Run("tap HealthPackButton", "wait 1");
-				Assert.Equal(3, HealthBars());
+				Assert.Equal(3, g.HealthBars);
 				Assert.Equal(1, InventoryKeeper.healthPacks);
 				Hurt(g);
 				Assert.DoesNotContain("HealthPackButton", g.Buttons); // cooling down
@@ -96,26 +57,26 @@ namespace Tests {
 
 		[Fact]
 		public void PauseShowsTheRunResumeCountsDownAndExitAsksFirst() {
-			using (Game g = Level()) {
+			using (Game g = Game.Level()) {
 				g.Run("wait 5", "key escape", "wait 0.5");
 				Assert.Equal(0f, Time.timeScale);
-				Assert.True(Shows(g, "Score: " + StatKeeper.score.game) && Shows(g, "Coins: 0") && Shows(g, "Distance: " + StatKeeper.distance.game));
+				Assert.True(g.Shows("Score: " + StatKeeper.score.game) && g.Shows("Coins: 0") && g.Shows("Distance: " + StatKeeper.distance.game));
 				int distance = StatKeeper.distance.game;
 				g.Run("tap ResumeButton");
 				string seen = "";
 				for (int i = 0; i < 20; i++) {
 					g.Run("wait 0.25");
-					foreach (string s in new[] { "3", "2", "1" }) { if (Shows(g, s) && !seen.EndsWith(s)) { seen += s; } }
+					foreach (string s in new[] { "3", "2", "1" }) { if (g.Shows(s) && !seen.EndsWith(s)) { seen += s; } }
 				}
 				Assert.Equal("321", seen);
 				Assert.Equal(1f, Time.timeScale);
 				Assert.False(InGameUI.gamePaused);
 				Assert.DoesNotContain("ResumeButton", g.Buttons);
-				Assert.False(Shows(g, "Score: " + distance));
+				Assert.False(g.Shows("Score: " + distance));
 				g.Run("wait 2");
 				Assert.True(StatKeeper.distance.game > distance);
 				g.Run("tap PauseButton", "wait 0.5", "tap ExitButton");
-				Assert.True(Shows(g, "exit to the main menu?"));
+				Assert.True(g.Shows("exit to the main menu?"));
 				Assert.Equal(1, Application.loadedLevel);
 				g.Run("tap ExitYesButton", "wait 1");
 				Assert.Equal(0, Application.loadedLevel);
@@ -125,12 +86,12 @@ namespace Tests {
 
 		[Fact]
 		public void DeathFallsThenGameOverShowsAchievementsCountsUpTitlesAndSaves() {
-			using (Game g = Level()) {
+			using (Game g = Game.Level()) {
 				g.Run("wait 4");
 				for (int i = 0; i < 10 && UFOParts.ufoController.ufoStatus != UFOStatus.DEAD; i++) { Hurt(g); }
 				Assert.Equal(UFOStatus.DEAD, UFOParts.ufoController.ufoStatus);
 				Assert.False(UFOParts.beamController.beamActive);
-				Until(g, () => GameObject.Find("GameOverPanel") != null);
+				g.Until(() => GameObject.Find("GameOverPanel") != null);
 				Assert.True(UFOParts.ufoController.transform.position.y < 1f);
 				Assert.NotNull(GameObject.Find("AchievementPopup"));
 				int shown = 0;
@@ -141,9 +102,9 @@ namespace Tests {
 				}
 				Assert.True(shown > 0);
 				g.Run("wait 0.2");
-				Assert.True(Shows(g, "Score: 0")); // coins, then distance, then score count up
+				Assert.True(g.Shows("Score: 0")); // coins, then distance, then score count up
 				g.Run("wait 8");
-				Assert.True(Shows(g, "Score: " + StatKeeper.score.game) && Shows(g, "Distance: " + StatKeeper.distance.game));
+				Assert.True(g.Shows("Score: " + StatKeeper.score.game) && g.Shows("Distance: " + StatKeeper.distance.game));
 				string title = g.Screen.Find(s => s.StartsWith("HUD/InGameUI/GameOverPanel/GameOverTitle: "));
 				Assert.True(StatManager.newHighScore); // the first run
 				Assert.Contains(title.Substring(title.IndexOf(": ") + 2), new[] { 0, 1, 2, 3, 4 }.Select(i => GRLanguage.GetString(GRLang.langID.GAMEOVER_NEW_HIGH_SCORE1 + i)));
@@ -153,7 +114,7 @@ namespace Tests {
 
 		[Fact]
 		public void AfterGameOverPlayAgainStartsANewRunAndStoreOpensTheMenuOnTheStore() {
-			using (Game g = Level()) {
+			using (Game g = Game.Level()) {
 				g.Run("wait 4");
 				Die(g);
 				g.Run("tap PlayAgainButton", "wait 0.5");
@@ -172,7 +133,7 @@ namespace Tests {
 
 		[Fact]
 		public void SharingFromGameOverPostsAndGives100CoinsOnceADayEach() {
-			using (Game g = Level()) {
+			using (Game g = Game.Level()) {
 				g.Run("wait 4");
 				Die(g);
 				while (GameObject.Find("AchievementPopup") != null) { g.Run("tap AchievementNextButton"); }
@@ -198,7 +159,7 @@ namespace Tests {
 			foreach (bool debug in new[] { false, true }) {
 				using (Game g = new Game(debug, d => File.WriteAllText(Path.Combine(d, "PlayerPrefs.txt"), "i\tTutorial\t1\n"))) {
 					Assert.Null(UnityEngine.Object.FindObjectOfType<MenuDebugClickable>());
-					Play(g);
+					g.Play();
 					g.Run("wait 2");
 					Assert.Equal(debug, UnityEngine.Object.FindObjectOfType<Test>() != null && UnityEngine.Object.FindObjectOfType<GCTest>() != null);
 					Assert.Equal(debug, g.Screen.Exists(s => s.StartsWith("DebugUI/TileDisplay: ")) && g.Screen.Exists(s => s.StartsWith("DebugUI/FpsDisplay: ")));
@@ -209,14 +170,14 @@ namespace Tests {
 
 		[Fact]
 		public void ProgressSurvivesQuitAndANewStartAndGoingToTheBackgroundPausesAndSaves() {
-			using (Game g = Menu("PlayerData.dat: availableCoins=16200", "PlayerPrefs.txt: i\tstoretab\t1")) {
+			using (Game g = Game.Menu("PlayerPrefs.txt: i\tTutorial\t1", "PlayerData.dat: availableCoins=16200", "PlayerPrefs.txt: i\tstoretab\t1")) {
 				g.Run("tap Store", "wait 1", "tap BuyMeterUp", "tap BuyMeterUp", "tap BuyRampage", "tap ShipsTab", "tap Ship1", "tap CreaturesTab", "tap BuyFarmer");
 				g.Run("tap StoreBack", "wait 1");
 				g.Run("tap Options", "wait 1", "tap Music", "tap OptionsBack", "wait 1");
-				Play(g);
+				g.Play();
 				g.Run("wait 4", "tap MeterUpButton", "pause", "wait 0.5");
 				Assert.True(InGameUI.gamePaused);
-				Assert.True(Shows(g, "Distance: " + StatKeeper.distance.game));
+				Assert.True(g.Shows("Distance: " + StatKeeper.distance.game));
 				Assert.Contains("Meter_Ups=1", File.ReadAllText(Path.Combine(g.dataDir, "PlayerInventory.dat")));
 				g.Run("resume", "tap ResumeButton", "wait 4.5");
 				Die(g);

@@ -2,7 +2,6 @@
 // lifting creatures for points, flocks, obstacle hits and smashes, cars on the road, tanks, windmills.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -11,16 +10,9 @@ namespace Tests {
 
 	public class WorldTests {
 
-		// A fresh start, Play from the menu with the tutorial passed (more PlayerPrefs lines, a Bestiary.dat and a
-		// PlayerInventory.dat save if given), then the intro flown (4 s).
-		static Game Level(string prefs = "", string bestiary = "", string inventory = "") {
-			Game g = new Game(false, d => {
-				File.WriteAllText(Path.Combine(d, "PlayerPrefs.txt"), "i\tTutorial\t1\n" + prefs);
-				File.WriteAllText(Path.Combine(d, "Bestiary.dat"), bestiary);
-				File.WriteAllText(Path.Combine(d, "PlayerInventory.dat"), inventory);
-			});
-			g.Run("tap Play");
-			for (int i = 0; i < 100 && Application.loadedLevel != 1; i++) { g.Run("wait 0"); }
+		// Game.Level with the save lines given, then the intro flown (4 s).
+		static Game Level(params string[] save) {
+			Game g = Game.Level(save);
 			g.Run("wait 4");
 			return g;
 		}
@@ -67,7 +59,7 @@ namespace Tests {
 		// them; one a frame, so a man collected is soon lifted again) fill the multiplier meter: "2x", a speed bump of 1 and the alien's happy face.
 		[Fact]
 		public void LiftedCreaturesRiseAndAreCountedForPoints() {
-			using (Game g = Level("i\tqualitysetting\t0\n")) {
+			using (Game g = Level("PlayerPrefs.txt: i\tqualitysetting\t0")) {
 				UFOParts.beam.beamInvincible = true;
 				Bestiary.BeastData oldMan = Bestiary.GetBeastByName(Bestiary.KEY_OLDMAN);
 				int caught = oldMan.stats.game, score = StatKeeper.score.game;
@@ -104,7 +96,7 @@ namespace Tests {
 		// put across its way; members and dog lifted, the flock goes back to its pool.
 		[Fact]
 		public void FlockMovesAsAGroupAndGoesBackToItsPoolWhenEmptied() {
-			using (Game g = Level("", Bestiary.KEY_SHEEPDOGBROWN + "_unlocked=1\n")) {
+			using (Game g = Level("Bestiary.dat: " + Bestiary.KEY_SHEEPDOGBROWN + "_unlocked=1")) {
 				Flock flock = Spawn<Flock>(Managers.pickupManager, f => f.name == "SheepFlock", Beam + new Vector3(40f, 0f, 6f));
 				flock.StartPath();
 				for (int i = 0; i < 90 && flock.GetBoids().Count < 3; i++) { g.Run("wait 0"); }
@@ -152,7 +144,7 @@ namespace Tests {
 		// power-up drops the multiplier to 1x.
 		[Fact]
 		public void ObstacleHitPunchesShakesAndCostsThePowerupThenTheMultiplier() {
-			using (Game g = Level("", "", "Meter_Ups=1\n")) {
+			using (Game g = Level("PlayerInventory.dat: Meter_Ups=1")) {
 				InGameUI ui = UnityEngine.Object.FindObjectOfType<InGameUI>();
 				InGameDamageBar bars = ui.healthProgressBar;
 				Transform cam = Camera.main.transform;
