@@ -641,7 +641,7 @@ public class InGameUI : MonoBehaviour {
 	}
 
 	public static void UseMeterUp() {
-		if(InventoryKeeper.meterUps == 0)return;
+		if(InventoryKeeper.meterUps == 0 || UFOParts.ufoController.fullMultiplier)return;
 		
 		//use one, receive the multipler value to award
 		int worth = InventoryKeeper.UseMeterUp();

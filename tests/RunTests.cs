@@ -55,6 +55,21 @@ namespace Tests {
 			}
 		}
 
+		// Issue 17: the meter-up button still showing when the multiplier reaches its top (tapped twice quickly) uses
+		// no meter-up at the top, and the run keeps counting.
+		[Fact]
+		public void MeterUpAtTheTopMultiplierUsesNoneAndTheRunKeepsCounting() {
+			using (Game g = Game.Level("PlayerInventory.dat: Meter_Ups=5")) {
+				g.Run("wait 3.5", "tap MeterUpButton", "tap MeterUpButton", "wait 6", "tap MeterUpButton");
+				Assert.True(UFOParts.ufoController.fullMultiplier);
+				int left = InventoryKeeper.meterUps, score = StatKeeper.score.game, distance = StatKeeper.distance.game;
+				g.Run("tap MeterUpButton", "wait 2");
+				Assert.DoesNotContain("Exception", g.Log);
+				Assert.Equal(left, InventoryKeeper.meterUps);
+				Assert.True(StatKeeper.score.game > score && StatKeeper.distance.game > distance);
+			}
+		}
+
 		[Fact]
 		public void PauseShowsTheRunResumeCountsDownAndExitAsksFirst() {
 			using (Game g = Game.Level()) {
