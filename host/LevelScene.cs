@@ -63,6 +63,7 @@ namespace Host {
 			camParent.AddComponent<CameraSmoothFollow>().target = rig.transform;
 
 			GameObject ufo = Obj("UFO", rig.transform, 0, 0, 2f);
+			ufo.layer = ufoLayer;
 			Body(ufo, true, false);
 			SphereCollider ufoCol = ufo.AddComponent<SphereCollider>();
 			// Above the beam's top (where the beam collects what it lifts) and no wider there than the beam's collection

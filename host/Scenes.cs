@@ -7,7 +7,14 @@ namespace Host {
 
 		public static bool debug;
 
+		// The saucer's own layer, which no script tests. The project's physics settings keep it, and layer 16 where the
+		// dead saucer goes, apart from layer 17, where an obstacle goes once collected: that obstacle raises no second
+		// trigger on the saucer.
+		const int ufoLayer = 18;
+
 		public static void Register() {
+			Physics.IgnoreLayerCollision(ufoLayer, 17, true);
+			Physics.IgnoreLayerCollision(16, 17, true);
 			UnityEngine.Player.RegisterLevel(0, "Menu", BuildMenu);
 			UnityEngine.Player.RegisterLevel(1, "Level", BuildLevel);
 			RegisterUFOs();

@@ -198,5 +198,22 @@ namespace Tests {
 				Assert.Equal(3 - o.damage, g.HealthBars);
 			}
 		}
+
+		// Issue 18: a house lifted into the saucer, which brings it down, is counted once, when the beam collects it, and
+		// not again when it touches the falling saucer.
+		[Fact]
+		public void ObstacleLiftedIntoTheSaucerIsCountedOnce() {
+			using (Game g = Game.Level()) {
+				g.Run("wait 4");
+				Obstacle o = Game.Pooled<Obstacle>(Managers.obstacleManager, p => p.name == "House");
+				o.transform.position = UFOParts.beamController.beamTarget;
+				g.Run("wait 1");
+				UFOParts.beam.AddObstacle(o);
+				g.Run("wait 4");
+				Assert.Equal(UFOStatus.DEAD, UFOParts.ufoController.ufoStatus);
+				Assert.Equal(1, StatKeeper.obstaclesDestroyed.game);
+				Assert.Equal(1, StatKeeper.housesDestroyed.game);
+			}
+		}
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for the engine's physics, kept plain: colliders have world bounds (axis-aligned boxes); each frame,
-// pairs whose bounds overlap, with a trigger and a Rigidbody among them, get OnTriggerEnter/OnTriggerExit;
+// pairs whose bounds overlap, with a trigger and a Rigidbody among them, get OnTriggerEnter/OnTriggerExit
+// (except pairs of layers kept apart by IgnoreLayerCollision, as the project's physics settings keep them);
 // a non-kinematic Rigidbody moves by its velocity (falling when useGravity) and rests on top of solid
 // colliders that have no Rigidbody (OnCollisionEnter); rays and lines test bounds.
 using System;
@@ -126,6 +127,11 @@ namespace UnityEngine {
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 		public const int DefaultRaycastLayers = ~4;
 		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		static readonly bool[,] ignoredLayers = new bool[32, 32];
+
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) {
+			ignoredLayers[layer1, layer2] = ignoredLayers[layer2, layer1] = ignore;
+		}
 
 		static List<Collider> LiveColliders() {
 			List<Collider> list = new List<Collider>();
@@ -193,6 +199,7 @@ namespace UnityEngine {
 					if (!a.isTrigger && !b.isTrigger) { continue; }
 					if (bodies[i] == null && bodies[j] == null) { continue; }
 					if (bodies[i] != null && bodies[i] == bodies[j]) { continue; }
+					if (ignoredLayers[a.gameObject.layer, b.gameObject.layer]) { continue; }
 					if (!bounds[i].Intersects(bounds[j])) { continue; }
 					var key = a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a);
 					now.Add(key);
@@ -247,7 +254,7 @@ namespace UnityEngine {
 			return Raycast(new Ray(start, d), out hitInfo, d.magnitude, layerMask);
 		}
 
-		internal static void Clear() { touching.Clear(); }
+		internal static void Clear() { touching.Clear(); Array.Clear(ignoredLayers); }
 		// An object switched off leaves its trigger pairs at once (no OnTriggerExit), so one switched on again in the
 		// same frame, still inside a trigger, gets OnTriggerEnter anew.
 		internal static void Forget(GameObject go) { touching.RemoveWhere(p => p.Item1.gameObject == go || p.Item2.gameObject == go); }
