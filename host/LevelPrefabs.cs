@@ -233,15 +233,16 @@ namespace Host {
 		}
 
 		// The ground of one tile (all tiles share it): 61.44 wide (24 nodes of 2.56), 40 deep, a solid top at the
-		// ground's height for things that fall; at the back a shelter: people who come near run to it (AITarget) and
-		// leave there (SafeZoneCollector).
+		// ground's height for things that fall; a shelter where people's paths pass (they walk along x between z -6 and
+		// the edge's connection points up to z 10.24): people who come near run to it (AITarget) and leave there
+		// (SafeZoneCollector).
 		static UFOEnvironment Environment() {
 			return Pooled<UFOEnvironment>("Environment", 0, Vector3.zero, 8, (go, e) => {
 				Show(go, new Mesh { name = "Ground", bounds = new Bounds(new Vector3(0f, -0.5f, 0f), new Vector3(TileWidth, 1f, 40f)) });
 				BoxCollider ground = go.AddComponent<BoxCollider>();
 				ground.center = new Vector3(0f, -0.51f, 0f);
 				ground.size = new Vector3(TileWidth, 1f, 40f);
-				GameObject shelter = Obj("Shelter", go.transform, 24f, 0, 17f);
+				GameObject shelter = Obj("Shelter", go.transform, 24f, 0, 10f);
 				Show(shelter, Box(3f, 2.5f, 3f));
 				SphereCollider near = shelter.AddComponent<SphereCollider>();
 				near.isTrigger = true;
