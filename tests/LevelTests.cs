@@ -149,7 +149,7 @@ namespace Tests {
 				g.Play();
 				GroundManager ground = Managers.groundManager;
 				Assert.Equal(GroundManager.GroundState.TUTORIAL, ground.groundState);
-				g.Until(() => ground.GetCurrentGroundTile(UFOParts.ufoController.transform.position)?.name == "LessonPeople" && g.Shows("tutorial humans"), 100f, 0.5f);
+				g.Until(() => ground.GetCurrentGroundTile(UFOParts.ufoController.transform.position)?.name == "LessonPeople" && g.Shows(GRLanguage.GetString(GRLang.langID.TUTORIAL_HUMANS).ToLower()), 100f, 0.5f);
 				g.Until(() => ground.LiveGroundTiles.Exists(t => t.name == "LessonObstacles2"), 100f, 0.5f);
 				Assert.True(StatKeeper.coins.game > 0 && ground.groundState == GroundManager.GroundState.TUTORIAL);
 				g.Run("drag 480 270 480 100 0.5");

@@ -50,7 +50,7 @@ namespace Tests {
 			using (Game g = Game.Menu("PlayerPrefs.txt: i\ttipView\t4")) {
 				g.Run("tap Play", "wait 0.6");
 				Assert.DoesNotContain("LoadingCard/Tip: " + Text("QUALITY_SETTING_TIP"), g.Screen);
-				Assert.Contains(g.Screen, s => s.StartsWith("LoadingCard/Tip: Loading tip"));
+				Assert.Contains(g.Screen, s => Enumerable.Range(1, 15).Any(i => s == "LoadingCard/Tip: " + Text("LOADING_TIP" + i)));
 			}
 		}
 
