@@ -185,16 +185,22 @@ namespace Tests {
 			}
 		}
 
+		// A pooled obstacle that `which` accepts, put where the beam points and caught by it, then the time it is pulled up.
+		static Obstacle LiftIntoTheBeam(Game g, Predicate<Obstacle> which) {
+			Obstacle o = Game.Pooled<Obstacle>(Managers.obstacleManager, which);
+			o.transform.position = UFOParts.beamController.beamTarget;
+			g.Run("wait 1");
+			UFOParts.beam.AddObstacle(o);
+			g.Run("wait 4");
+			return o;
+		}
+
 		// Issue 8: with no power-up on, an obstacle caught by the beam is pulled up and hurts the saucer.
 		[Fact]
 		public void ObstacleInTheBeamHurtsTheSaucerWithoutPowerup() {
 			using (Game g = Game.Level()) {
 				g.Run("wait 4");
-				Obstacle o = Game.Pooled<Obstacle>(Managers.obstacleManager, p => p.damage > 0);
-				o.transform.position = UFOParts.beamController.beamTarget;
-				g.Run("wait 1");
-				UFOParts.beam.AddObstacle(o);
-				g.Run("wait 4");
+				Obstacle o = LiftIntoTheBeam(g, p => p.damage > 0);
 				Assert.Equal(3 - o.damage, g.HealthBars);
 			}
 		}
@@ -205,11 +211,7 @@ namespace Tests {
 		public void ObstacleLiftedIntoTheSaucerIsCountedOnce() {
 			using (Game g = Game.Level()) {
 				g.Run("wait 4");
-				Obstacle o = Game.Pooled<Obstacle>(Managers.obstacleManager, p => p.name == "House");
-				o.transform.position = UFOParts.beamController.beamTarget;
-				g.Run("wait 1");
-				UFOParts.beam.AddObstacle(o);
-				g.Run("wait 4");
+				LiftIntoTheBeam(g, p => p.name == "House");
 				Assert.Equal(UFOStatus.DEAD, UFOParts.ufoController.ufoStatus);
 				Assert.Equal(1, StatKeeper.obstaclesDestroyed.game);
 				Assert.Equal(1, StatKeeper.housesDestroyed.game);
