@@ -23,7 +23,7 @@ public class BreakingNewsBillboard : MonoBehaviour
 		
 		if(www.error == null) {
 		
-			Hashtable data = MiniJSON.jsonDecode(www.text) as Hashtable;
+			Hashtable data = (MiniJSON.jsonDecode(www.text) as Hashtable) ?? new Hashtable();
             
 			if(data.Contains("news")) {
                 news = data["news"].ToString();

@@ -14,11 +14,15 @@ public class ChartboostWrapper : MonoBehaviour {
 
     public void Init()
     {
+    #if UNITY_ANDROID
         ChartBoostAndroid.init(appID, appSecret);
+    #endif
     }
 
     public static void ShowInterstitial(string location)
     {
+    #if UNITY_ANDROID
         ChartBoostAndroid.showInterstitial(location);
+    #endif
     }
 }

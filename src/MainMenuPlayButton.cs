@@ -13,12 +13,15 @@ public class MainMenuPlayButton : MonoBehaviour {
 	public GameObject menuPivot;
 	public iTween.EaseType easeType;
 	public BlurEffect cameraBlur;
+	bool clicked;
 	
 	void Awake(){
 		camera2Pivot.gameObject.SetActiveRecursively(false);
 	}
 	
 	void OnClick () {
+		if(clicked) return;
+		clicked = true;
 		StartCoroutine(DelayClick());
 		
 	}

@@ -103,7 +103,7 @@ public class MainMenuStore : MonoBehaviour
             if (currentTab == TABS.TAB_COINS)
             {
                 UpdateCoins();
-                TabGetCoins();
+                TabGetCoins(false);
             }
         }
     }

@@ -53,7 +53,7 @@ public class SoundManager : MonoBehaviour
     void OnActivateSound(bool on)
     {
         PlayerPrefs.SetInt("Sound", on ? 1 : 0);
-        AudioListener.volume = on ? 100 : 0;
+        AudioListener.volume = on ? 1 : 0;
     }
 
     void OnActivateMusic(bool on)

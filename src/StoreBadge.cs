@@ -45,7 +45,7 @@ public class StoreBadge : MonoBehaviour {
                 if (storeButton.pivot == UIWidget.Pivot.Left)
                     newBadgePos.x += storeTextWidth;
                 else if (storeButton.pivot == UIWidget.Pivot.Center)
-                    newBadgePos.x = storeTextWidth / 2;
+                    newBadgePos.x += storeTextWidth / 2;
                 
                 newBadgePos.y = badgeObject.transform.localPosition.y;
                 badgeObject.transform.localPosition = newBadgePos;

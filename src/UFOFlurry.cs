@@ -107,7 +107,7 @@ public class UFOFlurry : MonoBehaviour
 	
 	public static void endTimedEvent( string eventName, Dictionary<string, string> parameters )
 	{
-		FlurryAndroid.endTimedEvent( eventName );
+		FlurryAndroid.endTimedEvent( eventName, parameters );
 	}
 	
 }

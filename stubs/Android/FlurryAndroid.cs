@@ -19,12 +19,19 @@ public static class FlurryAndroid {
 	}
 
 	public static void logEvent(string eventName, Dictionary<string, string> parameters, bool isTimed) {
-		string text = parameters == null ? "" : string.Join(", ",
-			parameters.OrderBy(p => p.Key, StringComparer.Ordinal).Select(p => p.Key + "=" + p.Value));
-		Player.Log("Analytics: " + (isTimed ? "timed event " : "event ") + eventName + " {" + text + "}");
+		Player.Log("Analytics: " + (isTimed ? "timed event " : "event ") + eventName + " {" + Text(parameters) + "}");
 	}
 
 	public static void endTimedEvent(string eventName) {
 		Player.Log("Analytics: end of timed event " + eventName);
+	}
+
+	public static void endTimedEvent(string eventName, Dictionary<string, string> parameters) {
+		Player.Log("Analytics: end of timed event " + eventName + " {" + Text(parameters) + "}");
+	}
+
+	static string Text(Dictionary<string, string> parameters) {
+		return parameters == null ? "" : string.Join(", ",
+			parameters.OrderBy(p => p.Key, StringComparer.Ordinal).Select(p => p.Key + "=" + p.Value));
 	}
 }
