@@ -72,7 +72,7 @@ namespace UnityEngine {
 				bool more;
 				World.current = owner;
 				try { more = top.MoveNext(); }
-				catch (Exception e) { Debug.LogException(e); more = false; stack.Clear(); }
+				catch (Exception e) { Debug.LogException(e); stack.Clear(); break; }
 				if (done) { return; }
 				if (!more) { stack.Pop(); continue; }
 				object y = top.Current;
