@@ -68,7 +68,7 @@ public class GameOverPanelAnimations : MonoBehaviour {
 			
 			int updateAmount = coinValue < 100 ? 100 : coinValue;
 			
-			coinDisplayValue += (int)(updateAmount * elapsedTime);	
+			coinDisplayValue += Mathf.CeilToInt(updateAmount * elapsedTime);	
 			if(coinDisplayValue > coinValue) {
 				coinDisplayValue = coinValue;
 			}
@@ -79,7 +79,7 @@ public class GameOverPanelAnimations : MonoBehaviour {
 			
 			int updateAmount = distanceValue < 100 ? 100 : distanceValue;
 			
-			distanceDisplayValue += (int)(updateAmount * elapsedTime);	
+			distanceDisplayValue += Mathf.CeilToInt(updateAmount * elapsedTime);	
 			if(distanceDisplayValue > distanceValue) {
 				distanceDisplayValue = distanceValue;
 			}
@@ -89,7 +89,7 @@ public class GameOverPanelAnimations : MonoBehaviour {
 		if(distanceDisplayValue == distanceValue && scoreDisplayValue < scoreValue) {
 			
 			int updateAmount = scoreValue < 100 ? 100 : scoreValue;
-			scoreDisplayValue += (int)(updateAmount * elapsedTime);	
+			scoreDisplayValue += Mathf.CeilToInt(updateAmount * elapsedTime);	
 			
 			if(scoreDisplayValue > scoreValue) {
 				scoreDisplayValue = scoreValue;

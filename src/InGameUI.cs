@@ -208,7 +208,7 @@ public class InGameUI : MonoBehaviour {
 		if(displayScore < scoreValue){
 			int diff = scoreValue - displayScore;
 			diff = (diff < SCORE_INCREASE_RATE_BASE) ? SCORE_INCREASE_RATE_BASE : diff;
-			displayScore += (int)(diff*Time.deltaTime);
+			displayScore += Mathf.CeilToInt(diff*Time.deltaTime);
 			if(displayScore > scoreValue){
 				displayScore = scoreValue;
 			}

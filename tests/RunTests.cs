@@ -118,7 +118,8 @@ namespace Tests {
 				Assert.True(shown > 0);
 				g.Run("wait 0.2");
 				Assert.True(g.Shows("Score: 0")); // coins, then distance, then score count up
-				g.Run("wait 8");
+				Assert.True(StatKeeper.score.game < 200 && StatKeeper.distance.game < 200);
+				for (int i = 0; i < 1600; i++) { UnityEngine.Player.Frame(0.005f); } // at 200 frames a second too
 				Assert.True(g.Shows("Score: " + StatKeeper.score.game) && g.Shows("Distance: " + StatKeeper.distance.game));
 				string title = g.Screen.Find(s => s.StartsWith("HUD/InGameUI/GameOverPanel/GameOverTitle: "));
 				Assert.True(StatManager.newHighScore); // the first run
