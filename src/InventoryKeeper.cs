@@ -251,7 +251,7 @@ public class InventoryKeeper
     {
         if (_meterUps.Value == 0)
         {
-            return METERUPLEVEL;
+            return 0;
         }
         
         StatKeeper.CompleteAchievement(StatKeeper.ACHID.ACH_USE_POWERUP);
