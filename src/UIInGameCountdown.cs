@@ -101,7 +101,8 @@ public class UIInGameCountdown : MonoBehaviour
                     InGameUI.gamePaused = false;
                     gameObject.SetActiveRecursively(false);
                     UICamera.active = false;
-                    audio.PlayOneShot(audioEnd);
+                    // played at this point by an object of its own, as this object's source stops with it
+                    AudioSource.PlayClipAtPoint(audioEnd, transform.position);
                     UFOParts.ufoController.playSound = true;
                 }
             }

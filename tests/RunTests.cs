@@ -82,8 +82,9 @@ namespace Tests {
 				for (int i = 0; i < 20; i++) {
 					g.Run("wait 0.25");
 					foreach (string s in new[] { "3", "2", "1" }) { if (g.Shows(s) && !seen.EndsWith(s)) { seen += s; } }
+					if (UnityEngine.Object.FindObjectsOfType<AudioSource>().Any(a => a.isPlaying && a.clip != null && a.clip.name == "go")) { seen += "go"; }
 				}
-				Assert.Equal("321", seen);
+				Assert.StartsWith("321go", seen); // the numbers, then the end sound
 				Assert.Equal(1f, Time.timeScale);
 				Assert.False(InGameUI.gamePaused);
 				Assert.DoesNotContain("ResumeButton", g.Buttons);
