@@ -5,7 +5,7 @@ public class PickupStatsDisplay : MonoBehaviour {
 	GUIText obstaclesGui;
 	GUIText maxCollectGui;
 	
-	void Awake(){
+	void OnEnable(){
 		GameObject pickupDisplay = new GameObject("Pickups Display");
 		pickupDisplay.AddComponent<GUIText>();
 		pickupDisplay.hideFlags = HideFlags.HideAndDontSave;

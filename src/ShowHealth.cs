@@ -3,7 +3,7 @@ using UnityEngine;
 public class ShowHealth : MonoBehaviour {
 	GUIText gui;
 	
-	void Awake(){
+	void OnEnable(){
 		GameObject guiObject = new GameObject("Health Display");
 		guiObject.AddComponent<GUIText>();
 		guiObject.hideFlags = HideFlags.HideAndDontSave;
