@@ -100,6 +100,8 @@ public class InGameUI : MonoBehaviour {
 		gamePaused = false;
 		scoreValue = 0;
 		displayScore = 0;
+		powerupTime = 0f;
+		lastMultiplier = -1;
 		
 		//hide pause panel
 		pausePanel.gameObject.SetActiveRecursively(false);
@@ -233,6 +235,7 @@ public class InGameUI : MonoBehaviour {
 			meterUpCounter += Time.deltaTime;
 		}else if(!activeMeterUpButton.isVisible && InventoryKeeper.meterUps > 0 &&
 			!UFOParts.ufoController.fullMultiplier &&
+			Managers.groundManager.groundState != GroundManager.GroundState.TUTORIAL &&
 			UFOParts.ufoController.ufoStatus != UFOStatus.DEAD){		
 			activeMeterUpButton.ShowButton();
 		}
@@ -293,13 +296,14 @@ public class InGameUI : MonoBehaviour {
 		}else if (powerupTime <= 2){
 
 			int mod = Mathf.FloorToInt(powerupTime*10);
-			if(lastMod == mod || mod%2 != 0)return;
-			lastMod = mod;
-			//power up ending soon, start the blinking corners
-			if(instance.powerupCornerMaterial.shader == vignetteShader){
-				instance.powerupCornerMaterial.shader = powerupShader;
-			}else{
-				instance.powerupCornerMaterial.shader = vignetteShader;
+			if(lastMod != mod && mod%2 == 0){
+				lastMod = mod;
+				//power up ending soon, start the blinking corners
+				if(instance.powerupCornerMaterial.shader == vignetteShader){
+					instance.powerupCornerMaterial.shader = powerupShader;
+				}else{
+					instance.powerupCornerMaterial.shader = vignetteShader;
+				}
 			}
 		}
 
@@ -584,6 +588,7 @@ public class InGameUI : MonoBehaviour {
 	}
 
 	public static void SetHealth(int current) {
+		healthValue = current;
 		//drive the current health bar
 		instance.healthProgressBar.SetHealth(current);
 		
