@@ -370,9 +370,6 @@ public class StatKeeper : MonoBehaviour
 	
 	public static void CommitGame(bool saveFile = true)
 	{
-		CheckAllAchievements();
-		SaveAchievements();
-		
 		availableCoins.Value += coins.game;
 		
 		gamesPlayed.Save();
@@ -403,8 +400,11 @@ public class StatKeeper : MonoBehaviour
 		vehiclesDestroyedRampage.Save();
 		coinsCollectedMagnet.Save();
 		
-		speedBoostUsed = false;
 		Bestiary.CommitGame();
+		// checked once the all-time totals hold this game
+		CheckAllAchievements();
+		SaveAchievements();
+		speedBoostUsed = false;
 		
 		// For now, have CommitGame call SaveFile automatically
 		if (saveFile)
