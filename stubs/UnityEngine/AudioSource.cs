@@ -40,6 +40,10 @@ namespace UnityEngine {
 
 		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
 
+		public void PlayOneShot(AudioClip clip, float volumeScale) {
+			if (clip != null) oneShotLeft = Mathf.Max(oneShotLeft, clip.length);
+		}
+
 		// The engine's one-shot at a point: a new object "One shot audio" whose source plays the clip, removed after it.
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) {
 			GameObject go = new GameObject("One shot audio");
@@ -48,10 +52,6 @@ namespace UnityEngine {
 			source.clip = clip;
 			source.Play();
 			Destroy(go, clip.length);
-		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale) {
-			if (clip != null) oneShotLeft = Mathf.Max(oneShotLeft, clip.length);
 		}
 
 		void IEngineTick.EngineTick() {
