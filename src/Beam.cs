@@ -248,7 +248,7 @@ public class Beam : Collector
     {
         c.OnCollected(true);
 
-        if (UFOParts.ufoController.activePowerup == Powerup.PowerupType.RAMPAGE)
+        if (c.collectionNode.List == null)
         {
             return;
         }
@@ -260,6 +260,10 @@ public class Beam : Collector
         if (attractedObstacles.First == null)
         {
             obstacleCollider = null;
+        }
+        else
+        {
+            obstacleCollider = attractedObstacles.First.Value.cachedCollider;
         }
 
         UFOParts.ufoController.TakeDamage(c as Obstacle);

@@ -195,6 +195,37 @@ namespace Tests {
 			return o;
 		}
 
+		// Obstacles leave the beam at its opening: a person lifted beside the one still pulled up, not beside the one gone,
+		// is dropped; one caught before a rampage leaves once, unharmed, when it arrives during the rampage.
+		[Fact]
+		public void ObstaclesLeaveTheBeamAtItsOpening() {
+			using (Game g = Game.Level()) {
+				Func<Obstacle> barrel = () => {
+					Obstacle b = Game.Pooled<Obstacle>(Managers.obstacleManager, p => p.name.StartsWith("Barrel"));
+					b.transform.position = UFOParts.beamController.beamTarget;
+					UFOParts.beam.AddObstacle(b);
+					return b;
+				};
+				g.Run("wait 4");
+				barrel();
+				g.Run("wait 1.2");
+				Obstacle second = barrel();
+				g.Until(() => UFOParts.beam.obstacleWeight == second.weight, 5f, 0.03f);
+				Pickup person = Game.Pooled<Pickup>(Managers.pickupManager, p => p.GetComponent<AIPeople>() != null);
+				person.transform.position = second.transform.position;
+				UFOParts.beam.AddPickup(person);
+				g.Run("wait 0.1");
+				Assert.Equal(12, person.gameObject.layer);
+				g.Run("wait 2.5");
+				barrel();
+				UFOParts.ufoController.activatePowerup(Game.Pooled<Powerup>(Managers.pickupManager, p => p.powerupType == Powerup.PowerupType.RAMPAGE));
+				g.Run("wait 3");
+				Assert.Equal(0f, UFOParts.beam.obstacleWeight);
+				Assert.Equal(3, StatKeeper.obstaclesDestroyed.game);
+				Assert.Equal(2, g.HealthBars);
+			}
+		}
+
 		// Issue 8: with no power-up on, an obstacle caught by the beam is pulled up and hurts the saucer.
 		[Fact]
 		public void ObstacleInTheBeamHurtsTheSaucerWithoutPowerup() {
