@@ -57,21 +57,14 @@ public class MeshAnimator : MonoBehaviour
 
             if (frameCounter > frames[currentFrame].duration)
             {
-                currentFrame++;
+                currentFrame = (currentFrame + 1) % frames.Length;
                 targetFilter.mesh = frames[currentFrame].mesh;
                 frameCounter = 0f;
             }
 
-            if (currentFrame == frames.Length - 1)
+            if (currentFrame == frames.Length - 1 && !loop)
             {
-                if (!loop)
-                {
-                    playing = false;
-                }
-                else
-                {
-                    currentFrame = 0;
-                }
+                playing = false;
             }
         }
 

@@ -53,7 +53,7 @@ public class TextureAnimator : MonoBehaviour
             //move to the next frame
             if (frameCounter > frames[currentFrame].duration)
             {
-                ++currentFrame;
+                currentFrame = (currentFrame + 1) % frames.Length;
                 targetMaterial.SetTexture("_MainTex", frames[currentFrame].texture);
                 frameCounter = 0;
             }

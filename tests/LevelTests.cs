@@ -195,6 +195,32 @@ namespace Tests {
 			return o;
 		}
 
+		// Looping, the reporter's camera animation comes back to its first frame; one of a single frame loops too.
+		[Fact]
+		public void LoopingMeshAnimationsComeBackToTheirFirstFrame() {
+			using (Game g = Game.Level()) {
+				g.Run("wait 4");
+				MeshAnimator[] anims = new MeshAnimator[2];
+				for (int i = 0; i < 2; i++) {
+					Pickup reporter = Game.Pooled<Pickup>(Managers.pickupManager, p => p.aiController is AIPhotographer);
+					reporter.transform.position = UFOParts.beamController.beamTarget + new Vector3(20f, 0f, 8f * i);
+					anims[i] = ((AIPhotographer)reporter.aiController).animator;
+					anims[i].animations[0].loop = true;
+				}
+				anims[1].animations[0].frames = new[] { anims[1].animations[0].frames[0] };
+				Mesh first = anims[0].animations[0].frames[0].mesh;
+				bool left = false, back = false;
+				for (int i = 0; i < 60; i++) {
+					g.Run("wait 0");
+					left |= anims[0].animationFilter.mesh != first;
+					back |= left && anims[0].animationFilter.mesh == first;
+				}
+				Assert.True(back);
+				Assert.True(anims[1].IsPlaying());
+				Assert.DoesNotContain("Exception", g.Log);
+			}
+		}
+
 		// Obstacles leave the beam at its opening: a person lifted beside the one still pulled up, not beside the one gone,
 		// is dropped; one caught before a rampage leaves once, unharmed, when it arrives during the rampage.
 		[Fact]
@@ -226,13 +252,17 @@ namespace Tests {
 			}
 		}
 
-		// Issue 8: with no power-up on, an obstacle caught by the beam is pulled up and hurts the saucer.
+		// Issue 8: with no power-up on, an obstacle caught by the beam is pulled up and hurts the saucer; the alien's hit face
+		// plays, here a single frame shorter than a frame of the game.
 		[Fact]
 		public void ObstacleInTheBeamHurtsTheSaucerWithoutPowerup() {
 			using (Game g = Game.Level()) {
 				g.Run("wait 4");
+				TextureAnimator.TextureAnimation hit = UnityEngine.Object.FindObjectOfType<TextureAnimator>().animations[2];
+				hit.frames = new[] { new TextureAnimator.Frame { texture = hit.frames[0].texture, duration = 0.02f } };
 				Obstacle o = LiftIntoTheBeam(g, p => p.damage > 0);
 				Assert.Equal(3 - o.damage, g.HealthBars);
+				Assert.DoesNotContain("Exception", g.Log);
 			}
 		}
 
