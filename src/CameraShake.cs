@@ -11,6 +11,8 @@ public class CameraShake : MonoBehaviour {
     static CameraShake instance;
 
     Transform cameraTransform;
+    Vector3 startPos;//resting point, taken by the first of the shakes running
+    int shakes;//how many shakes are running
     public float shakeTime = .5f;//how long to shake
     public float shakeAmount = .2f;//how far away from resting point should camera try to shift position?
 
@@ -32,7 +34,10 @@ public class CameraShake : MonoBehaviour {
     {
         cameraTransform = Camera.main.transform;//!!Camera.main returns null at start
         Vector3 shakeOffset = Vector3.zero;
-        Vector3 startPos = cameraTransform.localPosition;
+        if (shakes++ == 0)
+        {
+            startPos = cameraTransform.localPosition;
+        }
 
         float timer = shakeTime;
 
@@ -54,6 +59,7 @@ public class CameraShake : MonoBehaviour {
             yield return 0;
         }
         cameraTransform.localPosition = startPos;
+        shakes--;
     }
 
 }

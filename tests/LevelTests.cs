@@ -253,16 +253,23 @@ namespace Tests {
 		}
 
 		// Issue 8: with no power-up on, an obstacle caught by the beam is pulled up and hurts the saucer; the alien's hit face
-		// plays, here a single frame shorter than a frame of the game.
+		// plays, here a single frame shorter than a frame of the game. The camera's shakes end at its rest, also one begun
+		// while another runs.
 		[Fact]
 		public void ObstacleInTheBeamHurtsTheSaucerWithoutPowerup() {
 			using (Game g = Game.Level()) {
 				g.Run("wait 4");
 				TextureAnimator.TextureAnimation hit = UnityEngine.Object.FindObjectOfType<TextureAnimator>().animations[2];
 				hit.frames = new[] { new TextureAnimator.Frame { texture = hit.frames[0].texture, duration = 0.02f } };
+				Vector3 rest = Camera.main.transform.localPosition;
 				Obstacle o = LiftIntoTheBeam(g, p => p.damage > 0);
 				Assert.Equal(3 - o.damage, g.HealthBars);
 				Assert.DoesNotContain("Exception", g.Log);
+				CameraShake.Shake();
+				g.Run("wait 0.2");
+				CameraShake.Shake();
+				g.Run("wait 1");
+				Assert.True(Camera.main.transform.localPosition == rest);
 			}
 		}
 
