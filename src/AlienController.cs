@@ -44,9 +44,10 @@ public class AlienController : MonoBehaviour
 	private void LateUpdate () 
 	{			
 		// Gravity on the UFO body stops every pilot update, including the idle timer and the happy
-		// cooldown.
+		// cooldown; only the last position follows the saucer, so the sway does not jump on resuming.
 		if ( UFOParts.ufoController.rigidbody.useGravity )
 		{
+			lastPosition = parentTransform.position;
 			return;
 		}
 		

@@ -64,7 +64,7 @@ public class BeamController : MonoBehaviour {
 				beamImpactLight.range = beamImpactInitialRange;
 			}
 			
-			beamInitialScale = beamTransform.localScale.y;
+			beamInitialScale = beamTransform.localScale.y / beamScaleOffset;
 			beamAnimationCounter = 0;
 			beamAnimating = true; 
 		}
@@ -210,7 +210,7 @@ public class BeamController : MonoBehaviour {
 		impactSystem = newType.impactSystem;
 		trailSystem = newType.trailSystem;
 	
-		switchBeamSystem(true);
+		switchBeamSystem(_beamActive);
 		if(name != "DEFAULT") {
 			trailSystem.Play();
 			impactSystem.Play();

@@ -275,7 +275,7 @@ public class UFOController : MonoBehaviour {
 
 					//Only care about the first touch
 					if (input[i].fingerId != 0) {
-						return;
+						continue;
 					}
 
 					if (input[i].phase == TouchPhase.Canceled) {
@@ -507,7 +507,7 @@ public class UFOController : MonoBehaviour {
 			collectedObjectStreak - oldCollectionAmount, 
 			streakMultipliers[currentMultiplier + 1].collectionAmount - oldCollectionAmount);
 
-		if (collectedObjectStreak > streakMultipliers[currentMultiplier + 1].collectionAmount) {
+		if (collectedObjectStreak >= streakMultipliers[currentMultiplier + 1].collectionAmount) {
 			setMultiplier(currentMultiplier + 1);
 			alienController.HappyTime();
 		}
