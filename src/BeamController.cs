@@ -164,7 +164,7 @@ public class BeamController : MonoBehaviour {
 		if(!_beamActive) { iterator = 1 - iterator; }
 		beamEnd = myTransform.TransformPoint( new Vector3 (
 			0,
-			iterator * currentBeamLength,
+			-iterator * currentBeamLength,
 			0
 		));
 	}

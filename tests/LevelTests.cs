@@ -17,7 +17,10 @@ namespace Tests {
 				Assert.True(g.Shows("0 pts") && g.Shows("0 m"));
 				Assert.Equal(UFOStatus.INTRO, UFOParts.ufoController.ufoStatus);
 				Assert.False(UFOParts.beamController.beamActive);
-				g.Run("wait 4");
+				g.Until(() => UFOParts.beamController.beamActive, 5f, 0.03f);
+				g.Run("wait 0.2");
+				Assert.True(UFOParts.beamController.beamEnd.y < UFOParts.beamController.transform.position.y);
+				g.Run("wait 1");
 				Assert.Equal(UFOStatus.PLAYING, UFOParts.ufoController.ufoStatus);
 				Assert.True(UFOParts.beamController.beamActive);
 			}
