@@ -17,7 +17,10 @@ namespace Tests {
 				Assert.True(g.Shows("0 pts") && g.Shows("0 m"));
 				Assert.Equal(UFOStatus.INTRO, UFOParts.ufoController.ufoStatus);
 				Assert.False(UFOParts.beamController.beamActive);
-				g.Run("wait 4");
+				g.Until(() => UFOParts.beamController.beamActive, 5f, 0.03f);
+				g.Run("wait 0.2");
+				Assert.True(UFOParts.beamController.beamEnd.y < UFOParts.beamController.transform.position.y);
+				g.Run("wait 1");
 				Assert.Equal(UFOStatus.PLAYING, UFOParts.ufoController.ufoStatus);
 				Assert.True(UFOParts.beamController.beamActive);
 			}
@@ -195,13 +198,81 @@ namespace Tests {
 			return o;
 		}
 
-		// Issue 8: with no power-up on, an obstacle caught by the beam is pulled up and hurts the saucer.
+		// Looping, the reporter's camera animation comes back to its first frame; one of a single frame loops too.
+		[Fact]
+		public void LoopingMeshAnimationsComeBackToTheirFirstFrame() {
+			using (Game g = Game.Level()) {
+				g.Run("wait 4");
+				MeshAnimator[] anims = new MeshAnimator[2];
+				for (int i = 0; i < 2; i++) {
+					Pickup reporter = Game.Pooled<Pickup>(Managers.pickupManager, p => p.aiController is AIPhotographer);
+					reporter.transform.position = UFOParts.beamController.beamTarget + new Vector3(20f, 0f, 8f * i);
+					anims[i] = ((AIPhotographer)reporter.aiController).animator;
+					anims[i].animations[0].loop = true;
+				}
+				anims[1].animations[0].frames = new[] { anims[1].animations[0].frames[0] };
+				Mesh first = anims[0].animations[0].frames[0].mesh;
+				bool left = false, back = false;
+				for (int i = 0; i < 60; i++) {
+					g.Run("wait 0");
+					left |= anims[0].animationFilter.mesh != first;
+					back |= left && anims[0].animationFilter.mesh == first;
+				}
+				Assert.True(back);
+				Assert.True(anims[1].IsPlaying());
+				Assert.DoesNotContain("Exception", g.Log);
+			}
+		}
+
+		// Obstacles leave the beam at its opening: a person lifted beside the one still pulled up, not beside the one gone,
+		// is dropped; one caught before a rampage leaves once, unharmed, when it arrives during the rampage.
+		[Fact]
+		public void ObstaclesLeaveTheBeamAtItsOpening() {
+			using (Game g = Game.Level()) {
+				Func<Obstacle> barrel = () => {
+					Obstacle b = Game.Pooled<Obstacle>(Managers.obstacleManager, p => p.name.StartsWith("Barrel"));
+					b.transform.position = UFOParts.beamController.beamTarget;
+					UFOParts.beam.AddObstacle(b);
+					return b;
+				};
+				g.Run("wait 4");
+				barrel();
+				g.Run("wait 1.2");
+				Obstacle second = barrel();
+				g.Until(() => UFOParts.beam.obstacleWeight == second.weight, 5f, 0.03f);
+				Pickup person = Game.Pooled<Pickup>(Managers.pickupManager, p => p.GetComponent<AIPeople>() != null);
+				person.transform.position = second.transform.position;
+				UFOParts.beam.AddPickup(person);
+				g.Run("wait 0.1");
+				Assert.Equal(12, person.gameObject.layer);
+				g.Run("wait 2.5");
+				barrel();
+				UFOParts.ufoController.activatePowerup(Game.Pooled<Powerup>(Managers.pickupManager, p => p.powerupType == Powerup.PowerupType.RAMPAGE));
+				g.Run("wait 3");
+				Assert.Equal(0f, UFOParts.beam.obstacleWeight);
+				Assert.Equal(3, StatKeeper.obstaclesDestroyed.game);
+				Assert.Equal(2, g.HealthBars);
+			}
+		}
+
+		// Issue 8: with no power-up on, an obstacle caught by the beam is pulled up and hurts the saucer; the alien's hit face
+		// plays, here a single frame shorter than a frame of the game. The camera's shakes end at its rest, also one begun
+		// while another runs.
 		[Fact]
 		public void ObstacleInTheBeamHurtsTheSaucerWithoutPowerup() {
 			using (Game g = Game.Level()) {
 				g.Run("wait 4");
+				TextureAnimator.TextureAnimation hit = UnityEngine.Object.FindObjectOfType<TextureAnimator>().animations[2];
+				hit.frames = new[] { new TextureAnimator.Frame { texture = hit.frames[0].texture, duration = 0.02f } };
+				Vector3 rest = Camera.main.transform.localPosition;
 				Obstacle o = LiftIntoTheBeam(g, p => p.damage > 0);
 				Assert.Equal(3 - o.damage, g.HealthBars);
+				Assert.DoesNotContain("Exception", g.Log);
+				CameraShake.Shake();
+				g.Run("wait 0.2");
+				CameraShake.Shake();
+				g.Run("wait 1");
+				Assert.True(Camera.main.transform.localPosition == rest);
 			}
 		}
 
