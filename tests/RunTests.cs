@@ -91,12 +91,16 @@ namespace Tests {
 				Assert.False(g.Shows("Score: " + distance));
 				g.Run("wait 2");
 				Assert.True(StatKeeper.distance.game > distance);
+				Pickup held = Game.Pooled<Pickup>(Managers.pickupManager, p => p.aiController is AIPeople);
+				held.transform.position = UFOParts.beamController.beamTarget;
+				UFOParts.beam.AddPickup(held);
 				g.Run("tap PauseButton", "wait 0.5", "tap ExitButton");
 				Assert.True(g.Shows("exit to the main menu?"));
 				Assert.Equal(1, Application.loadedLevel);
 				g.Run("tap ExitYesButton", "wait 1");
 				Assert.Equal(0, Application.loadedLevel);
 				Assert.Contains("Play", g.Buttons);
+				Assert.True(held != null); // what the beam held stays in its pool for the next run
 			}
 		}
 

@@ -165,7 +165,8 @@ namespace UnityEngine {
 
 		static void DestroyGameObject(GameObject go, bool detach) {
 			if (go.destroyed) { return; }
-			foreach (Transform child in go.transform.ChildrenCopy()) { DestroyGameObject(child.gameObject, false); }
+			// A child that an OnDestroy met before it has taken out of this object stays.
+			foreach (Transform child in go.transform.ChildrenCopy()) { if (child.parent == go.transform) { DestroyGameObject(child.gameObject, false); } }
 			foreach (Component c in go.components.ToArray()) {
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb != null && mb.awoken && !mb.destroyed) {
