@@ -424,7 +424,7 @@ public class GroundTile : RecycleableObject {
 		while (g.tileReferences.Count <= maxDifficulty) {
 			g.tileReferences.Add(0);
 		}
-		g.tileReferences[difficulty]++;
+		g.tileReferences[g.difficulty]++;
 	}
 	
 	public void logTileScores(int maxDifficulty) {
@@ -453,7 +453,7 @@ public class GroundTile : RecycleableObject {
 				}
 			}
 		}
-		if (vehicleTile && compatibleTiles[difficulty] != null) {
+		if (vehicleTile && difficulty < compatibleTiles.Length && compatibleTiles[difficulty] != null) {
 			objectCount = Mathf.CeilToInt(5.0f / compatibleTiles[difficulty].list.Count);
 			objectCount = Mathf.Max(objectCount, 3);
 		}
@@ -466,7 +466,7 @@ public class GroundTile : RecycleableObject {
 			return compatibleEndTiles[index];
 		}
 		
-		var list =  compatibleTiles[currentDifficulty].list;
+		var list = (currentDifficulty < compatibleTiles.Length && compatibleTiles[currentDifficulty] != null) ? compatibleTiles[currentDifficulty].list : null;
 		if (list == null || list.Count == 0) {
 			return null;
 		}
@@ -573,8 +573,8 @@ public class GroundTile : RecycleableObject {
 	}
 	
 	public void CopyConnectionPoints(GroundTile g) {
-		this._leftConnectionPoints = g.leftConnectionPoints;
-		this._rightConnectionPoints = g._rightConnectionPoints;
+		this._leftConnectionPoints = (bool[])g.leftConnectionPoints.Clone();
+		this._rightConnectionPoints = (bool[])g._rightConnectionPoints.Clone();
 	}
 	
 	void spawnNextObject() {

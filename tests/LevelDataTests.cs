@@ -28,5 +28,26 @@ namespace Tests {
 				Assert.NotNull(GameObject.Find("ObstacleManager"));
 			}
 		}
+
+		// The editor's tile bake (GroundTile): a tile that fits one of the next difficulty scores it by that difficulty's
+		// references (10 for one); a difficulty with no fitting tile, or a road tile that no tile fits, gives no next tile.
+		[Fact]
+		public void TileBakeScoresOtherDifficultiesAndGivesNoTileWhereNoneFits() {
+			using (new Game()) {
+				GroundTile[] t = new GroundTile[3];
+				for (int i = 0; i < t.Length; i++) {
+					t[i] = new GameObject("Tile" + i).AddComponent<GroundTile>();
+					t[i].SetAllConnectionPoints(true);
+					t[i].difficulty = i == 1 ? 1 : 0;
+					t[i].tileType = i == 2 ? TileType.VEHICLE : TileType.NORMAL;
+				}
+				foreach (GroundTile a in t) { for (int i = 0; i < t.Length; i++) { a.logTileCompatibility(t[i], i, 1); } }
+				foreach (GroundTile a in t) { a.logTileScores(1); }
+				Assert.Equal(10f, t[0].tileScores[1][0]);
+				Assert.Same(t[1], t[0].getNextCompatibleTile(1, false));
+				Assert.Null(t[0].getNextCompatibleTile(0, false));
+				Assert.Null(t[2].getNextCompatibleTile(0, false));
+			}
+		}
 	}
 }
