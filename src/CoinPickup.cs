@@ -34,7 +34,7 @@ public class CoinPickup : Pickup {
     {
         // With no tiers set, the coin spawns itself.
         if (pickupTiers == null || pickupTiers.Length == 0) return this;
-        int rand = UnityEngine.Random.Range(0, 1);
+        int rand = UnityEngine.Random.Range(0, pickupTiers.Length);
         return pickupTiers[rand].pickup;
     }
 

@@ -27,7 +27,7 @@ public class PickupPath : MonoBehaviour {
 
     public Vector3[] getPickupSpots() {
         float pathLength = iTween.PathLength(points);
-        float percentage = pathLength/(itemCount - 1)/pathLength;
+        float percentage = (itemCount > 1) ? pathLength/(itemCount - 1)/pathLength : 0;
         Vector3[] pickupSpots = new Vector3[itemCount];
         for(int i = 0; i < pickupSpots.Length; i++) {
             pickupSpots[i] = iTween.PointOnPath(points, i*percentage);

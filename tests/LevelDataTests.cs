@@ -49,5 +49,18 @@ namespace Tests {
 				Assert.Null(t[2].getNextCompatibleTile(0, false));
 			}
 		}
+
+		// A pooled coin given two tiers (itself and a magnet) spawns either, as a tile's spawner asks it.
+		[Fact]
+		public void ACoinWithTiersSpawnsEachTier() {
+			using (Game g = Game.Level()) {
+				CoinPickup coin = Game.Pooled<CoinPickup>(Managers.pickupManager);
+				Powerup magnet = Game.Pooled<Powerup>(Managers.pickupManager, p => p.powerupType == Powerup.PowerupType.MAGNET);
+				coin.pickupTiers = new[] { new Pickup.PickupTier { pickup = coin }, new Pickup.PickupTier { pickup = magnet } };
+				Pickup[] spawned = Enumerable.Range(0, 20).Select(i => coin.GetSpawnInstance()).ToArray();
+				Assert.Contains(coin, spawned);
+				Assert.Contains(magnet, spawned);
+			}
+		}
 	}
 }
