@@ -58,7 +58,7 @@ public class ObstacleManager : ObjectManager {
     public void EndVehicleSpawn() {
         if(!spawningVehicles)
             return;
-        spawningVehicles = false;
+        //SpawnVehicles clears spawningVehicles itself once the UFO has left the road
     }
 
     public override void Create() {
@@ -78,6 +78,7 @@ public class ObstacleManager : ObjectManager {
         minCurrentSpawnRate = minVehicleSpawnRate;
         maxCurrentSpawnRate = maxVehicleSpawnRate;
         currentBuffer = vehicleWaypointBuffer;
+        StopAllCoroutines();
         spawningVehicles = false;
         spawningTanks = false;
 

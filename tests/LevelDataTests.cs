@@ -1,5 +1,6 @@
 // The level's data: both scenes start their AssetManager, and the level shows the ground tiles with the pools set up.
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -60,6 +61,36 @@ namespace Tests {
 				Pickup[] spawned = Enumerable.Range(0, 20).Select(i => coin.GetSpawnInstance()).ToArray();
 				Assert.Contains(coin, spawned);
 				Assert.Contains(magnet, spawned);
+			}
+		}
+
+		// Roads come after 1 s of normal ground. A road that ends and a next that begins while the cars' spawner still
+		// runs keep one spawner; the saucer downed on the road and played again, the new run starts with lanes and their
+		// directions empty and no spawner of the old run.
+		[Fact]
+		public void OneCarSpawnerRunsAndPlayAgainOnTheRoadStartsClean() {
+			using (Game g = Game.Level()) {
+				GroundManager ground = Managers.groundManager;
+				System.Func<int> spawners = () => ((System.Collections.IList)typeof(MonoBehaviour).GetField("coroutines", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Managers.obstacleManager)).Count;
+				ground.groundStateDuration = 1f;
+				g.Until(() => ground.groundState == GroundManager.GroundState.VEHICLE);
+				ground.groundState = GroundManager.GroundState.NORMAL;
+				ground.groundState = GroundManager.GroundState.VEHICLE;
+				g.Run("wait 4");
+				Assert.Equal(1, spawners());
+				for (int i = 0; i < 10 && UFOParts.ufoController.ufoStatus != UFOStatus.DEAD; i++) {
+					Obstacle o = Game.Pooled<Obstacle>(Managers.obstacleManager, p => p.damage > 0);
+					o.transform.position = UFOParts.beamController.beamTarget;
+					g.Run("wait 0.5");
+					UFOParts.beam.AddObstacle(o);
+					g.Run("wait 3");
+				}
+				g.Until(() => GameObject.Find("GameOverPanel") != null);
+				Assert.True(ground.forwardVehiclePath.Length > 0 && spawners() == 1);
+				ground.groundStateDuration = 30f;
+				g.Run("tap PlayAgainButton", "wait 0.5");
+				Assert.Equal(0, ground.forwardVehicleDirections.Length + ground.backVehicleDirections.Length);
+				Assert.Equal(0, spawners());
 			}
 		}
 	}
