@@ -1,5 +1,6 @@
 // The level's data: both scenes start their AssetManager, and the level shows the ground tiles with the pools set up.
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -26,6 +27,70 @@ namespace Tests {
 				Assert.Equal(4, Managers.obstacleManager.vehicles.Length);
 				Assert.All(Managers.obstacleManager.vehicles, v => Assert.True(v.aiController is AIVehicle));
 				Assert.NotNull(GameObject.Find("ObstacleManager"));
+			}
+		}
+
+		// The editor's tile bake (GroundTile): a tile that fits one of the next difficulty scores it by that difficulty's
+		// references (10 for one); a difficulty with no fitting tile, or a road tile that no tile fits, gives no next tile.
+		[Fact]
+		public void TileBakeScoresOtherDifficultiesAndGivesNoTileWhereNoneFits() {
+			using (new Game()) {
+				GroundTile[] t = new GroundTile[3];
+				for (int i = 0; i < t.Length; i++) {
+					t[i] = new GameObject("Tile" + i).AddComponent<GroundTile>();
+					t[i].SetAllConnectionPoints(true);
+					t[i].difficulty = i == 1 ? 1 : 0;
+					t[i].tileType = i == 2 ? TileType.VEHICLE : TileType.NORMAL;
+				}
+				foreach (GroundTile a in t) { for (int i = 0; i < t.Length; i++) { a.logTileCompatibility(t[i], i, 1); } }
+				foreach (GroundTile a in t) { a.logTileScores(1); }
+				Assert.Equal(10f, t[0].tileScores[1][0]);
+				Assert.Same(t[1], t[0].getNextCompatibleTile(1, false));
+				Assert.Null(t[0].getNextCompatibleTile(0, false));
+				Assert.Null(t[2].getNextCompatibleTile(0, false));
+			}
+		}
+
+		// A pooled coin given two tiers (itself and a magnet) spawns either, as a tile's spawner asks it.
+		[Fact]
+		public void ACoinWithTiersSpawnsEachTier() {
+			using (Game g = Game.Level()) {
+				CoinPickup coin = Game.Pooled<CoinPickup>(Managers.pickupManager);
+				Powerup magnet = Game.Pooled<Powerup>(Managers.pickupManager, p => p.powerupType == Powerup.PowerupType.MAGNET);
+				coin.pickupTiers = new[] { new Pickup.PickupTier { pickup = coin }, new Pickup.PickupTier { pickup = magnet } };
+				Pickup[] spawned = Enumerable.Range(0, 20).Select(i => coin.GetSpawnInstance()).ToArray();
+				Assert.Contains(coin, spawned);
+				Assert.Contains(magnet, spawned);
+			}
+		}
+
+		// Roads come after 1 s of normal ground. A road that ends and a next that begins while the cars' spawner still
+		// runs keep one spawner; the saucer downed on the road and played again, the new run starts with lanes and their
+		// directions empty and no spawner of the old run.
+		[Fact]
+		public void OneCarSpawnerRunsAndPlayAgainOnTheRoadStartsClean() {
+			using (Game g = Game.Level()) {
+				GroundManager ground = Managers.groundManager;
+				System.Func<int> spawners = () => ((System.Collections.IList)typeof(MonoBehaviour).GetField("coroutines", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Managers.obstacleManager)).Count;
+				ground.groundStateDuration = 1f;
+				g.Until(() => ground.groundState == GroundManager.GroundState.VEHICLE);
+				ground.groundState = GroundManager.GroundState.NORMAL;
+				ground.groundState = GroundManager.GroundState.VEHICLE;
+				g.Run("wait 4");
+				Assert.Equal(1, spawners());
+				for (int i = 0; i < 10 && UFOParts.ufoController.ufoStatus != UFOStatus.DEAD; i++) {
+					Obstacle o = Game.Pooled<Obstacle>(Managers.obstacleManager, p => p.damage > 0);
+					o.transform.position = UFOParts.beamController.beamTarget;
+					g.Run("wait 0.5");
+					UFOParts.beam.AddObstacle(o);
+					g.Run("wait 3");
+				}
+				g.Until(() => GameObject.Find("GameOverPanel") != null);
+				Assert.True(ground.forwardVehiclePath.Length > 0 && spawners() == 1);
+				ground.groundStateDuration = 30f;
+				g.Run("tap PlayAgainButton", "wait 0.5");
+				Assert.Equal(0, ground.forwardVehicleDirections.Length + ground.backVehicleDirections.Length);
+				Assert.Equal(0, spawners());
 			}
 		}
 	}
