@@ -78,14 +78,7 @@ namespace Tests {
 				ground.groundState = GroundManager.GroundState.VEHICLE;
 				g.Run("wait 4");
 				Assert.Equal(1, spawners());
-				for (int i = 0; i < 10 && UFOParts.ufoController.ufoStatus != UFOStatus.DEAD; i++) {
-					Obstacle o = Game.Pooled<Obstacle>(Managers.obstacleManager, p => p.damage > 0);
-					o.transform.position = UFOParts.beamController.beamTarget;
-					g.Run("wait 0.5");
-					UFOParts.beam.AddObstacle(o);
-					g.Run("wait 3");
-				}
-				g.Until(() => GameObject.Find("GameOverPanel") != null);
+				RunTests.Die(g);
 				Assert.True(ground.forwardVehiclePath.Length > 0 && spawners() == 1);
 				ground.groundStateDuration = 30f;
 				g.Run("tap PlayAgainButton", "wait 0.5");

@@ -20,7 +20,7 @@ namespace Tests {
 		}
 
 		// Hits until the saucer is down, then its fall until the game-over panel shows.
-		static void Die(Game g) {
+		internal static void Die(Game g) {
 			for (int i = 0; i < 10 && UFOParts.ufoController.ufoStatus != UFOStatus.DEAD; i++) { Hurt(g); }
 			g.Until(() => GameObject.Find("GameOverPanel") != null);
 		}
