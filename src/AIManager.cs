@@ -102,7 +102,7 @@ public class AIManager : MonoBehaviour
 	{
 		LinkedListNode<Flock> node = f.managerNode;
 
-		if ( node == null )
+		if ( node.List == null )
 		{
 			return;
 		}

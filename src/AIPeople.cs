@@ -187,6 +187,9 @@ public class AIPeople : AIBase {
     //Trying to figure out the best place to start searching for a walkable node on this pathway
     int prev = targetPath.endNode.indexInGraph - 21 * moveDirection;
     prev = prev - prev % 24;
+    if(prev >= nextNavGraph.nodes.Length) {
+      prev -= 24;
+    }
 
     NNInfo startInfo = new NNInfo(nextNavGraph.nodes[prev]);
 

@@ -231,10 +231,10 @@ public class Boid : AIBase
 					Vector3 difference = flock.boidPositions[boids[i]] - myTransform.position;
 					if ( difference.sqrMagnitude < sqrDistanceBetweenBoids )
 					{
-						// Each neighbour closer than the spacing replaces v with 10.25 times (v
-						// minus its offset), which also rescales earlier pushes. For example, a
-						// single neighbour at offset (1,0,0) gives (-10.25,0,0).
-						v = 10.25f * ( v - difference );
+						// Each neighbour closer than the spacing adds 10.25 times its offset,
+						// away from it. For example, a single neighbour at offset (1,0,0) gives
+						// (-10.25,0,0).
+						v -= 10.25f * difference;
 					}
 				}
 			}

@@ -98,8 +98,8 @@ public class Flock : Pickup
     internal Path  currentPath;
     private NNInfo startInfo;
     /// <summary>
-    /// Set when a path is requested and cleared when processing finishes. While it is set,
-    /// getPathOnNextTile makes no new request.
+    /// Set when a path is requested and cleared when processing finishes or the answer is
+    /// ignored. While it is set, getPathOnNextTile makes no new request.
     /// </summary>
     private bool calculatingPath;
     
@@ -528,10 +528,11 @@ public class Flock : Pickup
 
     /// <summary>
     /// Seeker callback. It ignores null paths, paths of two points or fewer, calls made before the
-    /// ground manager exists, and results for an inactive flock.
+    /// ground manager exists, and results for an inactive flock, and then a new path may be asked for.
     /// </summary>
     private void processPath(Path p)
     {
+        calculatingPath = false;
         if(p == null || p.vectorPath == null) return;
         
         // if it hasn't loaded navgraph yet, we don't need to do anything yet either
@@ -546,6 +547,7 @@ public class Flock : Pickup
             return;
         }
 
+        calculatingPath = true;
         StartCoroutine(pathProcessRoutine(p));
     }
     
@@ -807,6 +809,8 @@ public class Flock : Pickup
         else
         {
             startIndex = currentPath.endNode.indexInGraph + 22;
+            // Past the last row, the start stays in the last row.
+            if (startIndex >= g.nodes.Length) startIndex -= 24;
         }
 
         NNInfo newInfo = new NNInfo(g.nodes[startIndex]);

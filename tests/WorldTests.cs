@@ -3,6 +3,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using Pathfinding;
 using UnityEngine;
 using Xunit;
 
@@ -120,6 +122,45 @@ namespace Tests {
 				UFOParts.beam.AddPickup((Pickup)dog.host);
 				g.Run("wait 0");
 				Assert.False(flock.gameObject.active);
+				Managers.aiManager.RemoveFlock(flock); // no longer registered: nothing to remove
+			}
+		}
+
+		// A flock going toward -x whose path ended in the last row of its tile's grid plans its next path on the tile before.
+		[Fact]
+		public void FlockGoingBackPlansTheTileBeforeFromTheLastRow() {
+			using (Game g = Level()) {
+				Flock flock = Spawn<Flock>(Managers.pickupManager, f => f.name == "SheepFlock", Beam + new Vector3(40f, 0f, 6f));
+				SerializableTile tile = Managers.groundManager.GetCurrentGroundTile(flock.transform.position);
+				flock.moveDirection = -1;
+				flock.StartPath();
+				FieldInfo current = typeof(Flock).GetField("currentPath", BindingFlags.NonPublic | BindingFlags.Instance);
+				g.Run("wait 1");
+				Path path = (Path)current.GetValue(flock);
+				Node[] nodes = tile.navGraph.nodes;
+				path.endNode = nodes[nodes.Length - 3];
+				flock.getPathOnNextTile();
+				g.Run("wait 1");
+				Assert.NotSame(path, current.GetValue(flock));
+				Assert.True(((Path)current.GetValue(flock)).vectorPath.Last().x < tile.LeftEdgeWorld);
+			}
+		}
+
+		// A person who has seen the beam and then comes near a shelter (its AITarget) runs to it, off any path, and leaves
+		// there uncounted.
+		[Fact]
+		public void PersonNearAShelterRunsToItAndLeaves() {
+			using (Game g = Level()) {
+				UFOParts.beamController.releaseBeam();
+				int people = StatKeeper.peopleCollected_game;
+				Pickup man = Spawn<Pickup>(Managers.pickupManager, p => p.aiController is AIPeople, Beam + new Vector3(0f, 0f, -4f));
+				g.Run("wait 0");
+				Transform shelter = UnityEngine.Object.FindObjectsOfType<AITarget>().Select(t => t.transform).Where(t => t.position.x > Beam.x).OrderBy(t => t.position.x).First();
+				man.transform.position = shelter.position + new Vector3(-4f, 0f, -4f);
+				Vector3 last = man.transform.position;
+				for (int i = 0; i < 150 && man.gameObject.active; i++) { last = man.transform.position; g.Run("wait 0"); }
+				Assert.True(!man.gameObject.active && Vector3.Distance(Flat(last), Flat(shelter.position)) < 3f);
+				Assert.Equal(people, StatKeeper.peopleCollected_game);
 			}
 		}
 
