@@ -10,7 +10,7 @@ public class AITarget : MonoBehaviour {
     }
   }
 
-  void OnGizmo() {
+  void OnDrawGizmos() {
     Gizmos.DrawCube(transform.position, gizmoSize);
   }
 } 

@@ -68,6 +68,7 @@ public class AIVehicle : AIBase {
     if(forwardMoving && currentWaypoint > Managers.groundManager.lastVisibleWaypoint + 5) {
       host.OnCollected();
       host.recycler.freeObject(host); 
+      return;
     }
 
     float moveSpeed = UFOSpeedController.moveSpeed + speedOverUFO;
@@ -285,6 +286,8 @@ public class AIVehicle : AIBase {
     bool validIndex = forwardMoving ? currentWaypoint - offset > 0 : currentWaypoint - offset < activePath.Length;
     if(validIndex) {
       nextPoints[1] = activePath[currentWaypoint - offset];
+    } else {
+      nextPoints[1] = Vector3.zero;
     }
     nextPoints[2] = activePath[currentWaypoint];
     nextPoints[3] = activePath[currentWaypoint + offset];

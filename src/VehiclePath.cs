@@ -57,7 +57,7 @@ public class VehiclePath : MonoBehaviour {
 		Vector3 normal = Vector3.right;
 		
 		for(int i = 0; i < points.Length; i++){
-			localPoints[i] = points[i] + transform.parent.position;
+			localPoints[i] = points[i];
 			if(i != points.Length - 1){
 				normal = Vector3.Normalize(points[i + 1] - points[i]);
 				normal = new Vector3(-normal.z, 0, normal.x);
@@ -196,7 +196,7 @@ public class VehiclePath : MonoBehaviour {
 		}
 		
 		//Interpolating points to set distance apart from each-other
-		int numPoints = Mathf.RoundToInt(iTween.PathLength(newPoints) / waypointDistance);
+		int numPoints = Mathf.Max(1, Mathf.RoundToInt(iTween.PathLength(newPoints) / waypointDistance));
 		
 		Vector3[] pathPoints = new Vector3[numPoints * 60];
 		float pointInterval = 1f / (numPoints * 60 - 1);
