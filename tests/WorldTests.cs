@@ -256,5 +256,40 @@ namespace Tests {
 				Assert.True(onLanes && forwardLeft && backLeft);
 			}
 		}
+
+		// A car that drove the back lane, freed and spawned again at the start of the forward lane (no point before it),
+		// steers along the forward lane, not along a curve through a point of its earlier life.
+		[Fact]
+		public void CarRespawnedAtTheRoadStartFollowsItsLane() {
+			using (Game g = Level()) {
+				GroundManager ground = Managers.groundManager;
+				ground.groundStateDuration = 1f;
+				UFOParts.beamController.releaseBeam();
+				g.Until(() => ground.forwardVehiclePath.Length > 12, 150f, 0.5f);
+				SerializableTile tile = ground.GetCurrentGroundTile(UFOParts.ufoController.transform.position);
+				Func<bool, int, AIVehicle> drive = (forward, at) => {
+					Obstacle car = (Obstacle)Managers.obstacleManager.vehicles[0].recycler.nextFree;
+					AIVehicle v = (AIVehicle)car.aiController;
+					ReferenceList<Vector3> lane = forward ? ground.forwardVehiclePath : ground.backVehiclePath;
+					Vector3 dir = (lane[at] - lane[at + (forward ? -1 : 1)]).normalized;
+					v.forwardMoving = forward;
+					v.CurrentWaypoint = at;
+					car.transform.position = lane[at] - dir * (v.waypointDistance + 2f);
+					car.transform.forward = dir;
+					ground.onVehiclePathChanged += v.UpdatePath;
+					car.OnSpawn(tile);
+					return v;
+				};
+				AIVehicle back = drive(false, ground.backVehiclePath.Length - 3);
+				g.Run("wait 0.5");
+				back.host.OnCollected();
+				back.host.recycler.freeObject(back.host);
+				AIVehicle car2 = drive(true, 1);
+				Assert.Same(back, car2);
+				float straight = 1f; // the least x of its heading (within 8 degrees of +x; a stale point far up the back lane turns it 12)
+				for (int i = 0; i < 60; i++) { g.Run("wait 0"); straight = Mathf.Min(straight, car2.transform.forward.x); }
+				Assert.True(straight > 0.99f);
+			}
+		}
 	}
 }
