@@ -126,6 +126,25 @@ namespace Tests {
 			}
 		}
 
+		// Separation: a member put midway between two others, each closer than the spacing (2), is pushed by both alike
+		// and stays by the flock's centre.
+		[Fact]
+		public void FlockMemberBetweenTwoNeighboursStaysBetweenThem() {
+			using (Game g = Level()) {
+				Flock flock = Spawn<Flock>(Managers.pickupManager, f => f.name == "SheepFlock", Beam + new Vector3(40f, 0f, 6f));
+				flock.StartPath();
+				for (int i = 0; i < 90 && flock.GetBoids().Count < 5; i++) { g.Run("wait 0"); }
+				g.Run("wait 1");
+				List<Boid> m = flock.GetBoids();
+				Vector3 c = flock.GetFlockCenter();
+				float[] z = { -1.2f, 0f, 1.2f, -5f, 5f }; // the two others kept out of the spacing, on either side
+				for (int k = 0; k < 5; k++) { m[k].transform.position = c + new Vector3(0f, 0f, z[k]); }
+				float off = 0f; // how far it strays sideways from the flock's centre
+				for (int i = 0; i < 20; i++) { g.Run("wait 0"); off = Mathf.Max(off, Mathf.Abs(m[1].transform.position.z - flock.GetFlockCenter().z)); }
+				Assert.True(off < 0.6f);
+			}
+		}
+
 		// A flock going toward -x whose path ended in the last row of its tile's grid plans its next path on the tile before.
 		[Fact]
 		public void FlockGoingBackPlansTheTileBeforeFromTheLastRow() {
