@@ -3,6 +3,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using Pathfinding;
 using UnityEngine;
 using Xunit;
 
@@ -120,6 +122,64 @@ namespace Tests {
 				UFOParts.beam.AddPickup((Pickup)dog.host);
 				g.Run("wait 0");
 				Assert.False(flock.gameObject.active);
+				Managers.aiManager.RemoveFlock(flock); // no longer registered: nothing to remove
+			}
+		}
+
+		// Separation: a member put midway between two others, each closer than the spacing (2), is pushed by both alike
+		// and stays by the flock's centre.
+		[Fact]
+		public void FlockMemberBetweenTwoNeighboursStaysBetweenThem() {
+			using (Game g = Level()) {
+				Flock flock = Spawn<Flock>(Managers.pickupManager, f => f.name == "SheepFlock", Beam + new Vector3(40f, 0f, 6f));
+				flock.StartPath();
+				for (int i = 0; i < 90 && flock.GetBoids().Count < 5; i++) { g.Run("wait 0"); }
+				g.Run("wait 1");
+				List<Boid> m = flock.GetBoids();
+				Vector3 c = flock.GetFlockCenter();
+				float[] z = { -1.2f, 0f, 1.2f, -5f, 5f }; // the two others kept out of the spacing, on either side
+				for (int k = 0; k < 5; k++) { m[k].transform.position = c + new Vector3(0f, 0f, z[k]); }
+				float off = 0f; // how far it strays sideways from the flock's centre
+				for (int i = 0; i < 20; i++) { g.Run("wait 0"); off = Mathf.Max(off, Mathf.Abs(m[1].transform.position.z - flock.GetFlockCenter().z)); }
+				Assert.True(off < 0.6f);
+			}
+		}
+
+		// A flock going toward -x whose path ended in the last row of its tile's grid plans its next path on the tile before.
+		[Fact]
+		public void FlockGoingBackPlansTheTileBeforeFromTheLastRow() {
+			using (Game g = Level()) {
+				Flock flock = Spawn<Flock>(Managers.pickupManager, f => f.name == "SheepFlock", Beam + new Vector3(40f, 0f, 6f));
+				SerializableTile tile = Managers.groundManager.GetCurrentGroundTile(flock.transform.position);
+				flock.moveDirection = -1;
+				flock.StartPath();
+				FieldInfo current = typeof(Flock).GetField("currentPath", BindingFlags.NonPublic | BindingFlags.Instance);
+				g.Run("wait 1");
+				Path path = (Path)current.GetValue(flock);
+				Node[] nodes = tile.navGraph.nodes;
+				path.endNode = nodes[nodes.Length - 3];
+				flock.getPathOnNextTile();
+				g.Run("wait 1");
+				Assert.NotSame(path, current.GetValue(flock));
+				Assert.True(((Path)current.GetValue(flock)).vectorPath.Last().x < tile.LeftEdgeWorld);
+			}
+		}
+
+		// A person who has seen the beam and then comes near a shelter (its AITarget) runs to it, off any path, and leaves
+		// there uncounted.
+		[Fact]
+		public void PersonNearAShelterRunsToItAndLeaves() {
+			using (Game g = Level()) {
+				UFOParts.beamController.releaseBeam();
+				int people = StatKeeper.peopleCollected_game;
+				Pickup man = Spawn<Pickup>(Managers.pickupManager, p => p.aiController is AIPeople, Beam + new Vector3(0f, 0f, -4f));
+				g.Run("wait 0");
+				Transform shelter = UnityEngine.Object.FindObjectsOfType<AITarget>().Select(t => t.transform).Where(t => t.position.x > Beam.x).OrderBy(t => t.position.x).First();
+				man.transform.position = shelter.position + new Vector3(-4f, 0f, -4f);
+				Vector3 last = man.transform.position;
+				for (int i = 0; i < 150 && man.gameObject.active; i++) { last = man.transform.position; g.Run("wait 0"); }
+				Assert.True(!man.gameObject.active && Vector3.Distance(Flat(last), Flat(shelter.position)) < 3f);
+				Assert.Equal(people, StatKeeper.peopleCollected_game);
 			}
 		}
 
@@ -213,6 +273,41 @@ namespace Tests {
 					}
 				}
 				Assert.True(onLanes && forwardLeft && backLeft);
+			}
+		}
+
+		// A car that drove the back lane, freed and spawned again at the start of the forward lane (no point before it),
+		// steers along the forward lane, not along a curve through a point of its earlier life.
+		[Fact]
+		public void CarRespawnedAtTheRoadStartFollowsItsLane() {
+			using (Game g = Level()) {
+				GroundManager ground = Managers.groundManager;
+				ground.groundStateDuration = 1f;
+				UFOParts.beamController.releaseBeam();
+				g.Until(() => ground.forwardVehiclePath.Length > 12, 150f, 0.5f);
+				SerializableTile tile = ground.GetCurrentGroundTile(UFOParts.ufoController.transform.position);
+				Func<bool, int, AIVehicle> drive = (forward, at) => {
+					Obstacle car = (Obstacle)Managers.obstacleManager.vehicles[0].recycler.nextFree;
+					AIVehicle v = (AIVehicle)car.aiController;
+					ReferenceList<Vector3> lane = forward ? ground.forwardVehiclePath : ground.backVehiclePath;
+					Vector3 dir = (lane[at] - lane[at + (forward ? -1 : 1)]).normalized;
+					v.forwardMoving = forward;
+					v.CurrentWaypoint = at;
+					car.transform.position = lane[at] - dir * (v.waypointDistance + 2f);
+					car.transform.forward = dir;
+					ground.onVehiclePathChanged += v.UpdatePath;
+					car.OnSpawn(tile);
+					return v;
+				};
+				AIVehicle back = drive(false, ground.backVehiclePath.Length - 3);
+				g.Run("wait 0.5");
+				back.host.OnCollected();
+				back.host.recycler.freeObject(back.host);
+				AIVehicle car2 = drive(true, 1);
+				Assert.Same(back, car2);
+				float straight = 1f; // the least x of its heading (within 8 degrees of +x; a stale point far up the back lane turns it 12)
+				for (int i = 0; i < 60; i++) { g.Run("wait 0"); straight = Mathf.Min(straight, car2.transform.forward.x); }
+				Assert.True(straight > 0.99f);
 			}
 		}
 	}
