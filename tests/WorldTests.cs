@@ -145,7 +145,8 @@ namespace Tests {
 			}
 		}
 
-		// A flock going toward -x whose path ended in the last row of its tile's grid plans its next path on the tile before.
+		// A flock going toward -x whose path ended in the last row of its tile's grid plans its next path on the grid of the
+		// tile before.
 		[Fact]
 		public void FlockGoingBackPlansTheTileBeforeFromTheLastRow() {
 			using (Game g = Level()) {
@@ -161,7 +162,7 @@ namespace Tests {
 				flock.getPathOnNextTile();
 				g.Run("wait 1");
 				Assert.NotSame(path, current.GetValue(flock));
-				Assert.True(((Path)current.GetValue(flock)).vectorPath.Last().x < tile.LeftEdgeWorld);
+				Assert.Contains(((Path)current.GetValue(flock)).endNode, tile.previousTile.navGraph.nodes);
 			}
 		}
 
