@@ -56,8 +56,6 @@ public class ObstacleManager : ObjectManager {
     }
 
     public void EndVehicleSpawn() {
-        if(!spawningVehicles)
-            return;
         //SpawnVehicles clears spawningVehicles itself once the UFO has left the road
     }
 

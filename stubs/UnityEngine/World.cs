@@ -165,7 +165,7 @@ namespace UnityEngine {
 
 		static void DestroyGameObject(GameObject go, bool detach) {
 			if (go.destroyed) { return; }
-			// A child that an OnDestroy met before it has taken out of this object stays.
+			// A child that an earlier OnDestroy took out of this object (Beam's, for what the beam holds) is not destroyed.
 			foreach (Transform child in go.transform.ChildrenCopy()) { if (child.parent == go.transform) { DestroyGameObject(child.gameObject, false); } }
 			foreach (Component c in go.components.ToArray()) {
 				MonoBehaviour mb = c as MonoBehaviour;
