@@ -405,9 +405,9 @@ public class InGameUI : MonoBehaviour {
 		
 		//set game over text
 		if(StatManager.newHighScore){
-			instance.gameOverTitleLabel.text = GRLanguage.GetString((GRLang.langID)GRLang.langID.GAMEOVER_NEW_HIGH_SCORE1+(Random.Range(0,5)));
+			instance.gameOverTitleLabel.text = GRLanguage.GetString(GRLang.langID.GAMEOVER_NEW_HIGH_SCORE1+(Random.Range(0,5)));
 		}else if(StatManager.newHighDistance){
-			instance.gameOverTitleLabel.text = GRLanguage.GetString((GRLang.langID)GRLang.langID.GAMEOVER_HIGH_DISTANCE1+(Random.Range(0,5)));
+			instance.gameOverTitleLabel.text = GRLanguage.GetString(GRLang.langID.GAMEOVER_HIGH_DISTANCE1+(Random.Range(0,5)));
 		}else{
 			//select off of distance
 			int randStart;

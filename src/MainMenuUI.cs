@@ -41,15 +41,15 @@ public class MainMenuUI : MonoBehaviour
 
         switch (quality)
         {
-            case (int)MenuOptionQuality.LOW:
+            case MenuOptionQuality.LOW:
                 quality = (int)QualityType.LOW;
                 break;
 
-            case (int)MenuOptionQuality.MED:
+            case MenuOptionQuality.MED:
                 quality = (int)QualityType.MEDIUM;
                 break;
 
-            case (int)MenuOptionQuality.HIGH:
+            case MenuOptionQuality.HIGH:
                 quality = (int)QualityType.HIGH;
                 break;
         }
@@ -65,26 +65,26 @@ public class MainMenuUI : MonoBehaviour
         /*find or init our manager objects*/
 
         string prefabName = "IABAndroidManager";
-        _storeInstance = (GameObject)(GameObject.Find(prefabName));
+        _storeInstance = GameObject.Find(prefabName);
         if (_storeInstance == null)
         {
             _storeInstance = Instantiate(Resources.Load(prefabName)) as GameObject;
             _storeInstance.GetComponent<UFOCoinPurchase>().Initialize();
         }
 
-        _twitterInstance = (GameObject)(GameObject.Find("TwitterManager"));
+        _twitterInstance = GameObject.Find("TwitterManager");
         if (_twitterInstance == null)
         {
             _twitterInstance = Instantiate(twitterManager) as GameObject;
         }
 
-        _facebookInstance = (GameObject)(GameObject.Find("FacebookManager"));
+        _facebookInstance = GameObject.Find("FacebookManager");
         if (_facebookInstance == null)
         {
             _facebookInstance = Instantiate(facebookManager) as GameObject;
         }
 
-        _chartboostInstance = (GameObject)(GameObject.Find("ChartBoostManager"));
+        _chartboostInstance = GameObject.Find("ChartBoostManager");
         if (_chartboostInstance == null)
         {
             _chartboostInstance = Instantiate(chartboostManager) as GameObject;
