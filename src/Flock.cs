@@ -573,7 +573,7 @@ public class Flock : Pickup
         
         int pathLength = currentPath.vectorPath.Length;
         // Linecasts detect only layers 0 and 9.
-        int layerMask = (1 << 0) + (1 << 9);
+        int layerMask = (1 << 0) + (1 << (int)PhysicsLayers.Obstacle);
         bool collided = false;
         // Default free width on each side in world units, which is also the linecast length.
         int distance = 10;

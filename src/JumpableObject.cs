@@ -17,7 +17,7 @@ public class JumpableObject : MonoBehaviour {
 	}
 	
 	void OnTriggerEnter(Collider other) {
-		if (other.gameObject.layer != 8) {
+		if (other.gameObject.layer != (int)PhysicsLayers.Person) {
 			return;
 		}
 		if (Mathf.Abs(Vector3.Dot(other.transform.forward, myTransform.right)) < 0.3 ) {

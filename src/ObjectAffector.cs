@@ -6,7 +6,7 @@ public class ObjectAffector : MonoBehaviour {
 	private BetterList<Obstacle> removedObstacles = new BetterList<Obstacle>(5);
 	
 	void OnTriggerEnter(Collider other) {
-		if(other.gameObject.layer != 9) { return; }
+		if(other.gameObject.layer != (int)PhysicsLayers.Obstacle) { return; }
 		Obstacle o = other.GetComponent<Obstacle>();
 		if(pulledObstacles.ContainsKey(o)) { return; }
 		
@@ -14,7 +14,7 @@ public class ObjectAffector : MonoBehaviour {
 	}
 	
 	void OnTriggerExit(Collider other) {
-		if(other.gameObject.layer != 9) { return; }
+		if(other.gameObject.layer != (int)PhysicsLayers.Obstacle) { return; }
 		Obstacle o = other.GetComponent<Obstacle>();
 		if(!pulledObstacles.ContainsKey(o)) { return; }
 	}	

@@ -98,7 +98,7 @@ public class Obstacle : CollectableObject {
         base.OnCreate();
         //Make sure the layer is the ground layer
         if(gameObject.layer == 17) {
-            gameObject.layer = 9;
+            gameObject.layer = (int)PhysicsLayers.Obstacle;
             //Make sure it's kinematic again; it definitely is not if it was collected
             if(rigidbody && !rigidbody.isKinematic) {
                 rigidbody.velocity = Vector3.zero;

@@ -5,7 +5,7 @@ public class ObstacleCollider : MonoBehaviour {
 		if(!UFOParts.beamController.beamActive) { return; }
 	
 		GameObject hitObject = other.gameObject;
-		if(hitObject.layer != 9
+		if(hitObject.layer != (int)PhysicsLayers.Obstacle
 		&& hitObject.layer != 20) { return; }
 		UFOParts.beam.AddObstacle(hitObject.GetComponent<Obstacle>());
 	}

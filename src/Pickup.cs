@@ -29,7 +29,7 @@ public class Pickup : CollectableObject {
     public override void OnCreate() {
         base.OnCreate();
         if(gameObject.layer == 12)
-            gameObject.layer = 8;
+            gameObject.layer = (int)PhysicsLayers.Person;
     }
 
     public virtual Pickup GetSpawnInstance() {

@@ -4,7 +4,7 @@ public class PickupCollider : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other) {
 		GameObject hitObject = other.gameObject;
-		if(hitObject.layer != 8 
+		if(hitObject.layer != (int)PhysicsLayers.Person 
 		&& hitObject.layer != 12
 		&& hitObject.layer != 14
 		&& hitObject.layer != 15) { return; }
