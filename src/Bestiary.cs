@@ -369,7 +369,7 @@ public class Bestiary : MonoBehaviour
 
 		// The arguments after the key are the unlock distance, the coin price and the points.
 		// Names are localized once, here, at creation.
-		oldMan 			= new BeastData( dataFile, GRLanguage.GetString( GRLang.langID.HUMAN_OLD_MAN ),			GRLang.langID.HUMAN_OLD_MAN_DESC,	 		KEY_OLDMAN, 				0, 					0, 						POINTS_OLDMAN );
+		oldMan 			= new BeastData( dataFile, GRLanguage.GetString( GRLang.langID.HUMAN_OLD_MAN ),			GRLang.langID.HUMAN_OLD_MAN_DESC,	 		KEY_OLDMAN, 				0, 					COINS_OLDMAN, 			POINTS_OLDMAN );
 		farmer 			= new BeastData( dataFile, GRLanguage.GetString( GRLang.langID.HUMAN_FARMER ),			GRLang.langID.HUMAN_FARMER_DESC,	 		KEY_FARMER, 				1000, 				COINS_FARMER, 			POINTS_FARMER );
 		farmGirl 		= new BeastData( dataFile, GRLanguage.GetString( GRLang.langID.HUMAN_FARM_GIRL ),		GRLang.langID.HUMAN_FARM_GIRL_DESC,	 		KEY_FARMGIRL, 				1500, 				COINS_FARMGIRL, 		POINTS_FARMGIRL );
 		reporter 		= new BeastData( dataFile, GRLanguage.GetString( GRLang.langID.HUMAN_REPORTER ),		GRLang.langID.HUMAN_REPORTER_DESC,	 		KEY_REPORTER, 				3000, 				COINS_REPORTER, 		POINTS_REPORTER );

@@ -130,19 +130,19 @@ public class InGameUI : MonoBehaviour {
 		int selectedPos;
 		if(PlayerPrefs.HasKey("singleUsePos"))
 			selectedPos = PlayerPrefs.GetInt("singleUsePos");
-		else selectedPos = 1;
+		else selectedPos = (int)MenuSingleUsePos.SINGLE_USE_POS.BOTTOM_LEFT;
 		InGameSingleUseButtonGroup activeButtons;
 		switch(selectedPos){
-		case 4:
+		case (int)MenuSingleUsePos.SINGLE_USE_POS.TOP_RIGHT:
 			activeButtons = singleUseTopRight;
 			break;
-		case 3:
+		case (int)MenuSingleUsePos.SINGLE_USE_POS.TOP_LEFT:
 			activeButtons = singleUseTopLeft;
 			break;
-		case 2:
+		case (int)MenuSingleUsePos.SINGLE_USE_POS.BOTTOM_RIGHT:
 			activeButtons = singleUseBottomRight;
 			break;
-		case 1:
+		case (int)MenuSingleUsePos.SINGLE_USE_POS.BOTTOM_LEFT:
 		default:
 			activeButtons = singleUseBottomLeft;
 			break;
@@ -638,7 +638,7 @@ public class InGameUI : MonoBehaviour {
 		UFOParts.ufoController.AddHealth(healthValue);
 		//start the cooldown if packs remain
 		if(InventoryKeeper.healthPacks > 0){
-			healthPackCounter = 20f;
+			healthPackCounter = InventoryKeeper.HealthPackCooldown;
 			healthPackRecharging = true;
 		}
 		//hide the active button

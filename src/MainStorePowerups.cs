@@ -105,7 +105,7 @@ public class MainStorePowerups : MonoBehaviour
 
     private void UpdateHeadStart()
     {
-        headStart.SetCoinValue(2000);
+        headStart.SetCoinValue(InventoryKeeper.headStartCost);
         headStart.SetItemCount(InventoryKeeper.headStarts);
         headStart.SetDescription(GRLanguage.GetString(GRLang.langID.CONSUMABLE_HEADSTART_DESC));
         headStart.SetName(GRLanguage.GetString(GRLang.langID.CONSUMABLE_HEADSTART));
@@ -113,7 +113,7 @@ public class MainStorePowerups : MonoBehaviour
 
     private void UpdateHealthPack()
     {
-        healthPack.SetCoinValue(5000);
+        healthPack.SetCoinValue(InventoryKeeper.healthPackCost);
         healthPack.SetItemCount(InventoryKeeper.healthPacks);
         healthPack.SetDescription(GRLanguage.GetString(GRLang.langID.CONSUMABLE_HEALTH_DESC));
         healthPack.SetName(GRLanguage.GetString(GRLang.langID.CONSUMABLE_HEALTH));
@@ -121,7 +121,7 @@ public class MainStorePowerups : MonoBehaviour
 
     private void UpdateMeterUp()
     {
-        meterUp.SetCoinValue(1000);
+        meterUp.SetCoinValue(InventoryKeeper.meterUpCost);
         meterUp.SetItemCount(InventoryKeeper.meterUps);
         meterUp.SetDescription(GRLanguage.GetString(GRLang.langID.CONSUMABLE_METERUP_DESC));
         meterUp.SetName(GRLanguage.GetString(GRLang.langID.CONSUMABLE_METERUP));

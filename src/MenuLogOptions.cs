@@ -83,10 +83,10 @@ public class MenuLogOptions : MonoBehaviour
 		string desc = "bottomLeft";
 		switch(value)
 		{
-			case 1: desc = "bottomLeft"; break;
-			case 2: desc = "bottomRight"; break;
-			case 3: desc = "topLeft"; break;
-			case 4: desc = "topRight"; break;
+			case (int)MenuSingleUsePos.SINGLE_USE_POS.BOTTOM_LEFT: desc = "bottomLeft"; break;
+			case (int)MenuSingleUsePos.SINGLE_USE_POS.BOTTOM_RIGHT: desc = "bottomRight"; break;
+			case (int)MenuSingleUsePos.SINGLE_USE_POS.TOP_LEFT: desc = "topLeft"; break;
+			case (int)MenuSingleUsePos.SINGLE_USE_POS.TOP_RIGHT: desc = "topRight"; break;
 		}
 		eventLog["setting"] = desc;
 		UFOFlurry.logEventWithParameters("changePowerupButtons", eventLog, false);

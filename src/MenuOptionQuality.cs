@@ -13,13 +13,13 @@ public class MenuOptionQuality : MonoBehaviour
 			int setting = PlayerPrefs.GetInt("qualitysetting");
 			switch(setting)
 			{
-				case 0:
+				case HIGH:
 					str = GRLanguage.GetString(GRLang.langID.QUALITY_HIGH);
 					break;
-				case 1:
+				case MED:
 					str = GRLanguage.GetString(GRLang.langID.QUALITY_MEDIUM);
 					break;
-				case 2:
+				case LOW:
 					str = GRLanguage.GetString(GRLang.langID.QUALITY_LOW);
 					break;
 				default:
@@ -63,17 +63,17 @@ public class MenuOptionQuality : MonoBehaviour
 		int index = 0;
 		if(localizedString == GRLanguage.GetString(GRLang.langID.QUALITY_HIGH))
 		{
-			index = 0;
+			index = HIGH;
 			Quality.DisplayQuality = QualityType.HIGH;
 		}
 		else if(localizedString == GRLanguage.GetString(GRLang.langID.QUALITY_MEDIUM))
 		{
-			index = 1;
+			index = MED;
 			Quality.DisplayQuality = QualityType.MEDIUM;
 		}
 		else if(localizedString == GRLanguage.GetString(GRLang.langID.QUALITY_LOW))
 		{
-			index = 2;
+			index = LOW;
 			Quality.DisplayQuality = QualityType.LOW;
 		}
 		PlayerPrefs.SetInt("qualitysetting", index);
