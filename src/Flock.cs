@@ -870,7 +870,7 @@ public class Flock : Pickup
         // find a random connection point
         int startIndex = UnityEngine.Random.Range( 0, existingEntries.Length );
         
-        float count = 0f;
+        float endZ = 0f;
 		for ( int i = 0; i < existingEntries.Length; i++ )
 		{
             // Uses the same wrap as the node scan, restarting at index 0 after the end.
@@ -880,18 +880,18 @@ public class Flock : Pickup
 			{
                 if ( nextTile == null )
 				{				
-					count = activeTile.GetConnectionPointPosition(startIndex + i, false).z;
+					endZ = activeTile.GetConnectionPointPosition(startIndex + i, false).z;
 					break;
 				}
 				else if ( oppositeEntries[startIndex + i] )
 				{					
-					count = activeTile.GetConnectionPointPosition(startIndex + i, false).z;
+					endZ = activeTile.GetConnectionPointPosition(startIndex + i, false).z;
 					break;
 				}
 			}
 		}
 
-        randomEndPoint.z = count;
+        randomEndPoint.z = endZ;
         return randomEndPoint;
     }
     

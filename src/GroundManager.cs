@@ -265,9 +265,9 @@ public class GroundManager : MonoBehaviour{
     {
         if(groundState == GroundState.TUTORIAL)
         {
-            var situation = GetCurrentGroundTile(UFOParts.ufoController.transform.position);
+            var currentTile = GetCurrentGroundTile(UFOParts.ufoController.transform.position);
 
-            if(situation.tutorialTile || liveGroundTiles[2].tutorialTile)
+            if(currentTile.tutorialTile || liveGroundTiles[2].tutorialTile)
             {
 
                 if(tutEnvironment == null)

@@ -660,13 +660,13 @@ public class InGameUI : MonoBehaviour {
 
 	public static void UseSpeedBoost() {
 		//if not available do nothing
-		if(UFOParts.ufoController.ufoStatus == default(UFOStatus))return;
+		if(UFOParts.ufoController.ufoStatus == UFOStatus.INTRO)return;
 		if(InventoryKeeper.headStarts == 0)return;
 		
-		//used the boost power, recv the duration
-		int multiplier = InventoryKeeper.UseHeadStart();
+		//used the boost power, recv the distance
+		int distance = InventoryKeeper.UseHeadStart();
 		//tell ufo to start the speed boost
-		UFOParts.ufoController.beginSpeedBoost(multiplier);
+		UFOParts.ufoController.beginSpeedBoost(distance);
 		//hide the active button
 		instance.activeHeadStartButton.HideButton();
 		//notate the stats for analytics

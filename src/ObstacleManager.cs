@@ -173,7 +173,7 @@ public class ObstacleManager : ObjectManager {
 
         vehicle.forwardMoving = movingForward;
         int spawnWaypoint;
-        Vector3 position;
+        Vector3 direction;
         ReferenceList<Vector3> vehiclePath;
         if(movingForward) {
             spawnWaypoint = Managers.groundManager.firstVisibleWaypoint - 5;
@@ -181,22 +181,22 @@ public class ObstacleManager : ObjectManager {
             //there are often obstacles there
             spawnWaypoint = Mathf.Max(spawnWaypoint, 1);
             vehiclePath = Managers.groundManager.forwardVehiclePath;
-            position = (vehiclePath[spawnWaypoint] - vehiclePath[spawnWaypoint - 1]).normalized;
+            direction = (vehiclePath[spawnWaypoint] - vehiclePath[spawnWaypoint - 1]).normalized;
         }
         else {
             spawnWaypoint = Managers.groundManager.lastVisibleWaypoint + 5;
             spawnWaypoint = Mathf.Min(spawnWaypoint, Managers.groundManager.backVehiclePath.Length - 2);
             vehiclePath = Managers.groundManager.backVehiclePath;
-            position = (vehiclePath[spawnWaypoint] - vehiclePath[spawnWaypoint + 1]).normalized;
+            direction = (vehiclePath[spawnWaypoint] - vehiclePath[spawnWaypoint + 1]).normalized;
         }
-        position.y = 0;
+        direction.y = 0;
         Vector3 finalPosition = vehiclePath[spawnWaypoint];
-        Vector3 offset = -position*(vehicle.waypointDistance + 2);
+        Vector3 offset = -direction*(vehicle.waypointDistance + 2);
 
         finalPosition += offset;
 
         vehicle.transform.position = finalPosition;
-        vehicle.transform.forward = position;
+        vehicle.transform.forward = direction;
         vehicle.CurrentWaypoint = spawnWaypoint;
         Managers.groundManager.onVehiclePathChanged += vehicle.UpdatePath;
         if(vehicle.forwardMoving) {

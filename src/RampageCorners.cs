@@ -10,13 +10,13 @@ public class RampageCorners : MonoBehaviour
 
 	void Awake()
 	{
-        Vector3 topLeft = HUD_Camera.ScreenToWorldPoint(new Vector3(0,0,0));
-        Vector3 bottomRight = HUD_Camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
+        Vector3 bottomLeft = HUD_Camera.ScreenToWorldPoint(new Vector3(0,0,0));
+        Vector3 topRight = HUD_Camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
 
-        Vector3 topLeftPos = new Vector3(topLeft.x, bottomRight.y, 0);
-        Vector3 topRightPos = new Vector3(bottomRight.x, bottomRight.y, 0);
-        Vector3 bottomLeftPos = new Vector3(topLeft.x, topLeft.y, 0);
-        Vector3 bottomRightPos = new Vector3(bottomRight.x, topLeft.y, 0);
+        Vector3 topLeftPos = new Vector3(bottomLeft.x, topRight.y, 0);
+        Vector3 topRightPos = new Vector3(topRight.x, topRight.y, 0);
+        Vector3 bottomLeftPos = new Vector3(bottomLeft.x, bottomLeft.y, 0);
+        Vector3 bottomRightPos = new Vector3(topRight.x, bottomLeft.y, 0);
 
         topLeftCorner.transform.position = topLeftPos;
         topRightCorner.transform.position = topRightPos;

@@ -593,25 +593,25 @@ public class Spawn_Lite {
 	{
 		int currentDistance = StatKeeper.distance.game;
 		
-		int rand1 = 0;
-		int rand2 = 0;
+		int selectRange = 0;
+		int skips = 0;
 		for(int i = 0; i < spawnTypes.Length; i++)
 		{
 			if(spawnTypes[i].beasts[0].distance > currentDistance) 
 				break;
 			if(i == 0 || spawnTypes[i].beasts[0].distance >= spawnTypes[i-1].beasts[0].distance)
 			{
-				rand1++;
-				rand1 += rand2;
-				rand2 = 0;
+				selectRange++;
+				selectRange += skips;
+				skips = 0;
 			}
 			else
 			{
-				rand2++;
+				skips++;
 			}
 		}
 		
-		int rand = Random.Range(0, rand1);
+		int rand = Random.Range(0, selectRange);
 		
 		return spawnTypes[rand].primary;
 	}

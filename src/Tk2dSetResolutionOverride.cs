@@ -9,21 +9,21 @@ public class Tk2dSetResolutionOverride : MonoBehaviour
     public tk2dCamera tdCamera;
     void Awake()
     {
-        tk2dCameraResolutionOverride gameCam = new tk2dCameraResolutionOverride();
-        gameCam.width = Screen.width;
-        gameCam.height = Screen.height;
+        tk2dCameraResolutionOverride resolutionOverride = new tk2dCameraResolutionOverride();
+        resolutionOverride.width = Screen.width;
+        resolutionOverride.height = Screen.height;
         
         float pixelcount = Screen.width * Screen.height;
         // For example, 400x300 gives 120000 pixels and a scale of 0.5, and 1024x768 gives 786432
         // pixels and a scale of 1.
         if(pixelcount <= 153600f)
         {
-            gameCam.scale = 0.5f;
+            resolutionOverride.scale = 0.5f;
         }
         else
         {
-            gameCam.scale = 1f;
+            resolutionOverride.scale = 1f;
         }
-        tdCamera.resolutionOverride[0] = gameCam;
+        tdCamera.resolutionOverride[0] = resolutionOverride;
     }
 }

@@ -27,7 +27,7 @@ public class ToggleMover : MonoBehaviour
 
     Transform myTransform;
 
-    Vector3 lastTransform;
+    Vector3 lastPosition;
 
     int currentMeshIndex;
 
@@ -40,7 +40,7 @@ public class ToggleMover : MonoBehaviour
 
     void Start()
     {
-        lastTransform = myTransform.position;
+        lastPosition = myTransform.position;
         sqrToggleDistance = toggleDistance * toggleDistance;
     }
 
@@ -52,10 +52,10 @@ public class ToggleMover : MonoBehaviour
 	// Update is called once per frame
 	public void UpdateMover()
     {
-        if ((myTransform.position - lastTransform).sqrMagnitude > sqrToggleDistance)
+        if ((myTransform.position - lastPosition).sqrMagnitude > sqrToggleDistance)
         {
             ToggleMesh();
-            lastTransform = myTransform.position;
+            lastPosition = myTransform.position;
         }
     }
 

@@ -9,7 +9,7 @@ public class UFOSpeedController : MonoBehaviour {
 	public static Transform myTransform;
 	
 	private static float streakSpeedModifier;
-	private static bool speedStreak;
+	private static bool speedBoostActive;
 	private static float speedBoostModifier;
 	private static float speedBoostIncreaseAmount = 10;
 	private static UFOSpeedController instance;
@@ -25,7 +25,7 @@ public class UFOSpeedController : MonoBehaviour {
 	void Awake() {
 		myTransform = transform;
 		moveSpeed = startSpeed;
-		speedStreak = false;
+		speedBoostActive = false;
 		speedBoostModifier = 0;
 		instance = this;
 	}
@@ -40,7 +40,7 @@ public class UFOSpeedController : MonoBehaviour {
 		if (UFOParts.ufoController.ufoStatus == UFOStatus.INTRO)
 			return;
 		
-		if (speedStreak) {
+		if (speedBoostActive) {
 			speedBoostModifier = Mathf.Clamp(speedBoostModifier + speedBoostIncreaseAmount, 0, 100);
 			amountMovedLastUpdate = speedBoostModifier * Time.deltaTime;
 		} else {
@@ -60,14 +60,14 @@ public class UFOSpeedController : MonoBehaviour {
 	}
 	
 	public static void ActivateSpeedBoost() {
-		speedStreak = true;
+		speedBoostActive = true;
 		speedBoostModifier = 0;
 		instance.blurEffect.enabled = true;
 	}
 	
 	public static void DeactivateSpeedBoost() {
 		speedBoostModifier = 0;
-		speedStreak = false;
+		speedBoostActive = false;
 		instance.blurEffect.enabled = false;
 	}
 }
