@@ -29,8 +29,7 @@ public class GRLanguage {
 	}
 	
 	private static GRLocalizationPack LoadPack(string name) {
-		GRLocalizationPack pack = Resources.Load(name, typeof(GRLocalizationPack)) as GRLocalizationPack;
-		return pack;
+		return Resources.Load(name, typeof(GRLocalizationPack)) as GRLocalizationPack;
 	}
 	
 	/// <summary>
@@ -50,9 +49,7 @@ public class GRLanguage {
 		
 		string gameStr = GetString(grLang);
 		
-		string replacedstr = gameStr.Replace(replaceId, replaceStr);
-		
-		return replacedstr;
+		return gameStr.Replace(replaceId, replaceStr);
 	}
 	
 	public static string GetString(GRLang.langID grLang, string[] replaceId, string[] replaceStr) {

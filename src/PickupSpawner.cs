@@ -19,8 +19,7 @@ public class PickupSpawner : Spawner {
             objectType = original;
             return null;
         }
-        Pickup spawned = base.spawnObject(g) as Pickup;
-        return spawned;
+        return base.spawnObject(g) as Pickup;
     }
 
     void OnDrawGizmos() {

@@ -40,8 +40,7 @@ public class Powerup : Pickup {
         if(pickupTiers.Length == 0)
             return this;
         if(powerupType == PowerupType.RANDOM) {
-            Pickup p = pickupTiers[Random.Range(0, pickupTiers.Length)].pickup.GetSpawnInstance();
-            return p;
+            return pickupTiers[Random.Range(0, pickupTiers.Length)].pickup.GetSpawnInstance();
         }
         return this;
     }

@@ -234,8 +234,6 @@ public class VehiclePath : MonoBehaviour {
 			else
 				sitePoints.Add(pathPoints[pathPoints.Length - 1]);
 		}
-		pathPoints = sitePoints.ToArray();
-		
-		return pathPoints;
+		return sitePoints.ToArray();
 	}
 }
