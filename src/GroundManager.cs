@@ -29,7 +29,7 @@ public class GroundManager : MonoBehaviour{
                     Managers.obstacleManager.BeginVehicleSpawn();
                 break;
                 case GroundState.NORMAL:
-                    Managers.obstacleManager.EndVehicleSpawn();
+                    //the cars' spawner (SpawnVehicles) ends itself once the UFO has left the road
                     if(currentVehicleDifficulty < maxVehicleDifficulty)
                     {   
                         currentVehicleDifficulty++;

@@ -55,10 +55,6 @@ public class ObstacleManager : ObjectManager {
         lastSpawnedForwardVehicle = null;
     }
 
-    public void EndVehicleSpawn() {
-        //SpawnVehicles clears spawningVehicles itself once the UFO has left the road
-    }
-
     public override void Create() {
         base.Create();
         minCurrentSpawnRate = minVehicleSpawnRate;
